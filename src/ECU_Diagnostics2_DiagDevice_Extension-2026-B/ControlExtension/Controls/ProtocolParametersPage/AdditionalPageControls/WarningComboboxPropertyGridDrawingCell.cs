@@ -1,0 +1,252 @@
+namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage
+{
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Text;
+    using System.Windows.Forms;
+    using System.Windows.Forms.VisualStyles;
+
+    using torneTec.Visualization.PropertyGrid;
+
+    /// <summary>
+    /// Custom boolean drawing cell for property grids to show custom images for errors, warnings and information.
+    /// </summary>
+    public class WarningComboboxPropertyGridDrawingCell : GridCellContentBase
+    {
+        private const string PropertySeperatorString = "\n";
+
+        private readonly Dictionary<Rectangle, string> customInformationRectangles;
+        private readonly ToolTip tip;
+        private Rectangle errorsRectangle;
+        private IPropertyAdditionalInformationsProvider informationsProvider;
+        private Rectangle infosRectangle;
+        private string propertyName;
+        private Rectangle warningsRectangle;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WarningComboboxPropertyGridDrawingCell"/> class.
+        /// </summary>
+        public WarningComboboxPropertyGridDrawingCell()
+        {
+            this.tip = new ToolTip();
+            this.informationsProvider = null;
+            this.propertyName = string.Empty;
+            this.customInformationRectangles = new Dictionary<Rectangle, string>();
+            this.errorsRectangle = new Rectangle();
+            this.warningsRectangle = new Rectangle();
+            this.infosRectangle = new Rectangle();
+        }
+
+        /// <summary>
+        /// Gets the informations provider.
+        /// </summary>
+        private IPropertyAdditionalInformationsProvider InformationsProvider
+        {
+            get
+            {
+                if (this.informationsProvider == null)
+                {
+                    this.informationsProvider = this.PropertyHolder.ReflectedObjects[0] as IPropertyAdditionalInformationsProvider;
+                }
+
+                return this.informationsProvider;
+            }
+        }
+
+        /// <summary>
+        /// Gets the name of the property.
+        /// </summary>
+        private string PropertyName
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(this.propertyName))
+                {
+                    this.propertyName = this.PropertyHolder.PropertyDescriptor.Name;
+                }
+
+                return this.propertyName;
+            }
+        }
+
+        /// <summary>
+        /// Draws the content.
+        /// </summary>
+        /// <param name="e">The <see cref="PaintEventArgs"/> instance containing the event data.</param>
+        public override void Draw(PaintEventArgs e)
+        {
+            using (Brush text = new SolidBrush(this.ParentControl.ForeColor))
+            {
+                e.Graphics.DrawString("hallo Welt", this.ParentControl.Font, text, this.Cell.Bounds.X + 2, this.Cell.Bounds.Y + 2);
+            }
+
+            Image errorImage = DiagDeviceExtension2Resources.Warning;
+
+            int upperY = this.Cell.Bounds.Y + ((this.Cell.Bounds.Height - errorImage.Height) / 2);
+
+            int currentX = this.Cell.Bounds.X + this.Cell.Bounds.Width - 2;
+
+            ComboBoxRenderer.DrawDropDownButton(e.Graphics, new Rectangle(currentX - 10, upperY, 10, 10), ComboBoxState.Disabled);
+
+            currentX -= errorImage.Width + 4 + 10;
+
+            e.Graphics.DrawImage(errorImage, currentX, upperY);
+        }
+
+        /// <summary>
+        /// Called when [key up].
+        /// </summary>
+        /// <param name="e">The <see cref="KeyEventArgs"/> instance containing the event data.</param>
+        public override void OnKeyUp(KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+
+            if (e.KeyCode == Keys.Space || e.KeyCode == Keys.Return)
+            {
+                this.SetNewValue();
+            }
+        }
+
+        /// <summary>
+        /// Called when [mouse down].
+        /// </summary>
+        /// <param name="e">The <see cref="MouseEventArgs"/> instance containing the event data.</param>
+        public override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+        }
+
+        /// <summary>
+        /// Called when [mouse enter].
+        /// </summary>
+        /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
+        public override void OnMouseEnter(System.EventArgs e)
+        {
+            base.OnMouseEnter(e);
+        }
+
+        /// <summary>
+        /// Called when [mouse leave].
+        /// </summary>
+        /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
+        public override void OnMouseLeave(System.EventArgs e)
+        {
+            base.OnMouseLeave(e);
+
+            if (this.informationsProvider != null)
+            {
+                this.tip.RemoveAll();
+            }
+        }
+
+        /// <summary>
+        /// Called when [mouse move].
+        /// </summary>
+        /// <param name="e">The <see cref="MouseEventArgs"/> instance containing the event data.</param>
+        public override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+
+            this.SetToolTip(e.Location);
+        }
+
+        /// <summary>
+        /// Called when [mouse up].
+        /// </summary>
+        /// <param name="e">The <see cref="MouseEventArgs"/> instance containing the event data.</param>
+        public override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+
+            if (e.Button == MouseButtons.Left)
+            {
+                this.SetNewValue();
+            }
+        }
+
+        /// <summary>
+        /// Sets the new value.
+        /// </summary>
+        private void SetNewValue()
+        {
+            if (!this.PropertyHolder.IsReadOnly)
+            {
+                bool cellValue = (bool)this.PropertyHolder.Value;
+
+                this.PropertyHolder.SetSingleValue(0, !cellValue);
+            }
+        }
+
+        /// <summary>
+        /// Sets the tooltip.
+        /// </summary>
+        /// <param name="mouseLocation">The mouse location.</param>
+        private void SetToolTip(Point mouseLocation)
+        {
+            if (this.InformationsProvider != null)
+            {
+                StringBuilder text = new StringBuilder();
+
+                string propertyName = this.PropertyName;
+
+                bool firstItem = true;
+
+                if (this.errorsRectangle.Contains(mouseLocation))
+                {
+                    foreach (string error in this.InformationsProvider.GetErrors(propertyName))
+                    {
+                        if (!firstItem)
+                        {
+                            text.Append(PropertySeperatorString);
+                        }
+
+                        text.Append(error);
+                        firstItem = false;
+                    }
+                }
+
+                if (this.warningsRectangle.Contains(mouseLocation))
+                {
+                    foreach (string warning in this.InformationsProvider.GetWarnings(propertyName))
+                    {
+                        if (!firstItem)
+                        {
+                            text.Append(PropertySeperatorString);
+                        }
+
+                        text.Append(warning);
+                        firstItem = false;
+                    }
+                }
+
+                if (this.infosRectangle.Contains(mouseLocation))
+                {
+                    foreach (string info in this.InformationsProvider.GetInformations(propertyName))
+                    {
+                        if (!firstItem)
+                        {
+                            text.Append(PropertySeperatorString);
+                        }
+
+                        text.Append(info);
+                        firstItem = false;
+                    }
+                }
+
+                foreach (Rectangle rect in this.customInformationRectangles.Keys)
+                {
+                    if (rect.Contains(mouseLocation))
+                    {
+                        text.Append(this.customInformationRectangles[rect]);
+                    }
+                }
+
+                if (!this.tip.GetToolTip(this.ParentControl).Equals(text.ToString()))
+                {
+                    this.tip.RemoveAll();
+                    this.tip.SetToolTip(this.ParentControl, text.ToString());
+                }
+            }
+        }
+    }
+}

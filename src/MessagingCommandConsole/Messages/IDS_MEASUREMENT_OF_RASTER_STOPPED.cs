@@ -1,0 +1,21 @@
+using torneTec.Common.MessageHandler;
+
+namespace torneTec.PlatformObjects.ECUDiagnostics2.Messages
+{
+    public class IDS_MEASUREMENT_OF_RASTER_STOPPED : BaseMessage
+    {
+        /// <summary>
+        /// Default constructor
+        /// </summary>
+        /// <param name="param1">Raster name</param>
+        public IDS_MEASUREMENT_OF_RASTER_STOPPED(object param1) : base(Severity.Error)
+        {
+            base.ModuleName = "ECUDiagnostics2";
+            base.MainModuleNumber = 6;
+            base.SubModuleNumber = 340;
+            base.MessageCode = 614;
+            base.DialogFormat = DialogFormat.ShowModeless;
+            base.AddParameter(param1);
+        }
+    }
+}

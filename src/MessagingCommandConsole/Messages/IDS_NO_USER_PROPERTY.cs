@@ -1,0 +1,23 @@
+using torneTec.Common.MessageHandler;
+
+namespace torneTec.PlatformObjects.ECUDiagnostics2.Messages
+{
+    public class IDS_NO_USER_PROPERTY : BaseMessage
+    {
+        /// <summary>
+        /// Default constructor
+        /// </summary>
+        /// <param name="param1">Property name</param>
+        /// <param name="param2">Class name</param>
+        public IDS_NO_USER_PROPERTY(object param1, object param2) : base(Severity.Error)
+        {
+            base.ModuleName = "ECUDiagnostics2";
+            base.MainModuleNumber = 6;
+            base.SubModuleNumber = 340;
+            base.MessageCode = 705;
+            base.DialogFormat = DialogFormat.ShowModeless;
+            base.AddParameter(param1);
+            base.AddParameter(param2);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using torneTec.Common.MessageHandler;
+
+namespace torneTec.PlatformObjects.ECUDiagnostics2.Messages
+{
+    public class IDS_WRITE_OPERATION_WITH_PARAMETER_FAILED : BaseMessage
+    {
+        /// <summary>
+        /// Default constructor
+        /// </summary>
+        /// <param name="param1">Parameter name</param>
+        public IDS_WRITE_OPERATION_WITH_PARAMETER_FAILED(object param1) : base(Severity.Error)
+        {
+            base.ModuleName = "ECUDiagnostics2";
+            base.MainModuleNumber = 6;
+            base.SubModuleNumber = 340;
+            base.MessageCode = 709;
+            base.DialogFormat = DialogFormat.ShowModeless;
+            base.AddParameter(param1);
+        }
+    }
+}
