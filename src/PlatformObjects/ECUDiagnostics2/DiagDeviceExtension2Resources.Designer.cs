@@ -18,6 +18,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2 {
         internal DiagDeviceExtension2Resources() {
         }
         
+        public const string ResourceManagerName = "torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources";
+        
+        public const string CatalogResourceName = "torneTec.Platform.DiagDevice2Extension";
+        
         /// <summary>
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>

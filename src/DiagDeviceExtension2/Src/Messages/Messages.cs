@@ -1,7 +1,6 @@
 using System.IO;
 using torneTec.Common.MessageHandler;
 using System.Resources;
-using torneTec.Common.Utility;
 using System.Windows.Forms;
 
 
