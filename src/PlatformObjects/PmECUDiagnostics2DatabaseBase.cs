@@ -38,8 +38,6 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
     public class PmECUDiagnostics2DatabaseBase : AECUDiagnostics2Object, IDiagExtensionValidableObject, IDisposable
     {
         #region Inner Types
-
-        public delegate void DatabaseChanged();
         #endregion
 
 

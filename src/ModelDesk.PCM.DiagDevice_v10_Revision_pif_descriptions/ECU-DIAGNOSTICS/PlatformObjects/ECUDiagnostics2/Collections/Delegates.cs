@@ -23,4 +23,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
     /// Handler for a changed connection check setting.
     /// </summary>
     public delegate void OnConnectionCheckChanged();
+
+    /// <summary>
+    /// Handler for a changed database.
+    /// </summary>
+    public delegate void DatabaseChanged();
+
+    /// <summary>
+    /// Handler for a changed comparam value.
+    /// </summary>
+    public delegate void ValueChanged();
 }

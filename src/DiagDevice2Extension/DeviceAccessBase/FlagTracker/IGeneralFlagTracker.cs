@@ -1,0 +1,38 @@
+namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess.FlagTracker
+{
+    /// <summary>
+    /// Tracks the changes of the configuration that decide what the device must reload.
+    /// </summary>
+    public interface IGeneralFlagTracker
+    {
+        FlagTracker AddMeasurementsAdditionalToParametersFlagTracker { get; }
+
+        FlagTracker AutomaticOdxVersionDetectionTracker { get; }
+
+        FlagTracker CreateVarDescFlagTracker { get; }
+
+        bool DatabaseVarDescModification { get; set; }
+
+        bool GeneralVarDescModification { get; set; }
+
+        FlagTracker GenerateDTCFlagTracker { get; }
+
+        bool LogicalLinkFlagsChanged { get; }
+
+        FlagTracker OdxVersionTracker { get; }
+
+        FlagTracker OptimizeDatabaseTracker { get; }
+
+        bool ParametrizedServicesNeedToBeReloaded { get; set; }
+
+        FlagTracker UseBaseVariantShortNameFlagTracker { get; }
+
+        FlagTracker UseProtocolFlagTracker { get; }
+
+        FlagTracker VehicleSelectionTracker { get; }
+
+        LogicalLinkFlagTracker GetLogicalLinkFlagTracker(string logicalLinkName);
+
+        void ResetFlags();
+    }
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
+using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
+using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
+
+namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
+{
+    /// <summary>
+    /// Access to the diagnostic communication of the device: services, jobs, control primitives, protocol parameter
+    /// sets, fault memory, connection checks and flash sessions.
+    /// </summary>
+    public interface IDiagComsAccess
+    {
+        /// <summary>Gets a value indicating whether a flash session runs.</summary>
+        bool IsFlashSessionRunning { get; }
+
+        PmECUDiagnostics2FaultclearSingleResponses ClearDTC(string logicalLinkName, string parameterizedServiceUniqueName, object dtc);
+
+        PmECUDiagnostics2FaultclearAllResponses ClearDTCs(string logicalLinkName, string parameterizedServiceUniqueName);
+
+        PmECUDiagnostics2ControlPrimitivesResponses ExecuteControlPrimitive(string logicalLinkName, PmECUDiagnostics2ControlPrimitive primitive);
+
+        PmECUDiagnostics2FlashSessionResponses ExecuteFlashSessionAsync(PmECUDiagnostics2ActiveLogicalLink logicalLink, PmECUDiagnostics2FlashSession flashSession);
+
+        PmECUDiagnostics2ServiceResponses ExecuteHexService(string logicalLinkName, int[] pdu);
+
+        PmECUDiagnostics2JobResponses ExecuteJob(string logicalLinkName, PmECUDiagnostics2Job job);
+
+        PmECUDiagnostics2ServiceResponses ExecutePDU(string logicalLinkName, string serviceShortName, int[] requestPDU);
+
+        PmECUDiagnostics2ProtocolParameterSetResponse ExecuteProtocolParameterSet(string logicalLinkName, PmECUDiagnostics2ProtocolParameterSet protocolParameterSet, List<ARequestParameter> requestParameters, IResponseListener activeValuesManager);
+
+        PmECUDiagnostics2ServiceResponses ExecuteService(string logicalLinkName, PmECUDiagnostics2Service service);
+
+        void FireFlashSessionProgressInfoReceived(PmECUDiagnostics2FlashSession flashSession, int progress);
+
+        void FireFlashSessionResponseReceived(PmECUDiagnostics2FlashSession flashSession, PmECUDiagnostics2FlashSessionResponse response);
+
+        void FireFlashSessionTerminated(PmECUDiagnostics2FlashSession flashSession);
+
+        void GetAdditionalDTCInformation(string logicalLinkName, ref List<PmECUDiagnostics2DTC> dtcs);
+
+        IDSDiagnosticExecuteAccessor GetExecuteAccessor(string logicalLinkShortName, string flashSessionShortName);
+
+        List<PmECUDiagnostics2FlashDataBlock> GetFlashDataBlocksForFlashSession(string logicalLinkName, string flashSessionName);
+
+        PmECUDiagnostics2Job GetFlashJobForLogicalLink(PmECUDiagnostics2ActiveLogicalLink logicalLink, PmECUDiagnostics2FlashSession flashSession);
+
+        PmECUDiagnostics2FlashOptions GetFlashOptionsForFlashSession(PmECUDiagnostics2FlashSession flashSession);
+
+        PmECUDiagnostics2ProtocolParameterSet GetProtocolParameterSetForLogicalLink(string logicalLinkName);
+
+        IConnectionCheckData GetSerializedConnectionCheckValues(string logicalLinkName);
+
+        PmECUDiagnostics2FaultreadResponses ReadDTCs(string logicalLinkName, string parameterizedServiceUniqueName);
+
+        PmECUDiagnostics2EnvreadResponses ReadDTCsWithEnvironmentData(string logicalLinkName, string parameterizedServiceUniqueName);
+
+        PmECUDiagnostics2EnvreadResponses ReadEnvironmentData(string logicalLinkName, string[] externalParameterNames, object[] externalParameterValues, string parameterizedServiceUniqueName, object dtc);
+
+        int[] RequestParametersChanged<T>(string logicalLinkName, string diagComName, string changedParameterPath, DiagDeviceExtension2Constants.DiagComTypes type, List<ARequestParameter> parameters, out List<T> requestParameters)
+            where T : ARequestParameter;
+
+        void SerializeConnectionCheckValues(string logicalLinkName, IConnectionCheckData connectionCheckSettings);
+    }
+}
