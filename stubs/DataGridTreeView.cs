@@ -199,7 +199,7 @@ namespace torneTec.Common.Types.DataGridTreeView
             int index;
             if (owner == null)
             {
-                index = grid.Rows.Count;
+                index = grid.NewRowIndex >= 0 ? grid.NewRowIndex : grid.Rows.Count;
             }
             else
             {

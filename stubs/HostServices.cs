@@ -120,7 +120,10 @@ namespace torneTec.Common.UtilityForms
         public static void SetState(ProgressBar progressBar, ProgressBarState state) =>
             progressBar.ForeColor = state == ProgressBarState.Error ? Color.Red : state == ProgressBarState.Paused ? Color.Goldenrod : Color.ForestGreen;
     }
+}
 
+namespace torneTec.Common
+{
     /// <summary>The host's file dialog: an open or save dialog created with filter, selection mode and title.</summary>
     public class DSCFileDialogWrapper
     {

@@ -150,13 +150,13 @@ namespace torneTec.PlatformManagement.PlatformObjects
 
         public virtual string TypeInternal => GetType().Name;
 
-        public virtual PfmPlatformType ProvidedPlatformType => default(PfmPlatformType);
+        public abstract PfmPlatformType ProvidedPlatformType { get; }
 
         public object SyncRoot { get; } = new object();
 
         public bool Disposed { get; protected set; }
 
-        public virtual object[] ProvideWizardPages(WizardPurpose purpose, int commandID) => new object[0];
+        public abstract object[] ProvideWizardPages(WizardPurpose purpose, int commandID);
 
         /// <summary>Tells the host's views that a property of <paramref name="sender"/> changed.</summary>
         public void Update(object sender, string propertyName) => PropertyChanged?.Invoke(sender, new PropertyChangedEventArgs(propertyName));
@@ -172,6 +172,11 @@ namespace torneTec.PlatformManagement.PlatformObjects
 
         protected virtual void Dispose(bool disposing) => Disposed = true;
     }
+}
+
+namespace torneTec.PlatformObjects
+{
+    using torneTec.PlatformManagement.PlatformObjects;
 
     /// <summary>
     /// A platform over a device: holds the device, the host's services, the device properties and the connection,
@@ -257,7 +262,7 @@ namespace torneTec.PlatformManagement.PlatformObjects
 
         public virtual int OnSingleDevicePropertyChanged(string propertyName) => 0;
 
-        public virtual int OnMultipleDevicePropertiesChanged(ref string[] propertyNames) => 0;
+        public abstract int OnMultipleDevicePropertiesChanged(ref string[] propertyNames);
 
         public void Connect()
         {
@@ -404,7 +409,7 @@ namespace torneTec.PlatformObjects.Common.Inheritance
     {
         private InheritanceSettings inheritanceSettings;
 
-        public virtual string IPAddressPropertyName => null;
+        public abstract string IPAddressPropertyName { get; }
 
         public IPmInheritanceSettings InheritanceSettings => inheritanceSettings ?? (inheritanceSettings = new InheritanceSettings(InheritanceFeature));
 
@@ -412,13 +417,13 @@ namespace torneTec.PlatformObjects.Common.Inheritance
 
         protected abstract IModelIsExecutedInRealTimeBehaviorProvider ModelIsExecutedInRealTimeBehaviorProvider { get; }
 
-        public virtual IDSNavigatorItem7 GetParentNavigatorItemForVariableDescription(IVariableDescriptionContainer container) => null;
+        public abstract IDSNavigatorItem7 GetParentNavigatorItemForVariableDescription(IVariableDescriptionContainer container);
 
-        protected virtual Guid GetDeviceGuid() => GetType().GUID;
+        protected abstract Guid GetDeviceGuid();
 
-        protected virtual int GetSubModuleNumber() => 0;
+        protected abstract int GetSubModuleNumber();
 
-        protected virtual IEnumerable<IRasterProvider> GetRasterProvider(IVDVariableDescription legacyVariableDescription) => Enumerable.Empty<IRasterProvider>();
+        protected abstract IEnumerable<IRasterProvider> GetRasterProvider(IVDVariableDescription legacyVariableDescription);
     }
 }
 
@@ -435,7 +440,10 @@ namespace torneTec.PlatformObjects.Common.Inheritance.Settings
 
 namespace torneTec.PlatformObjects.Common.Inheritance.ModelIsExecutedInRealTime
 {
-    using torneTec.Visualization.PropertyGrid;
+    public enum PropertyBehavior
+    {
+        AlwaysEnabled
+    }
 
     /// <summary>Tells how the "model is executed in real time" property behaves for a platform.</summary>
     public interface IModelIsExecutedInRealTimeBehaviorProvider
@@ -457,8 +465,6 @@ namespace torneTec.PlatformObjects.Common.Resources
 
 namespace torneTec.PlatformObjects.CAN
 {
-    using torneTec.PlatformManagement.PlatformObjects;
-
     /// <summary>
     /// The CAN interface selection of a platform: reads and writes the platform's CAN interface device properties.
     /// </summary>

@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformManagement.PlatformObjects;
+using torneTec.PlatformObjects;
 using torneTec.Visualization.GridControlLibrary;
 
 namespace torneTec.Visualization
@@ -185,11 +185,6 @@ namespace torneTec.Visualization.PropertyGrid
         public string PropertyName { get; }
 
         public bool EnabledWhen { get; }
-    }
-
-    public enum PropertyBehavior
-    {
-        AlwaysEnabled
     }
 
     /// <summary>A list the grid shows item by item.</summary>
