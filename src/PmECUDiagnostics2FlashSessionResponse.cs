@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-using torneTec.Common.VariableFramework.VariableDescriptionModel.DataTypes;
-using torneTec.Diagnostics.VariableDescriptionModel.Serializer;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 

@@ -22,7 +22,6 @@ using torneTec.Common.MessageHandler;
 using torneTec.Common.UtilityForms;
 using torneTec.Common.WindowServices;
 using torneTec.DiagnosticsManagementExtensions;
-using torneTec.DiagnosticsServices.GUIExtensionTypes;
 using torneTec.ExceptionLogger;
 using System.Runtime.InteropServices;
 using torneTec.Visualization.PropertyGrid;

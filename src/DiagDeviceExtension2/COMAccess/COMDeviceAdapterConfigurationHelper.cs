@@ -15,7 +15,6 @@ using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess.FlagTracker;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
 using torneTec.PlatformObjects.KLine;
-using torneTec.ToolAutomation.ControlDeskNG;
 using FileData = torneTec.Common.ECUDiagnostics.Base.LogicalLinkConfiguration.FileData;
 using IDSParameterizedEnvread = torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.IDSParameterizedEnvread;
 using IDSParameterizedFaultclearAll = torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.IDSParameterizedFaultclearAll;

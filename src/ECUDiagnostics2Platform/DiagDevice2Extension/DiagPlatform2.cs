@@ -27,7 +27,6 @@ using torneTec.ControlDesk.VariablesManagement.Interfaces.VariableDescription.Va
 using torneTec.ControlDesk.VariablesManagement.Interfaces.VariableDescription.VariableDescriptionFormat;
 using torneTec.DiagnosticsInterfaces;
 using torneTec.InterfaceDefinitions.PlatformManagement;
-using torneTec.MessageHandler.MessageWrapper;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.Common.Inheritance;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;
@@ -46,14 +45,10 @@ using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
 using System.Reflection.Metadata;
 using torneTec.PlatformObjects.Common.Inheritance.ModelIsExecutedInRealTime;
-using torneTec.ControlDesk.Devices.VariableDescription;
 using torneTec.PlatformObjects.Common.Inheritance.Settings;
-using torneTec.Common.Utilities;
 using torneTec.ProjectExperimentInternalLib5;
 using torneTec.PlatformObjects.ECUDiagnostics2.ObjectCreation.DecodeStateRasterProvider;
-using torneTec.Common.VariableFramework.VariableDescriptionModel.DecodeState;
 using torneTec.Common.VariableFramework.VariableDescriptionModel.Generation;
-using torneTec.Common.Sys;
 using torneTec.Common.Automation;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2

@@ -14,7 +14,6 @@ using torneTec.PlatformObjects.ECUDiagnostics2.Controls;
 using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
 using torneTec.PlatformObjects.ECUDiagnostics2.Interfaces;
 using torneTec.PlatformObjects.ECUDiagnostics2.ObjectAccess;
-using torneTec.ToolAutomation.ControlDeskNG;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

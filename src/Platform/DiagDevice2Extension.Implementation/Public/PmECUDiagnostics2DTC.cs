@@ -1,5 +1,4 @@
 using torneTec.Common.Automation;
-using torneTec.CommonMB;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformManagement.Automation;
 using System;

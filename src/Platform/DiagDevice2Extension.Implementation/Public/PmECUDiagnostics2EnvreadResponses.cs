@@ -2,7 +2,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
-using torneTec.CommonMB;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformManagement.Automation;
 using System;

@@ -14,7 +14,6 @@ using torneTec.ExceptionLogger;
 using torneTec.Common;
 using torneTec.Common.Automation;
 using torneTec.Common.MessageHandler;
-using torneTec.Common.MessageHandlerInterfaces;
 using torneTec.Common.Types.Wizard;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;

@@ -10,7 +10,6 @@ using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
 using torneTec.Common.ECUDiagnostics.Base;
 using torneTec.Common.ECUDiagnostics.Base.ComParams;
 using torneTec.Common.MessageHandler;
-using torneTec.Common.MessageHandlerInterfaces;
 using System.IO;
 
 

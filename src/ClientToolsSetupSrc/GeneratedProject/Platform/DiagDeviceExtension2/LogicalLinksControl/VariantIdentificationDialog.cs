@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using torneTec.Common.Help;
 using torneTec.Common.ECUDiagnostics.Base;
 using torneTec.Common.ECUDiagnostics.Base.MessageHandling;
-using torneTec.Common.MessageHandlerService;
+using torneTec.Common.UtilityForms;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
 using torneTec.MessageHandlerWrapper.Interfaces;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using torneTec.Common.MessageHandler;
-using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.Types.DataGridTreeView;
 using torneTec.ExceptionLogger;
 using torneTec.MessageHandlerWrapper.Interfaces;
