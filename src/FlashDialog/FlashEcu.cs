@@ -1,5 +1,4 @@
 using torneTec.Common.ECUDiagnostics.Base;
-using torneTec.Common.ECUDiagnostics.Base.COMDeviceAccess;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.View;

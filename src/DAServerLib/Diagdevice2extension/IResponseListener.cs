@@ -1,5 +1,5 @@
 using System;
-using torneTec.Common.InterfaceDefinitions.Diagnostics;
+using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 {
@@ -21,6 +21,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         /// Notifies about request cancellation.
         /// </summary>
         void RequestCanceled();
+
+        /// <summary>
+        /// Notifies about the progress of the request.
+        /// </summary>
+        /// <param name="progress">The progress in percent.</param>
+        void NewProgressState(int progress);
 
         /// <summary>
         /// Notifies about request failure.

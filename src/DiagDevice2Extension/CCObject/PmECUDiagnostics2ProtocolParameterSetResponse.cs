@@ -1,5 +1,5 @@
 using torneTec.Common.Automation;
-using torneTec.Common.ECUDiagnostics.Base.COMDeviceAccess;
+using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 using torneTec.Common.MessageHandler;
 using torneTec.MessageHandlerWrapper.Interfaces;

@@ -1,5 +1,4 @@
 using torneTec.Common.ECUDiagnostics.Base;
-using torneTec.Common.ECUDiagnostics.Base.COMDeviceAccess;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Interfaces;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Interfaces.DiagnosticsManagement;
@@ -254,7 +253,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         /// <returns>
         /// Information about the execution and its receverd response values
         /// </returns>
-        public PmECUDiagnostics2ProtocolParameterSetResponse ExecuteProtocolParameterSet(string logicalLinkName, PmECUDiagnostics2ProtocolParameterSet protocolParameterSet, List<ARequestParameter> requestParameters, torneTec.Common.ECUDiagnostics.Base.COMDeviceAccess.IResponseListener activeValuesManager)
+        public PmECUDiagnostics2ProtocolParameterSetResponse ExecuteProtocolParameterSet(string logicalLinkName, PmECUDiagnostics2ProtocolParameterSet protocolParameterSet, List<ARequestParameter> requestParameters, IResponseListener activeValuesManager)
         {
             DiagDeviceExtension2Constants.DiagComTypes diagComType = DiagDeviceExtension2Constants.DiagComTypes.ProtocolParameterSet;
             IDSDiagnosticItem internalDiagComProtocolParameterSetObject = this.GetDiagnosticItem(logicalLinkName, protocolParameterSet.ShortName, diagComType);

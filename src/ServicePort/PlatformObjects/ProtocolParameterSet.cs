@@ -22,7 +22,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
   [ClassInterface(ClassInterfaceType.None)]
   [ComDefaultInterface(typeof(IPmECUDiagnostics2ProtocolParameterSet))]
   [Guid("C82AF75E-F813-4C65-90A3-C14D641EC515")]
-  public class PmECUDiagnostics2ProtocolParameterSet : AECUDiagnostics2Object, IPmECUDiagnostics2ProtocolParameterSet, IParameterChangedListener, Common.ECUDiagnostics.Base.COMDeviceAccess.IResponseListener
+  public class PmECUDiagnostics2ProtocolParameterSet : AECUDiagnostics2Object, IPmECUDiagnostics2ProtocolParameterSet, IParameterChangedListener, IResponseListener
   {
     #region Private Members
 

@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 
-using torneTec.Common.ECUDiagnostics.Base.COMDeviceAccess;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 using torneTec.Common.MessageHandler;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using torneTec.Common.InterfaceDefinitions.Diagnostics;
+using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 {
