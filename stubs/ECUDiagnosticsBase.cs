@@ -195,25 +195,7 @@ namespace torneTec.Common.ECUDiagnostics.Base
                 return false;
             }
         }
-    }
-
-    /// <summary>Looks up a service the host offers.</summary>
-    public static class ServiceProviderHelper
-    {
-        public static T GetService<T>()
-        {
-            foreach (var item in new torneTec.Common.ServiceProvider.ServiceProvider().Services)
-            {
-                if (item.Service is T service)
-                {
-                    return service;
-                }
-            }
-
-            return default(T);
-        }
-    }
-}
+    }}
 
 namespace torneTec.Common.ECUDiagnostics.Base.ComParams
 {

@@ -3,7 +3,7 @@
 /// </summary>
 using torneTec.Common.ServiceProviderInterfaces;
 
-namespace torneTec.DiagnosticsManagementExtensions
+namespace torneTec.Common.ECUDiagnostics.Base
 {
     internal class ServiceProviderHelper
     {

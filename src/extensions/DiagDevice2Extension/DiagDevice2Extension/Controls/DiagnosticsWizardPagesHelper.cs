@@ -438,7 +438,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls
             }
 
             //add service for parent control
-            IComponentServices compService = torneTec.DiagnosticsManagementExtensions.ServiceProviderHelper.GetService<IComponentServices>();
+            IComponentServices compService = torneTec.Common.ECUDiagnostics.Base.ServiceProviderHelper.GetService<IComponentServices>();
 
             if (compService != null)
             {
