@@ -1,5 +1,6 @@
 using System;
 using torneTec.PlatformManagement.Automation;
+using torneTec.PlatformObjects.ECUDiagnostics2.PropertyGrid;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
