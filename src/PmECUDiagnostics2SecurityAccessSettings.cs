@@ -100,7 +100,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                 IsValid();
                 using (DiagDeviceExtensionInnerCall diagDeviceInnerCall = new DiagDeviceExtensionInnerCall())
                 {
-                    return ConnectionCheckSettings.SecurityAccessExecutionBehavior;
+                    return (ECUDiagnosticsSecurityAccessExecutionBehavior)SecurityAccessExecutionBehaviorEnumHelper.ConvertServiceOptionToServiceHandling(ConnectionCheckSettings.SecurityAccessExecutionBehavior);
                 }
             }
 
@@ -110,7 +110,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                 using (DiagDeviceExtensionInnerCall diagDeviceInnerCall = new DiagDeviceExtensionInnerCall())
                 {
                     disconnectedCheck();
-                    ConnectionCheckSettings.SecurityAccessExecutionBehavior = value;
+                    ConnectionCheckSettings.SecurityAccessExecutionBehavior = SecurityAccessExecutionBehaviorEnumHelper.ConvertServiceHandlingToServiceOption((torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.SecurityAccessExecutionBehavior)value);
                 }
             }
         }

@@ -86,7 +86,7 @@ namespace torneTec.Common.Automation
     {
         private static readonly Stack<bool> Flags = new Stack<bool>();
 
-        public AutomationFlag(bool isAutomated)
+        public AutomationFlag(bool isAutomated = true)
         {
             lock (Flags)
             {

@@ -40,15 +40,17 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
         modfileflagDelete, MOD_FILE_FLAG_DELETE = modfileflagDelete,
     }
 
+    /// <summary>Protocol of a logical link; the values are those of the automation's <see cref="ECUDiagnosticsProtocol"/>.</summary>
     public enum ProtocolTypes
     {
-        PROTOCOL_TYPE_ISO15765_3, PROTOCOL_TYPE_KWP2000, PROTOCOL_TYPE_OBD_II, PROTOCOL_TYPE_GENERIC, PROTOCOL_TYPE_SCP,
-        PROTOCOL_TYPE_FLEXRAYENABLEDUDS, PROTOCOL_TYPE_IPV4_UDS, PROTOCOL_TYPE_IPV6_UDS, PROTOCOL_TYPE_IPV4_HSFZ, PROTOCOL_TYPE_IPV6_HSFZ,
+        PROTOCOL_TYPE_ISO15765_3 = 2, PROTOCOL_TYPE_KWP2000 = 3, PROTOCOL_TYPE_OBD_II = 7, PROTOCOL_TYPE_GENERIC = 8, PROTOCOL_TYPE_SCP = 9,
+        PROTOCOL_TYPE_FLEXRAYENABLEDUDS = 10, PROTOCOL_TYPE_IPV4_UDS = 11, PROTOCOL_TYPE_IPV6_UDS = 17, PROTOCOL_TYPE_IPV4_HSFZ = 18, PROTOCOL_TYPE_IPV6_HSFZ = 19,
     }
 
+    /// <summary>Physical connection of a logical link; the values are those of the automation's <see cref="ECUDiagnosticsPhysicalConnection"/>.</summary>
     public enum PhysicalTypes
     {
-        PHYSICAL_TYPE_VCICAN, PHYSICAL_TYPE_ISKLINE, PHYSICAL_TYPE_FLEXRAY, PHYSICAL_TYPE_DOIP, PHYSICAL_TYPE_AUTOSAR,
+        PHYSICAL_TYPE_VCICAN = 2, PHYSICAL_TYPE_ISKLINE = 3, PHYSICAL_TYPE_FLEXRAY = 4, PHYSICAL_TYPE_DOIP = 5, PHYSICAL_TYPE_AUTOSAR = 6,
         KLine = PHYSICAL_TYPE_ISKLINE, LAN = PHYSICAL_TYPE_DOIP,
     }
 

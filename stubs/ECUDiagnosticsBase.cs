@@ -1,5 +1,5 @@
 // Stand-in for the host's ECU diagnostics base library (torneTec.Common.ECUDiagnostics.Base and sub-namespaces): file-type
-// checks, value formatting, comparam checks, the service lookup, file data and the diagnostics message browser.
+// checks, value formatting, comparam checks, the service lookup, file data, DoIP entity infos and the diagnostics message browser.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,6 +30,12 @@ namespace torneTec.Common.ECUDiagnostics.Base
 
         private static string Extension(string name, string extension) =>
             (string.IsNullOrEmpty(extension) ? Path.GetExtension(name ?? string.Empty) : extension).ToLowerInvariant();
+    }
+
+    /// <summary>Facts about the running process.</summary>
+    public static class Helper
+    {
+        public static bool Is64BitProcess => Environment.Is64BitProcess;
     }
 
     /// <summary>Converts parameter values to the device's data types and formats them for display.</summary>
@@ -339,5 +345,49 @@ namespace torneTec.Common.ECUDiagnostics.Base.VariableDescription.LegacyMapping
     public static class DatabaseNameExtractor
     {
         public static string GetDatabaseName(string variableDescriptionName) => Path.GetFileNameWithoutExtension(variableDescriptionName ?? string.Empty);
+    }
+}
+
+namespace torneTec.Common.ECUDiagnostics.Base.DoIP
+{
+    using torneTec.PlatformObjects.DoIP.Interfaces;
+
+    /// <summary>
+    /// A DoIP entity as the device lists it, "Type=Entity;Ip=...;Vin=...;GroupId=...;EntityId=..." (ids in hex).
+    /// Two infos are equal when they name the same entity (group id, VIN and entity id).
+    /// </summary>
+    public sealed class DoIpInterfaceInfo : IDoIpInterfaceInfo, IEquatable<DoIpInterfaceInfo>
+    {
+        public bool IsEntityType { get; private set; }
+
+        public string Ip { get; private set; }
+
+        public string Vin { get; private set; }
+
+        public ulong GroupId { get; private set; }
+
+        public ulong EntityId { get; private set; }
+
+        public static DoIpInterfaceInfo Parse(string text)
+        {
+            var fields = (text ?? string.Empty).Split(';').Select(f => f.Split(new[] { '=' }, 2)).Where(f => f.Length == 2)
+                .ToDictionary(f => f[0].Trim(), f => f[1].Trim(), StringComparer.OrdinalIgnoreCase);
+            string Field(string key) => fields.TryGetValue(key, out string value) ? value : string.Empty;
+            ulong Id(string key) => Field(key).Length == 0 ? 0 : ulong.Parse(Field(key), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+            return new DoIpInterfaceInfo
+            {
+                IsEntityType = string.Equals(Field("Type"), "Entity", StringComparison.OrdinalIgnoreCase),
+                Ip = Field("Ip"),
+                Vin = Field("Vin"),
+                GroupId = Id("GroupId"),
+                EntityId = Id("EntityId"),
+            };
+        }
+
+        public bool Equals(DoIpInterfaceInfo other) => other != null && GroupId == other.GroupId && EntityId == other.EntityId && Vin == other.Vin;
+
+        public override bool Equals(object obj) => Equals(obj as DoIpInterfaceInfo);
+
+        public override int GetHashCode() => (GroupId, EntityId, Vin).GetHashCode();
     }
 }

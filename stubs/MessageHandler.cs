@@ -21,6 +21,9 @@ namespace torneTec.Common.MessageHandler
         string GetMessageText();
     }
 
+    /// <summary>A parameter of a message given by its code.</summary>
+    public interface IParameterListItem { }
+
     /// <summary>A message of the catalogue: its text is its name in words followed by its parameters.</summary>
     public class BaseMessage : IMessage
     {

@@ -585,14 +585,14 @@ namespace torneTec.PlatformObjects.DoIP.Formatter
     /// <summary>Formats a DoIP logical address in the display mode asked for.</summary>
     public static class DoIpLogicalAddressFormatter
     {
-        public static string Format(ushort address, DisplayModeFlags displayMode)
+        public static string Format(ushort address, DiagnosticsDefaultNumericDisplayMode displayMode)
         {
-            if ((displayMode & DisplayModeFlags.Hex) != 0)
+            if (displayMode == DiagnosticsDefaultNumericDisplayMode.hex)
             {
                 return "0x" + address.ToString("X4");
             }
 
-            return (displayMode & DisplayModeFlags.Binary) != 0 ? Convert.ToString(address, 2).PadLeft(16, '0') : address.ToString();
+            return displayMode == DiagnosticsDefaultNumericDisplayMode.binary ? Convert.ToString(address, 2).PadLeft(16, '0') : address.ToString();
         }
     }
 }

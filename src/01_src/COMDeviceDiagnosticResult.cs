@@ -1,4 +1,4 @@
-using torneTec.Common.InterfaceDefinitions.Diagnostics;
+using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 using System.Collections.Generic;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
@@ -37,7 +37,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
             responseListeners.Clear();
         }
 
-        public void RequestFailed(string bstrErrorInfo)
+        public void RequestFailed(string bstrErrorInfo, long errorCode)
         {
             foreach (IResponseListener listener in responseListeners)
             {

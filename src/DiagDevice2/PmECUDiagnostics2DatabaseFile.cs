@@ -163,7 +163,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         {
             get
             {
-                return LogicalLinkConfiguration.FileData.CreateStringFromDateTime(date);
+                return torneTec.Common.ECUDiagnostics.Base.LogicalLinkConfiguration.FileData.CreateStringFromDateTime(date);
             }
         }
 

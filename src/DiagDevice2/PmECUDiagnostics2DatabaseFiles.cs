@@ -8,7 +8,6 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
     using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
     using torneTec.PlatformObjects.ECUDiagnostics2.ObjectAccess;
     using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;
-    using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess.AsyncDevice;
 	using torneTec.Common.Automation;
 
     /// <summary>

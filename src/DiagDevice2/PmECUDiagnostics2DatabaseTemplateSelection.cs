@@ -8,7 +8,6 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
     using torneTec.Common.ECUDiagnostics.Base.OdxTemplates;
     using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
     using torneTec.Common.ECUDiagnostics.Base;
-    using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess.AsyncDevice;
     using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
     using torneTec.PlatformObjects.ECUDiagnostics2.ObjectAccess;
 	using torneTec.Common.Automation;

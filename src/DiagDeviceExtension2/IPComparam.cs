@@ -153,7 +153,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                 Buffer.BlockCopy(byteField, 0, temp, 0, byteField.Length);
                 return Encoding.ASCII.GetString(temp, 0, length);
             }
-            throw new ArgumentException(Resources.DiagDeviceExtension2Resources.IPComparam_ASCIIByteFieldToString_Byte_array_expected_for_IP_communication_parameter__Check_data_type_definition_in_the_communication_parameter_odx_file_);
+            throw new ArgumentException(DiagDeviceExtension2Resources.IPComparam_ASCIIByteFieldToString_Byte_array_expected_for_IP_communication_parameter__Check_data_type_definition_in_the_communication_parameter_odx_file_);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             IPAddress ipAddress;
             if (!IPAddress.TryParse(value, out ipAddress))
             {
-                throw new ArgumentException(string.Format(Resources.DiagDeviceExtension2Resources.IPComparam_ConvertStringToASCIIByteField__0__is_no_valid_IP_address_, value));
+                throw new ArgumentException(string.Format(DiagDeviceExtension2Resources.IPComparam_ConvertStringToASCIIByteField__0__is_no_valid_IP_address_, value));
             }
             string convertedIpAddress = ipAddress.ToString();
             byte[] temp = Encoding.ASCII.GetBytes(convertedIpAddress);

@@ -10,7 +10,7 @@ using torneTec.Common.Automation;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.OsUtilities.FileSystem;
 using torneTec.Common.Types.Automation;
-using torneTec.DiagnosticsManagementExtensions;
+using torneTec.Common.ECUDiagnostics.Base;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;

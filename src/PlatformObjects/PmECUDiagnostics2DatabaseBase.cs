@@ -21,7 +21,7 @@ using torneTec.Common.ECUDiagnostics.Base.UCDAccess;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.UtilityForms;
 using torneTec.Common.WindowServices;
-using torneTec.DiagnosticsManagementExtensions;
+using torneTec.Common.ECUDiagnostics.Base;
 using torneTec.ExceptionLogger;
 using System.Runtime.InteropServices;
 using torneTec.Visualization.PropertyGrid;
@@ -327,7 +327,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             get
             {
                 if (databaseFiles.DatabaseType == PmECUDiagnostics2DatabaseFilesInternal.ODXDatabaseType.i2s ||
-                    databaseFiles.DatabaseType == PmECUDiagnostics2DatabaseFilesInternal.ODXDatabaseType.Undefined)
+                    databaseFiles.DatabaseType == PmECUDiagnostics2DatabaseFilesInternal.ODXDatabaseType.undefined)
                 {
                     return false;
                 }
@@ -343,7 +343,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         {
             get
             {
-                if (databaseFiles.DatabaseType == PmECUDiagnostics2DatabaseFilesInternal.ODXDatabaseType.Undefined)
+                if (databaseFiles.DatabaseType == PmECUDiagnostics2DatabaseFilesInternal.ODXDatabaseType.undefined)
                 {
                     return false;
                 }

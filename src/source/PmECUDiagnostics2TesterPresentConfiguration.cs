@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformManagement.Automation.AutomationLib;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
 using torneTec.PlatformObjects.ECUDiagnostics2.ObjectAccess;

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.Common.Types.Automation;
 using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformManagement.Automation.AutomationLib;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformObjects.ECUDiagnostics2.ObjectAccess;
 

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
 using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformManagement.Automation.AutomationLib;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using System.ComponentModel;
 

@@ -249,7 +249,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         /// object with the new information</param>
         public void UpdateValues(PmECUDiagnostics2ControlPrimitive controlPrimitive)
         {
-            UpdateValues(controlPrimitive, mergeParameters: true, mergeFunctionalClasses: default);
+            UpdateValues(controlPrimitive, true, default);
             logicalLink = controlPrimitive.LogicalLink ?? logicalLink;
             hasOperation = controlPrimitive.HasOperation;
             suppressPositiveResponse = () => controlPrimitive.SuppressPositiveResponse;
@@ -302,7 +302,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             #endregion DiagCom
 
             #region Update request parameters
-            requestParameters.UpdateValues(modifiedRequestParameters, mergeParameters: true, mergeFunctionalClasses: null);
+            requestParameters.UpdateValues(modifiedRequestParameters, true, null);
             if (parameterPath.Length > 0)
             {
                 PmECUDiagnostics2RequestParameter parameter = requestParameters.Item(parameterPath);

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformManagement.Automation;
 using System.ComponentModel;
-using torneTec.PlatformObjects.ECUDiagnostics2.Common;
 using torneTec.Common.Automation;
 using static torneTec.Common.Automation.STAInvoker;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformObjects.ECUDiagnostics2.Common;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;
 using torneTec.MessageHandlerWrapper.Interfaces;
 using torneTec.Common.Automation;
@@ -12,6 +11,7 @@ using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformObjects.ECUDiagnostics2.ObjectAccess;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
 using System.ComponentModel;
+using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2

@@ -62,11 +62,11 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         {
             switch (displayModeFlags)
             {
-                case DisplayModeFlags.DisplayModeFlagHex:
+                case global::torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.DisplayModeFlags.DisplayModeFlagHex:
                     return DiagnosticsDefaultNumericDisplayMode.hex;
-                case DisplayModeFlags.DisplayModeFlagDec:
+                case global::torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.DisplayModeFlags.DisplayModeFlagDec:
                     return DiagnosticsDefaultNumericDisplayMode.@decimal;
-                case DisplayModeFlags.DisplayModeFlagBin:
+                case global::torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.DisplayModeFlags.DisplayModeFlagBin:
                     return DiagnosticsDefaultNumericDisplayMode.binary;
                 default:
                     throw new System.ArgumentOutOfRangeException();
@@ -391,7 +391,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
                 this._deviceAdapter.HandleCOMException(ex, "GetConnectedInterfaceInfos");
             }
 
-            throw new System.Diagnostics.UnreachableException();
+            throw new System.InvalidOperationException();
         }
 
         public void GetDBProjectFolder(out string databasePath, string databaseName)

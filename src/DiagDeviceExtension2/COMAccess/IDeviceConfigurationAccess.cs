@@ -55,6 +55,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         void GetDatabaseInfoFromDevice(string databaseName, out List<PmECUDiagnostics2DatabaseFile> databasefiles, PmECUDiagnostics2DatabaseBase database);
 
+        void GetDatabases(out int numberOfDatabase, out string[] databaseNames);
+
         void GetDBProjectFolder(out string databasePath);
 
         void GetDBProjectFolder(out string databasePath, string databaseName);
@@ -100,6 +102,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         void GetVehicleInformationsFromDevice(out string selectedVehicleName, out List<PmECUDiagnostics2Vehicle> vehicleList);
 
         string IdentifyVariant(ILogicalLinkData logicalLink);
+
+        void RemoveDatabase(string databaseName);
 
         void RemoveSelectedVehicle();
 

@@ -40,6 +40,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         void GetAdditionalDTCInformation(string logicalLinkName, ref List<PmECUDiagnostics2DTC> dtcs);
 
+        List<PmECUDiagnostics2ControlPrimitive> GetControlPrimitivesForLogicalLink(string logicalLinkName);
+
         IDSDiagnosticExecuteAccessor GetExecuteAccessor(string logicalLinkShortName, string flashSessionShortName);
 
         List<PmECUDiagnostics2FlashDataBlock> GetFlashDataBlocksForFlashSession(string logicalLinkName, string flashSessionName);
@@ -48,9 +50,19 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         PmECUDiagnostics2FlashOptions GetFlashOptionsForFlashSession(PmECUDiagnostics2FlashSession flashSession);
 
+        List<PmECUDiagnostics2FlashSession> GetFlashSessionsForLogicalLink(PmECUDiagnostics2ActiveLogicalLink logicalLink);
+
+        PmECUDiagnostics2FunctionalClass GetFunctionalClass(string functionalClassName, string logicalLinkName, string diagComName, DiagDeviceExtension2Constants.DiagComTypes type);
+
+        List<PmECUDiagnostics2Job> GetJobsForLogicalLink(string logicalLinkName);
+
         PmECUDiagnostics2ProtocolParameterSet GetProtocolParameterSetForLogicalLink(string logicalLinkName);
 
         IConnectionCheckData GetSerializedConnectionCheckValues(string logicalLinkName);
+
+        List<PmECUDiagnostics2Service> GetServicesForLogicalLink(string logicalLinkName);
+
+        PmECUDiagnostics2ControlPrimitive GetStartCommForLogicalLink(string shortName);
 
         PmECUDiagnostics2FaultreadResponses ReadDTCs(string logicalLinkName, string parameterizedServiceUniqueName);
 

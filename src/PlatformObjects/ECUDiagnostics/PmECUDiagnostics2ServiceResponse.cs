@@ -42,7 +42,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ErrorInformation;
           }
@@ -61,7 +61,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.RequestPDU;
           }
@@ -80,7 +80,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.RequestParameters;
           }
@@ -99,7 +99,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponsePDU;
           }
@@ -118,7 +118,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponseParameters;
           }
@@ -137,7 +137,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponseTimeStamp;
           }
@@ -156,7 +156,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponseType;
           }

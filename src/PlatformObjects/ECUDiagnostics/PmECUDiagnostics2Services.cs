@@ -42,7 +42,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.Count;
           }
@@ -59,7 +59,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       }
       else
       {
-        using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+        using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
         {
           return this.Contains(Item);
         }
@@ -75,7 +75,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       }
       else
       {
-        using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+        using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
         {
           return this.GetEnumerator();
         }
@@ -91,7 +91,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       }
       else
       {
-        using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+        using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
         {
           return this.Item(Index);
         }

@@ -514,7 +514,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             return true;
         }
 
-        public System.Windows.Forms.Control ProvideActiveLogicalLinksPage(ProtocolParametersPage.ConfigurationType configurationType)
+        public System.Windows.Forms.Control ProvideActiveLogicalLinksPage(Controls.ProtocolParametersPage.ConfigurationType configurationType)
         {
             return this.WizardPagesProvider.ProvideActiveLogicalLinkSettings(this, configurationType);
         }

@@ -4,7 +4,7 @@ using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformObjects.ECUDiagnostics2;
 
 using torneTec.Common.Automation;
-using torneTec.Common.Automation.STAInvoker;
+using static torneTec.Common.Automation.STAInvoker;
 
 using torneTec.PlatformManagement.Automation;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.Common.Automation;
-using torneTec.Common.Automation.STAInvoker;
+using static torneTec.Common.Automation.STAInvoker;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2 
 {

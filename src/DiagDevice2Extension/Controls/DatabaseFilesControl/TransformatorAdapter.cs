@@ -209,7 +209,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             };
             foreach (var argument in arguments)
             {
-                this.process.StartInfo.ArgumentList.Add(argument);
+                this.process.StartInfo.Arguments += " \"" + argument + "\"";
             }
            
             this.process.OutputDataReceived += this.OnOutputHandler;

@@ -9,13 +9,21 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess.FlagTracker
 
         FlagTracker AutomaticOdxVersionDetectionTracker { get; }
 
+        bool CrateVarDescFlagModification { get; }
+
         FlagTracker CreateVarDescFlagTracker { get; }
+
+        bool DatabaseFilesChanged { get; }
 
         bool DatabaseVarDescModification { get; set; }
 
         bool GeneralVarDescModification { get; set; }
 
         FlagTracker GenerateDTCFlagTracker { get; }
+
+        FlagTracker HideProtocolTracker { get; }
+
+        bool IsDatabaseOptimizationNecessary { get; }
 
         bool LogicalLinkFlagsChanged { get; }
 
@@ -25,14 +33,22 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess.FlagTracker
 
         bool ParametrizedServicesNeedToBeReloaded { get; set; }
 
+        bool TransformationSuccessful { get; set; }
+
         FlagTracker UseBaseVariantShortNameFlagTracker { get; }
 
         FlagTracker UseProtocolFlagTracker { get; }
 
         FlagTracker VehicleSelectionTracker { get; }
 
+        bool VehicleVarDescModification { get; }
+
         LogicalLinkFlagTracker GetLogicalLinkFlagTracker(string logicalLinkName);
 
+        void ResetAllLogicalLinkFlagTracker();
+
         void ResetFlags();
+
+        void SetDatabaseFilesChanged();
     }
 }

@@ -26,7 +26,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
     #endregion private_field_members
 
-    private Common.Automation.STAInvoker m_STAInvoker = new Common.Automation.STAInvoker();
+    private torneTec.Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
 
     #region  constructors 
     /// <summary>
@@ -48,7 +48,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
     /// <param name="valueRestrictions">Value restrictions.</param>
     /// <param name="radix">Radix.</param>
     /// <param name="errorText">Error text.</param>
-    public PmECUDiagnostics2ServiceResponseRequestParameter(string shortName, string longName, string description, string path, string semantic, ECUDiagnosticsParameterType type, Common.InterfaceDefinitions.DiagnosticInterfacesLib.DataTypes deviceInternalType, string unit, object value, int bitPosition, int bytePosition, int bitLength, ECUDiagnosticsValidityType validityType, torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses.AECUDiagnostics2Object valueRestrictions, Common.InterfaceDefinitions.DiagnosticInterfacesLib.DisplayModeFlags radix, string errorText)
+    public PmECUDiagnostics2ServiceResponseRequestParameter(string shortName, string longName, string description, string path, string semantic, ECUDiagnosticsParameterType type, torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.DataTypes deviceInternalType, string unit, object value, int bitPosition, int bytePosition, int bitLength, ECUDiagnosticsValidityType validityType, torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses.AECUDiagnostics2Object valueRestrictions, torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.DisplayModeFlags radix, string errorText)
       : base(shortName, longName, description, path, semantic, type, deviceInternalType, unit, value, validityType, valueRestrictions, radix, errorText)
     {
       this.bitPosition = bitPosition;
@@ -83,10 +83,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitLength;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitLength;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.BitLength;
       }
     }
@@ -103,10 +103,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitPosition;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitPosition;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.BitPosition;
       }
     }
@@ -123,10 +123,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BytePosition;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BytePosition;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.BytePosition;
       }
     }
@@ -143,10 +143,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Description;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Description;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Description;
       }
     }
@@ -163,10 +163,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).LongName;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).LongName;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.LongName;
       }
     }
@@ -183,10 +183,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Path;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Path;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Path;
       }
     }
@@ -213,10 +213,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsRadixType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Radix;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsRadixType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Radix;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Radix;
       }
     }
@@ -233,10 +233,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Semantic;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Semantic;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Semantic;
       }
     }
@@ -253,10 +253,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).ShortName;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).ShortName;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.ShortName;
       }
     }
@@ -280,10 +280,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsParameterType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Type;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsParameterType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Type;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Type;
       }
     }
@@ -300,10 +300,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Unit;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Unit;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Unit;
       }
     }
@@ -326,10 +326,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsValidityType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Validity;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsValidityType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Validity;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Validity;
       }
     }
@@ -353,10 +353,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          Common.Automation.STAInvoker.STACallWrapper<object> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Value;
+          torneTec.Common.Automation.STAInvoker.STACallWrapper<object> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Value;
           return m_STAInvoker.Call( getter );
         }
-        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Value;
       }
     }

@@ -24,7 +24,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
   [Guid("F12CEA4A-FE4C-477C-9150-7A4675A8A951")]
   public class PmECUDiagnostics2ServiceResponses : torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses.AServiceResponseCollection<PmECUDiagnostics2ServiceResponse>, torneTec.PlatformManagement.Automation.IPmECUDiagnostics2ServiceResponses
   {
-    private Common.Automation.STAInvoker m_STAInvoker = new Common.Automation.STAInvoker();
+    private torneTec.Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
 
     #region structors
     /// <summary>

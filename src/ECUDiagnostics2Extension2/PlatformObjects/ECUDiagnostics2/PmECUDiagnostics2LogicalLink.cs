@@ -59,6 +59,46 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
         #endregion Fields
 
+        #region Constructor
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="PmECUDiagnostics2LogicalLink" /> class from the device's data of the
+        ///     logical link, with the interface platforms of its physical connections (CAN, K-Line, Ethernet).
+        /// </summary>
+        /// <param name="logicalLinkData">The device's data of the logical link.</param>
+        /// <param name="uiHelper">The UI helper.</param>
+        /// <param name="deviceConfigurationAccess">The access to the device configuration.</param>
+        /// <param name="deviceStateAccess">The access to the device state.</param>
+        /// <param name="messageHandlerWrapper">The message handler.</param>
+        /// <param name="logicalLinkSelection">The logical link selection the logical link belongs to.</param>
+        public PmECUDiagnostics2LogicalLink(ILogicalLinkData logicalLinkData, IuiHelper uiHelper, IDeviceConfigurationAccess deviceConfigurationAccess,
+            IDeviceStateAccess deviceStateAccess, torneTec.MessageHandlerWrapper.Interfaces.IMessageHandlerWrapper messageHandlerWrapper,
+            PmECUDiagnostics2LogicalLinkSelection logicalLinkSelection)
+            : base(logicalLinkData.ShortName, logicalLinkData.LongName, logicalLinkData.Description)
+        {
+            m_STAInvoker = new STAInvoker();
+            this.logicalLinkData = logicalLinkData;
+            this.logicalLinkSelection = logicalLinkSelection;
+            DeviceConfigurationAccess = deviceConfigurationAccess;
+            DeviceStateAccess = deviceStateAccess;
+            logicalLinkFlagTracker = deviceConfigurationAccess.GeneralFlagTracker.GetLogicalLinkFlagTracker(logicalLinkData.ShortName);
+
+            var canPlatform = new CANPlatform(deviceStateAccess, deviceConfigurationAccess, bv, logicalLinkFlagTracker, bw, bx);
+            var canInterfaceSelection = new PmECUDiagnostics2CANInterfaceSelection(deviceConfigurationAccess.GetPlatform(), canPlatform);
+            var klinePlatform = new KlinePlatform(deviceStateAccess, deviceConfigurationAccess, bz, logicalLinkFlagTracker, ca, cc);
+            var ethernetPlatform = new EthernetPlatform(deviceStateAccess, deviceConfigurationAccess, messageHandlerWrapper, cd, logicalLinkFlagTracker, ce, cf);
+            interfacePlatforms = new Dictionary<PhysicalTypes, InterfaceInformations>
+            {
+                [PhysicalTypes.PHYSICAL_TYPE_VCICAN] = new InterfaceInformations(canPlatform, () => { }, () => canInterfaceSelection,
+                    () => canInterfaceSelection, valid => canInterfaceSelection.Valid = valid),
+                [PhysicalTypes.KLine] = new InterfaceInformations(klinePlatform, () => { }, () => klinePlatform, () => klinePlatform, valid => { }),
+                [PhysicalTypes.LAN] = new InterfaceInformations(ethernetPlatform, () => { }, () => ethernetPlatform, () => ethernetPlatform, valid => { }),
+            };
+            ConnectionInfo = null;
+        }
+
+        #endregion Constructor
+
         #region Automation access
 
         /// <summary>
@@ -469,7 +509,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                 IsValid();
                 using (new DiagDeviceExtensionInnerCall())
                 {
-                    var physicalConnection = PhysicalConnection;
+                    var physicalConnection = (PhysicalTypes)PhysicalConnection;
 
                     if (interfacePlatforms.ContainsKey(physicalConnection))
                     {
@@ -489,7 +529,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         {
             get
             {
-                var physicalConnection = PhysicalConnection;
+                var physicalConnection = (PhysicalTypes)PhysicalConnection;
 
                 if (interfacePlatforms.ContainsKey(physicalConnection))
                 {
@@ -597,7 +637,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
         public ECUDiagnosticsPhysicalConnection PhysicalConnectionInternal
         {
-            get => logicalLinkData.PhysicalConnection;
+            get => (ECUDiagnosticsPhysicalConnection)logicalLinkData.PhysicalConnection;
             set
             {
                 if (!Enum.IsDefined(typeof(ECUDiagnosticsPhysicalConnection), value))
@@ -606,13 +646,13 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                                                                  + DiagDeviceExtension2Constants.GetAllowedEnumValues(
                                                                    typeof(ECUDiagnosticsPhysicalConnection)));
                 }
-                if (logicalLinkData.PhysicalConnection != value)
+                if (logicalLinkData.PhysicalConnection != (PhysicalTypes)value)
                 {
                     if ((value == ECUDiagnosticsPhysicalConnection.LOGFILE) && IsSelected)
                     {
                         CheckActiveSimulationLogicalLink();
                     }
-                    logicalLinkData.PhysicalConnection = value;
+                    logicalLinkData.PhysicalConnection = (PhysicalTypes)value;
                     DeviceConfigurationAccess.GeneralFlagTracker.GetLogicalLinkFlagTracker(shortName).PhysicalTracker.NewValue = value;
 
                     if (IsSelected)
@@ -653,7 +693,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         {
             get
             {
-                return logicalLinkData.ProtocolType;
+                return (ECUDiagnosticsProtocol)logicalLinkData.ProtocolType;
             }
             set
             {
@@ -662,10 +702,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                 {
                     throw new System.ArgumentOutOfRangeException(DiagDeviceExtension2Resources.EXCEPTION_PROTOCOL_VALUE_NOT_ALLOWED + DiagDeviceExtension2Constants.GetAllowedEnumValues(typeof(ECUDiagnosticsProtocol)));
                 }
-                if (logicalLinkData.ProtocolType != value)
+                if (logicalLinkData.ProtocolType != (ProtocolTypes)value)
                 {
 
-                    logicalLinkData.ProtocolType = value;
+                    logicalLinkData.ProtocolType = (ProtocolTypes)value;
                     IGeneralFlagTracker flagTracker = DeviceConfigurationAccess.GeneralFlagTracker;
                     if (IsSelected)
                     {

@@ -27,7 +27,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
 
 
-        private Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
+        private torneTec.Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
         private PmECUDiagnostics2RequestParameters inputParameters = null;
 
 

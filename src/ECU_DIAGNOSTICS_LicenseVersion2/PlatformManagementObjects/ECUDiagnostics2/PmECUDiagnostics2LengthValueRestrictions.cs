@@ -50,7 +50,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
         private readonly int maximumLength;
         private readonly int minimumLenght;
-        private Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
+        private torneTec.Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
 
         public PmECUDiagnostics2LengthValueRestrictions(object maximumLenght, object minimumLength)
         {

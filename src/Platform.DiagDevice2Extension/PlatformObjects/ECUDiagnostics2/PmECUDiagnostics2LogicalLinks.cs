@@ -6,7 +6,6 @@ using torneTec.Common.Automation;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;
-using torneTec.PlatformObjects.ECUDiagnostics2.Configuration;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls;
 using torneTec.Visualization.PropertyGrid;
 using System.ComponentModel;
@@ -62,7 +61,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             base.UpdateValues(logicalLinksFromDevice, updateAll, changedItem);
 
             // Process special cases
-            foreach (var logicalLink in this)
+            foreach (PmECUDiagnostics2LogicalLink logicalLink in this)
             {
                 // Special processing for logical link types of LogicalECU type
                 // LogicalECU type: No values should be assigned

@@ -14,16 +14,16 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Interfaces;
 
 public class EthernetPlatform : InterfacePlatform, IDoIpInterfaceInformations
 {
-    private readonly Func<InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo;
+    private readonly Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo;
     private readonly IMessageHandlerWrapper messageHandler;
 
     public EthernetPlatform(
         IDeviceStateAccess deviceStateAccess,
         IDeviceConfigurationAccess deviceConfigurationAccess,
         IMessageHandlerWrapper messageHandler,
-        Func<InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo,
+        Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo,
         LogicalLinkFlagTracker logicalLinkFlagTracker,
-        Func<InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData,
+        Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData,
         Action fireDirty)
             : base(deviceStateAccess, deviceConfigurationAccess, logicalLinkFlagTracker, getLogicalLinkData, fireDirty)
     {
@@ -88,10 +88,10 @@ public class EthernetPlatform : InterfacePlatform, IDoIpInterfaceInformations
 
     public IReadOnlyCollection<IDoIpInterfaceInfo> GetAvailableEthernetInterfaces()
     {
-        var validEntities = new HashSet<ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
-        var invalidEntities = new HashSet<ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
+        var validEntities = new HashSet<torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
+        var invalidEntities = new HashSet<torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
         var doIpInfos = deviceConfigurationAccess.GetAvailableEthernetInterfaces()
-                                                 .Select(ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo.Parse)
+                                                 .Select(torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo.Parse)
                                                  .Where(x => x.IsEntityType)
                                                  .ToArray();
         foreach (var info in doIpInfos)
@@ -122,7 +122,7 @@ public class EthernetPlatform : InterfacePlatform, IDoIpInterfaceInformations
     }
 
     private IDS_FOUND_DUPLICATE_DOIP_ENTITIES
-        CreateDuplicatesMessage(ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo[] allEntities, HashSet<ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo> duplicateEntities)
+        CreateDuplicatesMessage(torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo[] allEntities, HashSet<torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo> duplicateEntities)
     {
         var duplicateStringBuilder = new StringBuilder();
         foreach (var entity in allEntities)

@@ -13,7 +13,7 @@ public class KlinePlatform : InterfacePlatform, IKLinePlatform
 
     public KlinePlatform(IDeviceStateAccess deviceStateAccess, IDeviceConfigurationAccess deviceConfigurationAccess,
                          Func<IHardwareInterface> getConnectionInfo, LogicalLinkFlagTracker logicalLinkFlagTracker,
-                         Func<InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData, Action fireDirty)
+                         Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData, Action fireDirty)
         : base(deviceStateAccess, deviceConfigurationAccess, logicalLinkFlagTracker, getLogicalLinkData, fireDirty)
     {
         this.getConnectionInfo = getConnectionInfo;

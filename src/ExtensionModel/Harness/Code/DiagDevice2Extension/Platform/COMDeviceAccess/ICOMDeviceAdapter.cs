@@ -28,8 +28,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         /// <summary>Gets the error handler.</summary>
         IErrorHandler ErrorHandler { get; }
 
+        /// <summary>Gets the source of the logical link events.</summary>
+        ILogicalLinksChanged LogicalLinksChanged { get; }
+
         /// <summary>Gets the message handler wrapper.</summary>
         IMessageHandlerWrapper MessagesHandlerWrapper { get; }
+
+        /// <summary>Gets the source of the event that the parametrized services were created.</summary>
+        IParametrizedServicesCreated ParammeterizedServicesCreated { get; }
 
         /// <summary>Gets the user interface helper.</summary>
         IuiHelper UiHelper { get; }

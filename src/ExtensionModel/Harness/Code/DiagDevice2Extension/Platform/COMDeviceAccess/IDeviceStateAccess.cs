@@ -13,6 +13,9 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         /// <summary>Gets a value indicating whether the platform is disconnected and no primitive runs.</summary>
         bool IsDisconnectedAndPrimitivesIdle { get; }
 
+        /// <summary>Gets the plug state of the platform.</summary>
+        PlugState PlatformPlugState { get; }
+
         /// <summary>Throws if the platform is connected or a primitive runs.</summary>
         void CheckDisconnectedAndPrimitivesIdle();
 
