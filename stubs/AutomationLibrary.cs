@@ -101,10 +101,10 @@ namespace torneTec.PlatformManagement.Automation
         IPmCANInterfaceVendors Vendors { get; }
     }
 
-    public interface IPmECUDiagnostics2ActiveLogicalLinks
+    public interface IPmECUDiagnostics2ActiveLogicalLinks : IEnumerable
     {
         bool Contains(Object Item);
-        IEnumerator GetEnumerator();
+        new IEnumerator GetEnumerator();
         IPmECUDiagnostics2ActiveLogicalLink Item(Object Index);
         IPmECUDiagnostics2GlobalConnectionCheckSettings ConnectionCheckSettings { get; }
         int Count { get; }
@@ -1028,8 +1028,6 @@ namespace torneTec.PlatformManagement.Automation
 
     public enum ECUDiagnosticsDatabaseTemplateTypes { Builtin = 0, Custom = 1, ECUDiagnosticsDatabaseTemplateTypesCustom = 1 }
 
-    public enum ECUDiagnosticsLinkType { eDCecudiagCanBusExt }
-
     public enum ECUDiagnosticsLogicalLinkType
     {
         Protocol = 0, ProtocolLogicalLink = 0, IECUProtocol = 0,
@@ -1041,6 +1039,7 @@ namespace torneTec.PlatformManagement.Automation
         ECU_DIAGNOSTICS_CHILD_LOGICAL_LINK_TYPE_GATEWAY_DATABASE = 6,
         ECU_DIAGNOSTICS_CHILD_LOGICAL_LINK_TYPE_GATEWAY_MODEL = 7,
         DiagLinkCAN = 8, DiagLinkEthernet = 9, DiagLinkFlexRay = 10, DiagLinkLIN = 11,
+        eDCecudiagCanBusExt = 12,
     }
 
     public enum ECUDiagnosticsParameterType

@@ -597,5 +597,7 @@ namespace torneTec.DiagnosticsInterfaces
         void GetOdxDatabaseInfoForDatabaseName(string deviceName, string databaseName, out object files);
 
         void SetOdxDatabaseInfo2(string deviceName, string databaseName, int dirty, int filesDirty, int updateVehicleAndLogicalLinks, int reserved);
+
+        void StartHelp(int helpId);
     }
 }

@@ -34,7 +34,7 @@ namespace torneTec.Common.MessageHandler
             Severity = severity;
         }
 
-        public Severity Severity { get; }
+        public Severity Severity { get; set; }
 
         public string ModuleName { get; set; }
 

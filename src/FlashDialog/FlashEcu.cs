@@ -31,8 +31,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog
 
             flashModel.IsExecuting = true;
 
-            COMDeviceDiagnosticResult result = new COMDeviceDiagnosticResult();
-            result.AddListener(flashModel);
+            COMDeviceDiagnosticResult result = new COMDeviceDiagnosticResult(flashModel);
             return result;
         }
 

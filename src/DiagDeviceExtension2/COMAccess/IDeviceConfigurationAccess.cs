@@ -53,6 +53,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         IComparamDatas GetComparamClasses(string logicalLinkName, IComparamDatas comparamDatas);
 
+        torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Interfaces.DataInterfaces.IHardwareInterfaceBase GetConnectedInterfaceInfos(string logicalLinkName);
+
         void GetDatabaseInfoFromDevice(string databaseName, out List<PmECUDiagnostics2DatabaseFile> databasefiles, PmECUDiagnostics2DatabaseBase database);
 
         void GetDatabases(out int numberOfDatabase, out string[] databaseNames);
@@ -96,6 +98,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         object GetPropertyValueFromDevice(string propertyName);
 
         IComparamDatas GetSerializedComparamValues(string logicalLinkName);
+
+        string GetTransformatorVersion();
 
         bool GetVariableDescriptionConfiguration(out bool useProtocol, out bool generateDTCMeasurments, out bool useBaseVariantShortName, out bool addMeasurementsAdditionalToParameters);
 

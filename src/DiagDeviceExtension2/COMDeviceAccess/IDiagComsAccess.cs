@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
+using torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog;
 using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
@@ -13,6 +14,9 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
     {
         /// <summary>Gets a value indicating whether a flash session runs.</summary>
         bool IsFlashSessionRunning { get; }
+
+        /// <summary>Gets the helper that shows the flash dialog.</summary>
+        FlashEcu FlashDialogHelper { get; }
 
         PmECUDiagnostics2FaultclearSingleResponses ClearDTC(string logicalLinkName, string parameterizedServiceUniqueName, object dtc);
 

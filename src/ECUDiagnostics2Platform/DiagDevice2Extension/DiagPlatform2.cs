@@ -47,7 +47,6 @@ using System.Reflection.Metadata;
 using torneTec.PlatformObjects.Common.Inheritance.ModelIsExecutedInRealTime;
 using torneTec.PlatformObjects.Common.Inheritance.Settings;
 using torneTec.ProjectExperimentInternalLib5;
-using torneTec.PlatformObjects.ECUDiagnostics2.ObjectCreation.DecodeStateRasterProvider;
 using torneTec.Common.VariableFramework.VariableDescriptionModel.Generation;
 using torneTec.Common.Automation;
 
@@ -1359,7 +1358,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                     if (activeLL.PhysicalConnection !=
                         ECUDiagnosticsPhysicalConnection.eDCecudiagPhysicalConnectionNone)
                     {
-                      torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Interfaces.DataInterfaces.IHardwareInterfaceBase information = deviceAdapter.DeviceConfigurationAccess.GetConnectedInterfaceInfos(activeLL.Type == ECUDiagnosticsLinkType.eDCecudiagCanBusExt ? activeLL.ParentShortName : activeLL.ShortName);
+                      torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Interfaces.DataInterfaces.IHardwareInterfaceBase information = deviceAdapter.DeviceConfigurationAccess.GetConnectedInterfaceInfos(activeLL.Type == ECUDiagnosticsLogicalLinkType.eDCecudiagCanBusExt ? activeLL.ParentShortName : activeLL.ShortName);
                         links.Item(activeLL.ShortName).ConnectionInfo = information;
                     }
                 }

@@ -13,7 +13,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Helpers
     /// <summary>
     /// Provides a set of constants for the device in general.
     /// </summary>
-    public class DiagDeviceExtension2Constants
+    public static class DiagDeviceExtension2Constants
     {
         /// <summary>Directory for database backups.</summary>
         public const string BackupDirectory = "Backup";
@@ -573,7 +573,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Helpers
         /// <typeparam name="T">Enum to convert.</typeparam>
         /// <param name="enumValue">Value to convert.</param>
         /// <returns>Display name, or an empty string if none is defined.</returns>
-        public static string GetDisplayNameForEnumValue<T>(T enumValue)
+        public static string GetDisplayNameForEnumValue<T>(this T enumValue)
         {
             Type enumType = typeof(T);
             var values = Enum.GetValues(enumType);
@@ -601,7 +601,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Helpers
         /// <typeparam name="T">Enum to convert.</typeparam>
         /// <param name="displayName">Display name of the enum value.</param>
         /// <returns>Found enum value</returns>
-        public static T GetEnumValueForDisplayName<T>(string displayName)
+        public static T GetEnumValueForDisplayName<T>(this string displayName)
         {
             Type enumType = typeof(T);
             var values = Enum.GetValues(enumType);

@@ -115,7 +115,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Helpers
         /// </summary>
         /// <param name="value">Protocol type</param>
         /// <returns>Default physical connection of the protocol.</returns>
-        public static ECUDiagnosticsPhysicalConnection GetDefaultPhysicalConnection(ECUDiagnosticsProtocol value)
+        public static ECUDiagnosticsPhysicalConnection GetDefaultPhysicalConnection(this ECUDiagnosticsProtocol value)
         {
             switch (value)
             {
@@ -134,7 +134,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Helpers
 
         ///<summary>Gets the localized display name for the given enum value.</summary>
         ///<returns>Localized enum name, or name from runtime if no localized enum name was defined.</returns>
-        public static string GetDisplayName(Enum value)
+        public static string GetDisplayName(this Enum value)
         {
             string enumName = value.ToString();
 
@@ -161,7 +161,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Helpers
         /// </summary>
         /// <param name="value">The value to get the image for.</param>
         /// <returns>If available, an image else null.</returns>
-        public static Image GetImage(ECUDiagnosticsLogicalLinkType value)
+        public static Image GetImage(this ECUDiagnosticsLogicalLinkType value)
         {
             switch (value)
             {

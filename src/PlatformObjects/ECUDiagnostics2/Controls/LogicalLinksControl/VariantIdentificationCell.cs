@@ -32,7 +32,7 @@ public class VariantIdentificationCell : DataGridViewButtonCell
                 {
                     isIdentifiedEcuVariant = logicalLink.IsIdentifiedEcuVariant;
                     variantIdentificationPossible = logicalLink.VariantIdentificationPossible;
-                    isBaseVariant = logicalLink.Type == PmECUDiagnostics2DeviceVariantType.BaseVariant;
+                    isBaseVariant = logicalLink.Type == PlatformManagement.Automation.ECUDiagnosticsLogicalLinkType.BaseVariant;
                 }
             }
             catch (Exception e)

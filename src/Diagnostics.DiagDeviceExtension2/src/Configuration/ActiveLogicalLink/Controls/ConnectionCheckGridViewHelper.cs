@@ -8,11 +8,9 @@ using torneTec.Common.Types.DataGridTreeView;
 using torneTec.ExceptionLogger;
 using torneTec.MessageHandlerWrapper.Interfaces;
 using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformObjects.ECUDiagnostics2.Factories;
 using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
-using Common= torneTec.Common.ECUDiagnostics.Base;
-using ImageGraphics = torneTec.PlatformObjects.ECUDiagnostics2.Controls.DiagDeviceExtension2Resources;
+using ImageGraphics = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage
 {
     public class ConnectionCheckGridViewHelper
@@ -308,7 +306,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     messagesHandlerWrapper.DisplayMessage(message2);
                 }
 
-                cell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
+                cell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
                 connectionCheckTreeView.InvalidateCell(cell);
             };
         }
@@ -353,7 +351,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     messagesHandlerWrapper.DisplayMessage(message2);
                 }
 
-                cell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
+                cell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
                 connectionCheckTreeView.InvalidateCell(cell);
             };
         }
@@ -405,15 +403,15 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     case ServiceConnectionCheckBehavior.SendPDUAcceptPositiveResponse:
                         requestPDUCell.ReadOnly = false;
 
-                        requestPDUCell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
+                        requestPDUCell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
                         break;
 
                     case ServiceConnectionCheckBehavior.SendPDUAcceptSpecifiedResponsePDU:
                         requestPDUCell.ReadOnly = false;
                         responsePDUCell.ReadOnly = false;
 
-                        requestPDUCell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
-                        responsePDUCell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.ResponsePDU);
+                        requestPDUCell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
+                        responsePDUCell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.ResponsePDU);
                         break;
 
                     case ServiceConnectionCheckBehavior.SendProtocolSpecificTesterPresentService:
@@ -1019,7 +1017,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                 string.Empty);
             var requesPDUCell = this.connectionCheckTreeView[ValueColumnIndex, row];
             requesPDUCell.Value =
-                Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
+                torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
             this.connectionCheckTreeView[DescriptionColumnIndex, row].Tag =
                 ImageGraphics.PROPERTY_ACTIVE_LOGICAL_LINK_CONNECTION_CHECK_SERVICE_CONNECTION_CHECK_REQUEST_PDU_DESCRIPTION;
 
@@ -1032,7 +1030,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
             return () =>
             {
                 requesPDUCell.Value =
-                    Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
+                    torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
                 CreateActionForCommonResetActions(requesPDUCell)();
             };
         }
@@ -1083,7 +1081,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                 string.Empty);
             var responsePDUCell = this.connectionCheckTreeView[ValueColumnIndex, row];
             responsePDUCell.Value =
-                Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
+                torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
             this.connectionCheckTreeView[DescriptionColumnIndex, row].Tag =
                 ImageGraphics.PROPERTY_ACTIVE_LOGICAL_LINK_CONNECTION_CHECK_SERVICE_CONNECTION_CHECK_RESPONSE_PDU_DESCRIPTION;
 
@@ -1096,7 +1094,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
             return () =>
             {
                 responsePDUCell.Value =
-                    Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
+                    torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
                 CreateActionForCommonResetActions(responsePDUCell)();
             };
         }
@@ -1232,13 +1230,13 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
 
         private bool StartUnpluggedEnabled()
         {
-            var adapter = new Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
+            var adapter = new torneTec.Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
             return adapter.EnableStartUnplugged > 0;
         }
 
         private bool StartUnpluggedLogicalLinksEnabled()
         {
-            var adapter = new Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
+            var adapter = new torneTec.Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
             return (adapter.EnableStartUnpluggedForLogicalLinks > 0) && StartUnpluggedEnabled();
         }
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using torneTec.Common.ECUDiagnostics.Base;
 using torneTec.Common.ECUDiagnostics.Base.ComParams;
-using torneTec.Common.ECUDiagnostics.Base.ComParams.Restrictions;
 using torneTec.ExceptionLogger;
 using torneTec.Common.HelpAccess;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
@@ -20,7 +19,6 @@ using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.LogicalLinksControl;
 using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
-using torneTec.PlatformObjects.ECUDiagnostics2.Log;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
 using IServiceProvider = torneTec.Common.ServiceProviderInterfaces.IServiceProvider;
 

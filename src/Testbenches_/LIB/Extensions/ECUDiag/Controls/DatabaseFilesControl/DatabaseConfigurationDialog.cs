@@ -1,7 +1,9 @@
+using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using torneTec.Common.ECUDiagnostics.Base;
 using torneTec.Common.Help;
-using torneTec.DiagnosticsManagementExtensions;
 using torneTec.MessageHandlerWrapper.Interfaces;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
@@ -154,7 +156,7 @@ public sealed class DatabaseConfigurationDialog : Form
                 {
                     var dialogResult = this.messageHandlerWrapper.DisplayMessage(new IDS_CHANGE_ODX_VERSION());
 
-                    if (dialogResult.DialogResultCode == Common.MessageHandler.DialogResultCode.Cancel)
+                    if (dialogResult.DialogResultCode == torneTec.Common.MessageHandler.DialogResultCode.Cancel)
                     {
                         DatabaseGUIHelper.UpdateOdxVersionComboboxSelection(this.odxVersionComboBox,
                                                                             this.odxVersionSelectedLastvalue,
@@ -199,7 +201,7 @@ public sealed class DatabaseConfigurationDialog : Form
         {
             var dialogResult = this.messageHandlerWrapper.DisplayMessage(new IDS_WARN_DISABLE_I2S());
 
-            if (dialogResult.DialogResultCode == Common.MessageHandler.DialogResultCode.Cancel) //set original value
+            if (dialogResult.DialogResultCode == torneTec.Common.MessageHandler.DialogResultCode.Cancel) //set original value
             {
                 this.optimizeDatabaseCheckBox.Checked = true;
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using torneTec.Common.Help;
-using torneTec.DiagnosticsManagementExtensions;
+using torneTec.Common.ECUDiagnostics.Base;
 using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.VariableDescriptionConfiguration
