@@ -10,7 +10,6 @@ using torneTec.MessageHandlerWrapper.Interfaces;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
-using Common= torneTec.Common.ECUDiagnostics.Base;
 using ImageGraphics = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage
 {

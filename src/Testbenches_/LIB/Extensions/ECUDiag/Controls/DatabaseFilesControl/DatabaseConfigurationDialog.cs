@@ -1,12 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using torneTec.Common.Help;
+using System.Windows.Forms;
 using torneTec.Common.ECUDiagnostics.Base;
+using torneTec.Common.Help;
 using torneTec.MessageHandlerWrapper.Interfaces;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
-using System.Windows.Forms;
 using static torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources;
 using static torneTec.PlatformObjects.ECUDiagnostics2.PmECUDiagnostics2DatabaseFilesInternal;
 
