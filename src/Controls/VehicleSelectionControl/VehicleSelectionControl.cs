@@ -98,7 +98,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.VehicleSelectionCont
             {
                 foreach (PmECUDiagnostics2Vehicle vehicle in this.vehicleSelection.Vehicles)
                 {
-                    int index = this.vehiclesGridView.Rows.Add(vehicle.DisplayName, vehicle.LongName, vehicle.Description);
+                    int index = this.vehiclesGridView.Rows.Add(vehicle.ShortName, vehicle.LongName, vehicle.Description);
                     this.vehiclesGridView.Rows[index].Tag = vehicle.ShortName;
                 }
 
