@@ -44,12 +44,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FaultreadServiceConf
             AddRow(layout, DiagDeviceExtension2Resources.FAULTCLEARALLS_DESCRIPTION, this.faultclearAllComboBox);
             AddRow(layout, DiagDeviceExtension2Resources.FAULTCLEARSINGLES_DESCRIPTION, this.faultclearSingleComboBox);
 
-            var okButton = new Button { Text = DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_OK, DialogResult = DialogResult.OK };
-            var cancelButton = new Button { Text = DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_CANCEL, DialogResult = DialogResult.Cancel };
-            var helpButton = new Button { Text = DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_HELP };
+            var okButton = new Button { Text = DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_OK, DialogResult = DialogResult.OK, AutoSize = true };
+            var cancelButton = new Button { Text = DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_CANCEL, DialogResult = DialogResult.Cancel, AutoSize = true };
+            var helpButton = new Button { Text = DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_HELP, AutoSize = true };
             okButton.Click += (sender, e) => this.SelectServices();
             helpButton.Click += (sender, e) => this.OnHelpRequested(new HelpEventArgs(MousePosition));
-            var buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Fill };
+            var buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Fill, WrapContents = false };
             buttons.Controls.AddRange(new Control[] { helpButton, cancelButton, okButton });
             layout.Controls.Add(buttons);
             layout.SetColumnSpan(buttons, 2);
@@ -92,7 +92,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FaultreadServiceConf
 
         private static ComboBox NewComboBox()
         {
-            return new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "DisplayName", Width = 260 };
+            return new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "DisplayName", Width = 260, Enabled = false };
         }
 
         /// <summary>

@@ -1,15 +1,21 @@
 using System.ComponentModel;
-using System.Windows;
-using System.Windows.Media;
+using System.Drawing;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 {
     /// <summary>
-    /// A row of the flash dialog whose text color shows whether it can be edited.
+    /// A row of the flash dialog whose text color shows whether it can be edited. The color is held as "#AARRGGBB"
+    /// text, which the view's binding turns into a brush, so that the model runs where WPF does not.
     /// </summary>
     public abstract class VisibleStyleModel : INotifyPropertyChanged
     {
-        private Brush foregroundColor;
+        /// <summary>The color of text that can be edited.</summary>
+        protected static readonly string ControlTextColor = ToText(SystemColors.ControlText);
+
+        /// <summary>The color of text that cannot be edited.</summary>
+        protected static readonly string GrayTextColor = ToText(SystemColors.GrayText);
+
+        private string foregroundColor;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="VisibleStyleModel"/> class with its default colors.
@@ -25,9 +31,9 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Gets or sets the text color.
+        /// Gets or sets the text color ("#AARRGGBB").
         /// </summary>
-        public Brush ForegroundColor
+        public string ForegroundColor
         {
             get { return this.foregroundColor; }
             set { this.foregroundColor = value; this.NotifyPropertyChanged("ForegroundColor"); }
@@ -38,7 +44,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         /// </summary>
         public virtual void SetColorDefault()
         {
-            this.ForegroundColor = SystemColors.ControlTextBrush;
+            this.ForegroundColor = ControlTextColor;
         }
 
         /// <summary>
@@ -58,6 +64,11 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         protected void NotifyPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             this.NotifyPropertyChanged(e.PropertyName);
+        }
+
+        private static string ToText(Color color)
+        {
+            return "#" + color.ToArgb().ToString("X8");
         }
     }
 }
