@@ -494,7 +494,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
 
         private static void FillComboboxCell<T>(DataGridViewComboBoxCell comboBoxCell)
         {
-            var boxFont = comboBoxCell.Style.Font;
+            var boxFont = comboBoxCell.Style.Font ?? Control.DefaultFont;
             var max = -1;
 
             foreach (T value in Enum.GetValues(typeof(T)))
@@ -1114,7 +1114,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
             semanticCell.FlatStyle = FlatStyle.Flat;
             semanticCell.Sorted = true;
 
-            var boxFont = semanticCell.Style.Font;
+            var boxFont = semanticCell.Style.Font ?? Control.DefaultFont;
             var max = 0;
 
             semanticCell.Items.AddRange(semantics.ToArray());

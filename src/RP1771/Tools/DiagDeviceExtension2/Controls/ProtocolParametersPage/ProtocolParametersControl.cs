@@ -1188,7 +1188,7 @@ public class ProtocolParametersControl : UserControl, IWizardPane, IWizardInhibi
             var restrictions = parameter.ValueRestrictions as IPmECUDiagnostics2TexttableRestrictions;
             var longest = 0;
             var font = comparamsConfiguration.ComparamsHandling == ProtocolParameterSetHandling.UseConfiguredValues 
-                ? new Font(comparamsGridView.Font, FontStyle.Bold) : comboBox.Style.Font;
+                ? new Font(comparamsGridView.Font, FontStyle.Bold) : comboBox.Style.Font ?? Control.DefaultFont;
             
             foreach (string text in restrictions)
             {
