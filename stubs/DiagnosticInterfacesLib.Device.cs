@@ -3,6 +3,7 @@
 // interfaces the extension implements and the device calls. Plain interfaces; the device stand-in implements them.
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using torneTec.Common.ECUDiagnostics.Base.OdxTemplates;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Enumerations;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Interfaces.DataInterfaces;
@@ -177,7 +178,7 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
 
         void ExecuteHexService(double cyclicTime, object pdu, IDSDiagnosticResult result, out IDSDiagnosticExecuteAccessor executeAccessor);
 
-        /// <summary>Per DTC an object[] of selected fault type, fault types, mnemonic, has environment data, physical value, raw value, text, read only.</summary>
+        /// <summary>Per DTC an object[] of description, fault types, display trouble code, level, long name, trouble code, short name, text.</summary>
         object[] GetDTCInformation(int[] dtcNumbers);
     }
 
@@ -491,6 +492,7 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
     }
 
     /// <summary>DTC and logical link events of the device (implemented by the extension).</summary>
+    [Guid("1F81FE96-38C6-4C97-BF07-B03815600B1A")]
     public interface IDtcInstrumentEvents
     {
         void OnDTCDataChanged(string logicalLinkShortName, string parameterizedServiceUniqueName, int troubleCode);
@@ -511,6 +513,7 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
     }
 
     /// <summary>Database and menu events of the device (implemented by the extension's platform).</summary>
+    [Guid("D09238E7-8C98-4098-AC44-B9D5814B354D")]
     public interface IDiagExtensionEvents
     {
         void FirePropertyChanged(string propertyName);
@@ -597,5 +600,7 @@ namespace torneTec.DiagnosticsInterfaces
         void GetOdxDatabaseInfoForDatabaseName(string deviceName, string databaseName, out object files);
 
         void SetOdxDatabaseInfo2(string deviceName, string databaseName, int dirty, int filesDirty, int updateVehicleAndLogicalLinks, int reserved);
+
+        void StartHelp(int helpId);
     }
 }

@@ -74,11 +74,11 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
         REQUEST_PARAM_RANGE_INFO_TOO_LOW,
     }
 
-    public enum ServerStates { SERVER_STATE_UNKNOWN }
+    public enum ServerStates { SERVER_STATE_UNKNOWN, SERVER_STATE_RUNNING }
 
     public enum DiagnosticsJobType { cdtNormal, cdtFlash }
 
-    public enum LogicalLinkConnectionState { }
+    public enum LogicalLinkConnectionState { LOGICAL_LINK_STATE_DISCONNECTED, LOGICAL_LINK_STATE_UNPLUGGED, LOGICAL_LINK_STATE_CONNECTED }
 
     public enum tagLocationTypes { }
 
