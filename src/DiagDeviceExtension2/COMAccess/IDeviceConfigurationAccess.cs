@@ -53,7 +53,11 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         IComparamDatas GetComparamClasses(string logicalLinkName, IComparamDatas comparamDatas);
 
+        torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Interfaces.DataInterfaces.IHardwareInterfaceBase GetConnectedInterfaceInfos(string logicalLinkName);
+
         void GetDatabaseInfoFromDevice(string databaseName, out List<PmECUDiagnostics2DatabaseFile> databasefiles, PmECUDiagnostics2DatabaseBase database);
+
+        void GetDatabases(out int numberOfDatabase, out string[] databaseNames);
 
         void GetDBProjectFolder(out string databasePath);
 
@@ -95,11 +99,15 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         IComparamDatas GetSerializedComparamValues(string logicalLinkName);
 
+        string GetTransformatorVersion();
+
         bool GetVariableDescriptionConfiguration(out bool useProtocol, out bool generateDTCMeasurments, out bool useBaseVariantShortName, out bool addMeasurementsAdditionalToParameters);
 
         void GetVehicleInformationsFromDevice(out string selectedVehicleName, out List<PmECUDiagnostics2Vehicle> vehicleList);
 
         string IdentifyVariant(ILogicalLinkData logicalLink);
+
+        void RemoveDatabase(string databaseName);
 
         void RemoveSelectedVehicle();
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
 using torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses;
+using torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog;
 using torneTec.PlatformObjects.ECUDiagnostics2.Helpers;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
@@ -13,6 +14,9 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
     {
         /// <summary>Gets a value indicating whether a flash session runs.</summary>
         bool IsFlashSessionRunning { get; }
+
+        /// <summary>Gets the helper that shows the flash dialog.</summary>
+        FlashEcu FlashDialogHelper { get; }
 
         PmECUDiagnostics2FaultclearSingleResponses ClearDTC(string logicalLinkName, string parameterizedServiceUniqueName, object dtc);
 
@@ -40,6 +44,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         void GetAdditionalDTCInformation(string logicalLinkName, ref List<PmECUDiagnostics2DTC> dtcs);
 
+        List<PmECUDiagnostics2ControlPrimitive> GetControlPrimitivesForLogicalLink(string logicalLinkName);
+
         IDSDiagnosticExecuteAccessor GetExecuteAccessor(string logicalLinkShortName, string flashSessionShortName);
 
         List<PmECUDiagnostics2FlashDataBlock> GetFlashDataBlocksForFlashSession(string logicalLinkName, string flashSessionName);
@@ -48,9 +54,19 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
 
         PmECUDiagnostics2FlashOptions GetFlashOptionsForFlashSession(PmECUDiagnostics2FlashSession flashSession);
 
+        List<PmECUDiagnostics2FlashSession> GetFlashSessionsForLogicalLink(PmECUDiagnostics2ActiveLogicalLink logicalLink);
+
+        PmECUDiagnostics2FunctionalClass GetFunctionalClass(string functionalClassName, string logicalLinkName, string diagComName, DiagDeviceExtension2Constants.DiagComTypes type);
+
+        List<PmECUDiagnostics2Job> GetJobsForLogicalLink(string logicalLinkName);
+
         PmECUDiagnostics2ProtocolParameterSet GetProtocolParameterSetForLogicalLink(string logicalLinkName);
 
         IConnectionCheckData GetSerializedConnectionCheckValues(string logicalLinkName);
+
+        List<PmECUDiagnostics2Service> GetServicesForLogicalLink(string logicalLinkName);
+
+        PmECUDiagnostics2ControlPrimitive GetStartCommForLogicalLink(string shortName);
 
         PmECUDiagnostics2FaultreadResponses ReadDTCs(string logicalLinkName, string parameterizedServiceUniqueName);
 
