@@ -289,6 +289,9 @@ namespace torneTec.Stubs
             {
                 var data = db.Links.TryGetValue(definition.ShortName, out LogicalLinkData stored) ? stored.Copy()
                     : new LogicalLinkData { ProtocolType = definition.ProtocolType, PhysicalConnection = definition.Physical };
+                data.CanInterface = data.CanInterface ?? new HardwareInterfaceData { AutomaticSelection = true };
+                data.KLineInterface = data.KLineInterface ?? new HardwareInterfaceData { AutomaticSelection = true, Channel = "0" };
+                data.EthernetInterface = data.EthernetInterface ?? new DoIpInterfaceData { AutomaticAssignment = true };
                 data.ShortName = definition.ShortName;
                 data.LongName = definition.LongName;
                 data.Description = definition.Description;

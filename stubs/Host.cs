@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using torneTec.Common.ECUDiagnostics.Base.LogicalLinkConfiguration;
 using torneTec.Common.Help;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
@@ -30,7 +31,14 @@ namespace torneTec.Stubs
     {
         private static readonly List<DeviceExtensionBase> Platforms = new List<DeviceExtensionBase>();
 
-        static Host() => ServiceProvider.Register(Services);
+        /// <summary>The diagnostics device's properties with their defaults, which the host gives a new platform.</summary>
+        private static readonly Dictionary<string, object> DeviceProperties = new Dictionary<string, object> { ["DiagComParameterLimitsCheck"] = 1 };
+
+        static Host()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += ResolveWpf;
+            ServiceProvider.Register(Services);
+        }
 
         /// <summary>Gets the host's services, registered with the service provider.</summary>
         public static HostServices Services { get; } = new HostServices();
@@ -62,6 +70,11 @@ namespace torneTec.Stubs
             }
 
             var platform = DeviceExtensionBase.Create<T>(device, new ServiceProvider(), name);
+            foreach (var property in DeviceProperties)
+            {
+                platform.SetDevicePropertyValue(property.Key, property.Value);
+            }
+
             lock (Platforms)
             {
                 Platforms.Add(platform);
@@ -87,6 +100,16 @@ namespace torneTec.Stubs
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>
+        /// Answers for the WPF runtime where it cannot be loaded (Mono has none) with its stand-in torneTec.Stubs.Wpf,
+        /// so that the flash dialog's classes load. Where WPF is there, this is never asked.
+        /// </summary>
+        private static Assembly ResolveWpf(object sender, ResolveEventArgs args)
+        {
+            string assembly = new AssemblyName(args.Name).Name;
+            return assembly == "PresentationFramework" || assembly == "PresentationCore" ? Assembly.Load("torneTec.Stubs.Wpf") : null;
         }
 
         internal static DeviceExtensionBase[] All()

@@ -142,8 +142,8 @@ namespace torneTec.Common.Types.Wizard
         {
             if (current >= 0 && host.Controls.Count > 0)
             {
-                host.Controls.Clear();
                 (panes[current] as IWizardPane)?.PaneLeft();
+                host.Controls.Clear();
             }
         }
 

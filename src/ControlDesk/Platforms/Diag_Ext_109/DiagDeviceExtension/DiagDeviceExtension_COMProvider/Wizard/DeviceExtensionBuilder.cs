@@ -41,13 +41,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.ObjectCreation
             this.deviceAdapter = deviceAdapter;
             this.wizardPagesHelper = wizardPagesHelper;
             this.diagnosticsSettings = diagnosticsSettings;
+            WizardPagesProvider = new WizardPagesProvider(deviceAdapter, wizardPagesHelper);
         }
 
         /// <inheritdoc/>
         public PmECUDiagnostics2Database DatabaseResult { get; private set; }
 
         /// <summary>
-        /// Gets the provider of the wizard pages of the database built last.
+        /// Gets the provider of the wizard pages.
         /// </summary>
         public WizardPagesProvider WizardPagesProvider { get; private set; }
 
@@ -56,8 +57,6 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.ObjectCreation
         {
             IDeviceConfigurationAccess configuration = deviceAdapter.DeviceConfigurationAccess;
             IDeviceStateAccess state = deviceAdapter.DeviceStateAccess;
-            WizardPagesProvider = new WizardPagesProvider(deviceAdapter, wizardPagesHelper);
-
             var database = new PmECUDiagnostics2Database(wizardPagesHelper, WizardPagesProvider, deviceAdapter.ErrorHandler, deviceAdapter)
             {
                 DatabasesManagement = deviceAdapter.DatabasesManagement,
