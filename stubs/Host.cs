@@ -21,6 +21,8 @@ using torneTec.ControlDesk.VariablesManagement.Interfaces.VariableDescription.Va
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects;
+using torneTec.PlatformObjects.Common.Inheritance;
+using torneTec.Common.VariableFramework.RasterService.Interfaces.Provider;
 using torneTec.ProjectExperimentInternalLib5;
 using torneTec.Visualization.PropertyGrid;
 
@@ -85,6 +87,10 @@ namespace torneTec.Stubs
 
         /// <summary>Gets the diagnostics device of a platform the host created.</summary>
         public static DiagnosticsDevice DeviceOf(DeviceExtensionBase platform) => (DiagnosticsDevice)platform.Device;
+
+        /// <summary>Gets the raster providers a platform offers for the variables of a variable description, as the host asks for measuring.</summary>
+        public static IEnumerable<IRasterProvider> RasterProvidersOf(InheritanceDeviceExtensionBase platform, IVariableDescriptionContainer container) =>
+            platform.RasterProviders(Services.Legacy(container));
 
         /// <summary>Disposes a platform and deletes its device's folder, as removing it from the experiment does.</summary>
         public static void Dispose(DeviceExtensionBase platform)

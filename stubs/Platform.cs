@@ -424,6 +424,8 @@ namespace torneTec.PlatformObjects.Common.Inheritance
         protected abstract int GetSubModuleNumber();
 
         protected abstract IEnumerable<IRasterProvider> GetRasterProvider(IVDVariableDescription legacyVariableDescription);
+
+        internal IEnumerable<IRasterProvider> RasterProviders(IVDVariableDescription legacyVariableDescription) => GetRasterProvider(legacyVariableDescription);
     }
 }
 
