@@ -14,13 +14,13 @@ namespace System.Windows.Media
     /// <summary>An sRGB colour.</summary>
     public struct Color
     {
-        public byte A { get; set; }
+        public byte A { get; private set; }
 
-        public byte R { get; set; }
+        public byte R { get; private set; }
 
-        public byte G { get; set; }
+        public byte G { get; private set; }
 
-        public byte B { get; set; }
+        public byte B { get; private set; }
 
         public static Color FromRgb(byte r, byte g, byte b) => new Color { A = 255, R = r, G = g, B = b };
 
