@@ -12,7 +12,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog
     {
         private readonly IErrorHandler diagnosticsMessageHandler;
         private IDSDiagDeviceFlashEcu diagDeviceFlashEcu;
-        private dynamic flashEcuDialog; // the WPF dialog, bound at run time: FlashEcu must load where WPF does not (Mono)
+        private FlashEcuDialog flashEcuDialog;
         private FlashModel flashModel;
 
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Reviewed.")]

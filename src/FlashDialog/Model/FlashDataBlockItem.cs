@@ -112,7 +112,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         {
             base.SetColorDefault();
 
-            this.ForegroundColor = lateBound ? ControlTextColor : GrayTextColor;
+            this.ForegroundColor = lateBound ? SystemColors.ControlTextBrush : SystemColors.GrayTextBrush;
         }
 
         public override string ToString()

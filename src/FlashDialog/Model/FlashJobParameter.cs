@@ -281,7 +281,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         {
             base.SetColorDefault();
 
-            this.ForegroundColor = this.readOnly ? GrayTextColor : ControlTextColor;
+            this.ForegroundColor = this.readOnly ? SystemColors.GrayTextBrush : SystemColors.ControlTextBrush;
         }
 
         /// <summary>

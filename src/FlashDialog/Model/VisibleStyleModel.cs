@@ -1,21 +1,15 @@
 using System.ComponentModel;
-using System.Drawing;
+using System.Windows;
+using System.Windows.Media;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 {
     /// <summary>
-    /// A row of the flash dialog whose text color shows whether it can be edited. The color is held as "#AARRGGBB"
-    /// text, which the view's binding turns into a brush, so that the model runs where WPF does not.
+    /// A row of the flash dialog whose text color shows whether it can be edited.
     /// </summary>
     public abstract class VisibleStyleModel : INotifyPropertyChanged
     {
-        /// <summary>The color of text that can be edited.</summary>
-        protected static readonly string ControlTextColor = ToText(SystemColors.ControlText);
-
-        /// <summary>The color of text that cannot be edited.</summary>
-        protected static readonly string GrayTextColor = ToText(SystemColors.GrayText);
-
-        private string foregroundColor;
+        private Brush foregroundColor;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="VisibleStyleModel"/> class with its default colors.
@@ -31,9 +25,9 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Gets or sets the text color ("#AARRGGBB").
+        /// Gets or sets the text color.
         /// </summary>
-        public string ForegroundColor
+        public Brush ForegroundColor
         {
             get { return this.foregroundColor; }
             set { this.foregroundColor = value; this.NotifyPropertyChanged("ForegroundColor"); }
@@ -44,7 +38,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         /// </summary>
         public virtual void SetColorDefault()
         {
-            this.ForegroundColor = ControlTextColor;
+            this.ForegroundColor = SystemColors.ControlTextBrush;
         }
 
         /// <summary>
@@ -64,11 +58,6 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         protected void NotifyPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             this.NotifyPropertyChanged(e.PropertyName);
-        }
-
-        private static string ToText(Color color)
-        {
-            return "#" + color.ToArgb().ToString("X8");
         }
     }
 }
