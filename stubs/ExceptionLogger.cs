@@ -27,6 +27,16 @@ namespace torneTec.ExceptionLogger
             this.name = name;
         }
 
-        public void Error(Exception exception) => Console.Error.WriteLine("[{0}] {1}", name, exception);
+        public void Error(Exception exception)
+        {
+            try
+            {
+                Console.Error.WriteLine("[{0}] {1}", name, exception);
+            }
+            catch (ObjectDisposedException)
+            {
+                // standard error is closed when finalizers log at process exit
+            }
+        }
     }
 }
