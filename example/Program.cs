@@ -22,7 +22,7 @@ internal static class Program
         {
             using (var wizard = new WizardDialog { Text = "Configure ECU Diagnostics", ClientSize = new Size(760, 480) })
             {
-                foreach (var page in (platform.ProvideWizardPages(WizardPurpose.UseCase, 0) ?? new object[0]).OfType<Control>())
+                foreach (var page in (platform.ProvideWizardPages(WizardPurpose.UseCase, 0) ?? new object[0]).Where(p => p != null))
                 {
                     wizard.AddWizardPane(page);
                 }

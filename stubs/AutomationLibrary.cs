@@ -2,6 +2,7 @@
 // interfaces that the extension's objects implement for automation clients, and the automation enums.
 using System;
 using System.Collections;
+using torneTec.Common.PropertyGrid;
 
 namespace torneTec.PlatformManagement.Automation
 {
@@ -1053,35 +1054,53 @@ namespace torneTec.PlatformManagement.Automation
         edpt_DTC = 6,
     }
 
+    /// <summary>Physical connection of a logical link; the values the screens offer carry their display names.</summary>
     public enum ECUDiagnosticsPhysicalConnection
     {
-        NotSet = 0, eDCecudiagPhysicalConnectionNone = 0,
+        [LocalizableEnumDescription(nameof(EnumTexts.NotSet), EnumTexts.Name, EnumTexts.Assembly)] NotSet = 0,
+        [LocalizableEnumDescription(nameof(EnumTexts.NotSet), EnumTexts.Name, EnumTexts.Assembly)] eDCecudiagPhysicalConnectionNone = 0,
         ECU_DIAGNOSTICS_PHYSICALCONNECTION_DONOTCARE = 1,
-        CAN = 2, ecuDiagnosticsPhysicalConnection_CAN = 2, ECUDiagnosticsPhysicalConnection_VCICAN = 2,
-        K_Line = 3, ecuDiagnosticsPhysicalConnection_KLine = 3, ECUDiagnosticsPhysicalConnection_isKLine = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.CAN), EnumTexts.Name, EnumTexts.Assembly)] CAN = 2,
+        [LocalizableEnumDescription(nameof(EnumTexts.CAN), EnumTexts.Name, EnumTexts.Assembly)] ecuDiagnosticsPhysicalConnection_CAN = 2,
+        [LocalizableEnumDescription(nameof(EnumTexts.CAN), EnumTexts.Name, EnumTexts.Assembly)] ECUDiagnosticsPhysicalConnection_VCICAN = 2,
+        [LocalizableEnumDescription(nameof(EnumTexts.KLine), EnumTexts.Name, EnumTexts.Assembly)] K_Line = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KLine), EnumTexts.Name, EnumTexts.Assembly)] ecuDiagnosticsPhysicalConnection_KLine = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KLine), EnumTexts.Name, EnumTexts.Assembly)] ECUDiagnosticsPhysicalConnection_isKLine = 3,
         ecuDiagnosticsPhysicalConnection_FlexRay = 4, ECUDiagnosticsPhysicalConnection_FlexRay = 4,
-        Ethernet = 5, LAN = 5, ecuDiagnosticsPhysicalConnection_Ethernet = 5, ECUDiagnosticsPhysicalConnection_DoIp = 5,
+        [LocalizableEnumDescription(nameof(EnumTexts.Ethernet), EnumTexts.Name, EnumTexts.Assembly)] Ethernet = 5,
+        [LocalizableEnumDescription(nameof(EnumTexts.Ethernet), EnumTexts.Name, EnumTexts.Assembly)] LAN = 5,
+        [LocalizableEnumDescription(nameof(EnumTexts.Ethernet), EnumTexts.Name, EnumTexts.Assembly)] ecuDiagnosticsPhysicalConnection_Ethernet = 5,
+        [LocalizableEnumDescription(nameof(EnumTexts.Ethernet), EnumTexts.Name, EnumTexts.Assembly)] ECUDiagnosticsPhysicalConnection_DoIp = 5,
         ECUDiagnosticsPhysicalConnection_AUTOSAR = 6,
         LOGFILE = 7,
     }
 
     public enum ECUDiagnosticsPrimitiveState { ECUDiagnosticsPrimitiveState_Idle = 0, UeIdle = 0, UeExecute = 1 }
 
+    /// <summary>Protocol of a logical link; the values the screens offer or the device reports carry their display names.</summary>
     public enum ECUDiagnosticsProtocol
     {
-        NotSet = 0, ecuDiagnosticsProtocol_UNDEF = 0,
+        [LocalizableEnumDescription(nameof(EnumTexts.NotSet), EnumTexts.Name, EnumTexts.Assembly)] NotSet = 0,
+        [LocalizableEnumDescription(nameof(EnumTexts.NotSet), EnumTexts.Name, EnumTexts.Assembly)] ecuDiagnosticsProtocol_UNDEF = 0,
         ECU_DIAGNOSTICS_PROTOCOL_DONOTCARE = 1,
-        UDSonCAN = 2, ECUDiagnosticsProtocol_UDS = 2,
-        KWP2000S = 3, ECUDiagnosticsProtocol_KWP2000 = 3, ecuDiagnosticsProtocol_KWP = 3, K_Line = 3,
-        eKWP2000D2 = 3, eKWP2000D20 = 3, eKWP2000D3 = 3, eKWP2000D4 = 3,
-        UDSonLIN = 4,
-        KWP2KOnCAN = 5,
-        LocalFlash = 6,
+        [LocalizableEnumDescription(nameof(EnumTexts.UDSonCAN), EnumTexts.Name, EnumTexts.Assembly)] UDSonCAN = 2,
+        [LocalizableEnumDescription(nameof(EnumTexts.UDSonCAN), EnumTexts.Name, EnumTexts.Assembly)] ECUDiagnosticsProtocol_UDS = 2,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] KWP2000S = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] ECUDiagnosticsProtocol_KWP2000 = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] ecuDiagnosticsProtocol_KWP = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] K_Line = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] eKWP2000D2 = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] eKWP2000D20 = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] eKWP2000D3 = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000), EnumTexts.Name, EnumTexts.Assembly)] eKWP2000D4 = 3,
+        [LocalizableEnumDescription(nameof(EnumTexts.UDSonLIN), EnumTexts.Name, EnumTexts.Assembly)] UDSonLIN = 4,
+        [LocalizableEnumDescription(nameof(EnumTexts.KWP2000onCAN), EnumTexts.Name, EnumTexts.Assembly)] KWP2KOnCAN = 5,
+        [LocalizableEnumDescription(nameof(EnumTexts.LocalFlash), EnumTexts.Name, EnumTexts.Assembly)] LocalFlash = 6,
         ECUDiagnosticsProtocol_OBD2 = 7,
         ECUDiagnosticsProtocol_Generic = 8,
         ECUDiagnosticsProtocol_SCP = 9,
         ECUDiagnosticsProtocol_FlexRayEnabledUDS = 10,
-        ECUDiagnosticsProtocol_IPv4_UDS = 11,
+        [LocalizableEnumDescription(nameof(EnumTexts.UDSonIP), EnumTexts.Name, EnumTexts.Assembly)] ECUDiagnosticsProtocol_IPv4_UDS = 11,
         ecuDiagnosticsProtocol_GMLAN = 12,
         ecuDiagnosticsProtocol_AUTOSAR4 = 13,
         ecuDiagnosticsProtocol_SAEJ1939 = 14,
@@ -1129,5 +1148,31 @@ namespace torneTec.PlatformManagement.Automation
         Undefined = 0, unknown = 0, Version_Undefined = 0, ODX_NONE = 0,
         V201 = 1, ODX_2_0_1 = 1, OdxClassic2_X = 1, OdxVersion201 = 1, Version_2_0_1 = 1,
         V220 = 2, OdxVersion220 = 2, Version_2_2_0 = 2, eOdxVersion2_2_0 = 2,
+    }
+
+    /// <summary>The host's display names of the automation enum values, read through <see cref="LocalizableEnumDescription"/>.</summary>
+    internal static class EnumTexts
+    {
+        internal const string Name = "torneTec.PlatformManagement.Automation.EnumTexts", Assembly = "torneTec.Stubs";
+
+        internal static string NotSet => "Not set";
+
+        internal static string CAN => "CAN";
+
+        internal static string KLine => "K-Line";
+
+        internal static string Ethernet => "Ethernet";
+
+        internal static string UDSonCAN => "UDS on CAN";
+
+        internal static string KWP2000 => "KWP2000 on K-Line";
+
+        internal static string UDSonLIN => "UDS on LIN";
+
+        internal static string KWP2000onCAN => "KWP2000 on CAN";
+
+        internal static string LocalFlash => "Local flash";
+
+        internal static string UDSonIP => "UDS on IP";
     }
 }

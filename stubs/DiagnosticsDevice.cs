@@ -308,6 +308,7 @@ namespace torneTec.Stubs
         public void SetLogicalLinksDataBaseInfo(int hideProtocolFunctionalGroupFlag, int createVariableDescriptionFlag, ILogicalLinkDatas logicalLinks)
         {
             var db = Active();
+            links = null;
             db.Hide = hideProtocolFunctionalGroupFlag != 0;
             db.CreateVariableDescription = createVariableDescriptionFlag != 0;
             for (int i = 0; i < logicalLinks.Count; i++)

@@ -12,7 +12,7 @@ namespace torneTec.Common.MessageHandler
 {
     public enum Severity { Debug, Info, Information, Warning, Error, Critical, Technical, Nontechnical }
 
-    public enum DialogFormat { None, CarriageReturns, MessageBox, OkCancel, ResourceLookupMessage, ShowModeless, Suppress, System, SystemExtended }
+    public enum DialogFormat { None, CarriageReturns, MessageBox, OkCancel, YesNo, ResourceLookupMessage, ShowModeless, Suppress, System, SystemExtended }
 
     public enum DialogResultCode { OK, Cancel, Yes, No, DrcCanceled }
 
@@ -174,7 +174,7 @@ namespace torneTec.MessageHandlerWrapper
 
         public bool ContainsChildMessages => children.Count > 0;
 
-        public MessageResult DisplayMessage(BaseMessage message) => Record(message, Answer);
+        public MessageResult DisplayMessage(BaseMessage message) => Record(message, AnswerTo(message));
 
         public MessageResult LogMessage(BaseMessage message) => Record(message, DialogResultCode.OK);
 
@@ -190,7 +190,7 @@ namespace torneTec.MessageHandlerWrapper
 
         public void AddChildMessage(BaseMessage message) => children.Add(message);
 
-        public MessageResult DisplayMessageTree(BaseMessage message) => Record(TakeChildren(message), Answer);
+        public MessageResult DisplayMessageTree(BaseMessage message) => Record(TakeChildren(message), AnswerTo(message));
 
         public MessageResult LogMessageTree(BaseMessage message) => Record(TakeChildren(message), DialogResultCode.OK);
 
@@ -211,6 +211,10 @@ namespace torneTec.MessageHandlerWrapper
         public IMessage GetMessageFromStack(int messageStackId) => new StackMessage(string.Format(CultureInfo.InvariantCulture, "Device error 0x{0:X8}", messageStackId));
 
         public IMessage GetMessageFromCOMException(COMException exception) => exception == null ? null : new StackMessage(exception.Message);
+
+        /// <summary>Gets <see cref="Answer"/> as the message's buttons give it: a yes/no question takes OK as yes, Cancel as no.</summary>
+        private static DialogResultCode AnswerTo(BaseMessage message) => message.DialogFormat != DialogFormat.YesNo ? Answer
+            : Answer == DialogResultCode.OK ? DialogResultCode.Yes : Answer == DialogResultCode.Cancel ? DialogResultCode.No : Answer;
 
         private BaseMessage TakeChildren(BaseMessage message)
         {

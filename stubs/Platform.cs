@@ -138,22 +138,31 @@ namespace torneTec.PlatformManagement.PlatformObjects
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        [Browsable(false)]
         public string Name { get; protected set; }
 
+        [Browsable(false)]
         public string UniqueName { get; protected set; }
 
+        [Browsable(false)]
         public virtual string DisplayName => PoDisplayName;
 
+        [Browsable(false)]
         public string PoDisplayName { get; protected set; }
 
+        [Browsable(false)]
         public string PoExperimentName { get; protected set; }
 
+        [Browsable(false)]
         public virtual string TypeInternal => GetType().Name;
 
+        [Browsable(false)]
         public abstract PfmPlatformType ProvidedPlatformType { get; }
 
+        [Browsable(false)]
         public object SyncRoot { get; } = new object();
 
+        [Browsable(false)]
         public bool Disposed { get; protected set; }
 
         public abstract object[] ProvideWizardPages(WizardPurpose purpose, int commandID);
@@ -198,31 +207,44 @@ namespace torneTec.PlatformObjects
             Name = UniqueName = PoDisplayName = PoExperimentName = context.Item3 ?? GetType().Name;
         }
 
+        [Browsable(false)]
         public Device Device { get; }
 
+        [Browsable(false)]
         public IServiceProvider ServiceProvider { get; }
 
+        [Browsable(false)]
         public ConnectionState ConnectionState { get; private set; } = ConnectionState.Disconnected;
 
+        [Browsable(false)]
         public PlugState PlugState { get; private set; } = PlugState.Unplugged;
 
+        [Browsable(false)]
         public MeasurementState MeasurementState { get; private set; }
 
+        [Browsable(false)]
         public PlatformCalibrationState CalibrationState { get; private set; }
 
+        [Browsable(false)]
         public PlatformProposedCalibrationState ProposedCalibrationState { get; }
 
+        [Browsable(false)]
         public Capabilities Capabilities { get; }
 
+        [Browsable(false)]
         public PlatformType Type { get; }
 
+        [Browsable(false)]
         public bool IsAssignable => !IsConnected;
 
+        [Browsable(false)]
         public object ActiveVariableDescription { get; set; }
 
+        [Browsable(false)]
         public IList<object> VariableDescriptions { get; } = new List<object>();
 
         /// <summary>Gets or sets whether the platform takes part in connecting; disabling it disconnects it.</summary>
+        [Browsable(false)]
         public bool EnablePlatform
         {
             get => enablePlatform;
@@ -409,8 +431,10 @@ namespace torneTec.PlatformObjects.Common.Inheritance
     {
         private InheritanceSettings inheritanceSettings;
 
+        [Browsable(false)]
         public abstract string IPAddressPropertyName { get; }
 
+        [Browsable(false)]
         public IPmInheritanceSettings InheritanceSettings => inheritanceSettings ?? (inheritanceSettings = new InheritanceSettings(InheritanceFeature));
 
         protected abstract IInheritanceFeature InheritanceFeature { get; }

@@ -88,6 +88,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.LogicalLinksControl
             this.logicalLinksTreeView.CurrentCellDirtyStateChanged += this.OnCurrentCellDirtyStateChanged;
             this.logicalLinksTreeView.CellValueChanged += this.OnCellValueChanged;
             this.logicalLinksTreeView.CellContentClick += this.OnCellContentClick;
+            this.logicalLinksTreeView.CellFormatting += this.OnCellFormatting;
             this.logicalLinksTreeView.DataError += (sender, e) => e.ThrowException = false;
             this.logicalLinksTreeView.NodeExpandedChanged += (sender, e) =>
             {
@@ -438,6 +439,18 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.LogicalLinksControl
                     this.wizardPagesHelper.ConfigurationChanged = true;
                     this.UpdateRows();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Shows protocol and physical connection by their display names, as the columns' items do.
+        /// </summary>
+        private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.Value is Enum value && (e.ColumnIndex == this.protocolColumn.Index || e.ColumnIndex == this.physicalConnectionColumn.Index))
+            {
+                e.Value = value.GetDisplayName();
+                e.FormattingApplied = true;
             }
         }
 

@@ -82,10 +82,11 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.VehicleSelectionCont
         public bool PaneConfigurationComplete => this.SelectedVehicleShortName.Length > 0;
 
         /// <summary>
-        /// Gets the short name of the vehicle chosen on the page, or an empty string.
+        /// Gets the short name of the vehicle chosen on the page, or an empty string (also while a row being added
+        /// is selected before it has its vehicle).
         /// </summary>
         public string SelectedVehicleShortName =>
-            this.vehiclesGridView.SelectedRows.Count > 0 ? (string)this.vehiclesGridView.SelectedRows[0].Tag : string.Empty;
+            this.vehiclesGridView.SelectedRows.Count > 0 ? this.vehiclesGridView.SelectedRows[0].Tag as string ?? string.Empty : string.Empty;
 
         /// <summary>
         /// Lists the vehicles and chooses the selected one.

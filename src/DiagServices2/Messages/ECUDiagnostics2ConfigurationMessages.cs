@@ -1179,7 +1179,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Messages
             MainModuleNumber = 6;
             SubModuleNumber = 340;
             MessageCode = 1207;
-            DialogFormat = DialogFormat.OkCancel;
+            DialogFormat = DialogFormat.YesNo;
         }
     }
 
