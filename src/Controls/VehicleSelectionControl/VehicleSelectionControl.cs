@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using torneTec.Common.HelpAccess;
 using torneTec.Common.Wizard;
@@ -128,10 +129,20 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.VehicleSelectionCont
         }
 
         /// <summary>
-        /// Is called when the wizard was canceled; a vehicle selected on this page is noted as a configuration change.
+        /// Rolls the configuration of the device back to before the wizard and reads the vehicle selection again
+        /// (the logical link page that follows reads its links again).
         /// </summary>
         public void WizardCanceled()
         {
+            try
+            {
+                this.wizardPagesHelper.cancelConfiguration();
+                this.vehicleSelection.GetValuesFromDevice();
+            }
+            catch (COMException e)
+            {
+                this.messageHandlerWrapper.MessageStackHandler.HandleCOMException(e, "CancelConfiguration");
+            }
         }
 
         /// <summary>
