@@ -1,12 +1,16 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.Types.DataGridTreeView;
+using torneTec.Common.ECUDiagnostics.Base.UCDAccess;
 using torneTec.Common.Types.Wizard;
+using torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl;
 using torneTec.MessageHandlerWrapper;
 using torneTec.PlatformManagement.Automation;
+using torneTec.PlatformManagement.PlatformObjects;
 using torneTec.Stubs;
 using Xunit;
 
@@ -26,12 +30,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         /// <summary>Works the first open form of type <typeparamref name="T"/> once the modal loop shows it, then closes it if it is still open.</summary>
-        protected void WhenShown<T>(Action<T> work) where T : Form
+        protected void WhenShown<T>(Action<T> work, Func<T, bool> which = null) where T : Form
         {
             var timer = new Timer { Interval = 20 };
             timer.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form == null)
                 {
                     return;
@@ -79,9 +83,41 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         protected static object Call(object screen, string name, params object[] arguments) =>
             screen.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, arguments);
 
-        /// <summary>Gets the row of the grid whose first cell shows <paramref name="text"/>.</summary>
-        protected static DataGridViewRow Row(DataGridView grid, string text) =>
-            grid.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[0].Value, text));
+        /// <summary>Gets the row of the grid whose cell in <paramref name="column"/> shows <paramref name="text"/>.</summary>
+        protected static DataGridViewRow Row(DataGridView grid, string text, int column = 0) =>
+            grid.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[column].Value, text));
+
+        /// <summary>Shows the platform's wizard pages in the host's wizard, as the host does, and works them.</summary>
+        protected DialogResult RunWizard(Action<WizardDialog, object[]> work)
+        {
+            var pages = Platform.ProvideWizardPages(WizardPurpose.UseCase, 0).Where(p => p != null).ToArray();
+            using (var wizard = new WizardDialog())
+            {
+                foreach (var page in pages)
+                {
+                    wizard.AddWizardPane(page);
+                }
+
+                WhenShown<WizardDialog>(w => work(w, pages));
+                var result = wizard.ShowWizard();
+                Check();
+                return result;
+            }
+        }
+
+        /// <summary>Copies example database files to a folder of their own, written anew: gives their paths.</summary>
+        protected static string[] Copies(string folder, params string[] files)
+        {
+            folder = Path.Combine(Path.GetTempPath(), "h11-" + folder);
+            Directory.CreateDirectory(folder);
+            return files.Select(f =>
+            {
+                string copy = Path.Combine(folder, f);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", f), copy, true);
+                File.SetLastWriteTime(copy, DateTime.Now);
+                return copy;
+            }).ToArray();
+        }
     }
 
     /// <summary>The configuration wizard and its pages.</summary>
@@ -127,6 +163,98 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         {
             Assert.Equal(vehicle, Automation.VehicleSelection.SelectedVehicle.ShortName);
             Assert.Equal(links, Names<IPmECUDiagnostics2ActiveLogicalLink>(Automation.ActiveLogicalLinks.GetEnumerator(), l => l.ShortName));
+        }
+    }
+
+    /// <summary>The page "database files" and its dialogs.</summary>
+    public class DatabaseFilesPageTests : ScreenTest
+    {
+        [Fact]
+        public void J07_TheFilesPageAndItsDialogsChangeTheDatabase()
+        {
+            string[] copies = Copies("files", "Vehicles.odx", "Layers.odx");
+            Assert.Equal(DialogResult.OK, RunWizard((wizard, pages) =>
+            {
+                var page = (DatabaseFilesControl)pages[0];
+                WhenShown<DatabaseConfigurationDialog>(dialog =>
+                {
+                    Field<CheckBox>(dialog, "automaticDetectionCheckBox").Checked = false;
+                    Field<ComboBox>(dialog, "odxVersionComboBox").SelectedIndex = 0;
+                    Click(dialog, DiagDeviceExtension2Resources.DIAGDIALOG_OK_BUTTON);
+                    Assert.Contains("Odx Version Is Undefined 2", NewMessages().Last());
+                    Field<ComboBox>(dialog, "odxVersionComboBox").SelectedIndex = 1;
+                    Field<CheckBox>(dialog, "optimizeDatabaseCheckBox").Checked = false;
+                    Click(dialog, DiagDeviceExtension2Resources.DIAGDIALOG_OK_BUTTON);
+                });
+                Field<Button>(page, "databaseConfigurationButton").PerformClick();
+
+                var name = Field<TextBox>(page, "dbNameTextBox");
+                name.Text = string.Empty;
+                Click(wizard, "Next >");
+                Assert.Contains("Error Odx Database Name Invalid", NewMessages().Last());
+                name.Text = "Renamed";
+
+                var grid = Field<FilesControl>(page, "filesControl").FilesGridView;
+                grid.ClearSelection();
+                Row(grid, "Vehicles.odx", 1).Selected = true;
+                Field<Button>(page, "btnRemove").PerformClick();
+                Click(wizard, "Next >");
+                Assert.Contains("Error No Vi For Odx", NewMessages().Last());
+
+                WhenShown<Form>(
+                    dialog =>
+                    {
+                        All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = string.Join(" ", copies.Select(c => "\"" + c + "\""));
+                        Click(dialog, "Open");
+                    },
+                    dialog => dialog.GetType().Name == "DialogForm");
+                WhenShown<FileReplaceDialog>(dialog => Click(dialog, DiagDeviceExtension2Resources.DIAGDIALOG_NO_BUTTON));
+                Field<Button>(page, "btnImport").PerformClick();
+                Click(wizard, "Finish");
+            }));
+
+            var database = Automation.ActiveDiagnosticsDatabase;
+            Assert.Equal("Renamed", database.Name);
+            Assert.Equal(OdxVersionType.V201, database.OdxVersion);
+            Assert.False(database.AutomaticOdxVersionDetectionEnabled);
+            Assert.Equal(copies[0], database.DatabaseFiles.Item("Vehicles.odx").SourcePath);
+            Assert.NotEqual(copies[1], database.DatabaseFiles.Item("Layers.odx").SourcePath);
+            Assert.Equal(2, database.VehicleSelection.Vehicles.Count);
+        }
+
+        [Fact]
+        public void J07_TheTemplateDialogReplacesTheFilesByATemplate()
+        {
+            var settings = new CmnDSConfigurationAdapter();
+            string templates = settings.ODXTemplatePath;
+            settings.ODXTemplatePath = Path.GetDirectoryName(Path.GetDirectoryName(Copies(Path.Combine("templates", "Sample"), "Vehicles.odx", "Layers.odx")[0]));
+            try
+            {
+                RunWizard((wizard, pages) =>
+                {
+                    var page = (DatabaseFilesControl)pages[0];
+                    var info = Field<ODXTemplateInfoControl>(page, "odxTemplateControl").InfoTextBox;
+                    Field<Button>(page, "btnRemoveAll").PerformClick();
+                    Assert.Equal(0, Automation.ActiveDiagnosticsDatabase.DatabaseFiles.Count);
+
+                    WhenShown<OdxTemplatesDialog>(dialog => Click(dialog, DiagDeviceExtension2Resources.OdxTemplatesDialog_OdxTemplatesDialog_Select));
+                    Field<Button>(page, "selectTemplateButton").PerformClick();
+                    var database = Automation.ActiveDiagnosticsDatabase;
+                    Assert.Equal("Sample", database.TemplateSelection.SelectedTemplate.Name);
+                    Assert.Equal(new[] { "Layers.odx", "Vehicles.odx" }, Names<IPmECUDiagnostics2DatabaseFile>(database.DatabaseFiles.GetEnumerator(), f => f.Name).OrderBy(n => n));
+                    Assert.Contains("Sample", info.Text);
+
+                    Field<Button>(page, "deselectTemplateButton").PerformClick();
+                    Assert.Null(database.TemplateSelection.SelectedTemplate);
+                    Assert.Equal(0, database.DatabaseFiles.Count);
+                    Assert.DoesNotContain("Sample", info.Text);
+                    Click(wizard, "Cancel");
+                });
+            }
+            finally
+            {
+                settings.ODXTemplatePath = templates;
+            }
         }
     }
 }

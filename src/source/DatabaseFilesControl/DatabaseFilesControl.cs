@@ -204,6 +204,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             return false;
           }
 
+          returnFromWaitState();
+
         }
 
         if (DeviceConfigurationAccess.ServerState == ServerStates.SERVER_STATE_UNKNOWN)
