@@ -377,6 +377,9 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
         void RequestFailed(string errorInfo, long errorCode);
 
         void RequestCanceled();
+
+        /// <summary>Reports the progress of a long execution (a flash session) in percent.</summary>
+        void NewProgressState(int progress);
     }
 
     /// <summary>Receives the request parameters after a parameter change (implemented by the extension).</summary>
@@ -387,14 +390,11 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
         void OnUpdateRequestParametersFailed();
     }
 
-    /// <summary>Controls a running asynchronous execution.</summary>
-    public interface IESAsyncExecuteAccessor
+    /// <summary>Controls a running execution.</summary>
+    public interface IDSDiagnosticExecuteAccessor
     {
         void Cancel();
     }
-
-    /// <summary>Controls a running execution.</summary>
-    public interface IDSDiagnosticExecuteAccessor : IESAsyncExecuteAccessor { }
 
     public interface IDSParameterizedServices : IEnumerable<IDSParameterizedService>
     {

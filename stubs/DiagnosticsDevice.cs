@@ -686,27 +686,28 @@ namespace torneTec.Stubs
             }
         }
 
-        /// <summary>Runs the flash session on a worker thread: each data block's file is read and reported, then the job's parameters.</summary>
+        /// <summary>
+        /// Runs the flash session on a worker thread, over the device's own connection to the ECU:
+        /// each data block's file is read and reported with the progress, then the job's parameters.
+        /// </summary>
         public void ExecuteFlashSession(string logicalLinkName, string flashSessionName, int blockCount, string[] blockNames, string[] fileNames, int[] lateBound, int parameterCount, string[] paths, object[] values, int startCommunication, IDSDiagnosticResult result)
         {
             var link = Find(logicalLinkName);
             var job = FlashJob(logicalLinkName, flashSessionName);
-            string failure = IsExecutionRunning ? "A flash session is running."
-                : link.ConnectionState == LogicalLinkConnectionState.LOGICAL_LINK_STATE_DISCONNECTED ? "The platform is disconnected."
-                : link.ConnectionState == LogicalLinkConnectionState.LOGICAL_LINK_STATE_UNPLUGGED && startCommunication == 0 ? "The logical link " + logicalLinkName + " is unplugged." : null;
-            if (failure != null)
+            if (IsExecutionRunning)
             {
-                throw new COMException(failure, NotConnected);
+                throw new COMException("A flash session is running.", Failed);
             }
 
             var request = job.Values(parameterCount, paths, values);
             var files = Enumerable.Range(0, blockCount).Select(i => Tuple.Create(blockNames[i], fileNames[i], Resolve(fileNames[i]))).ToList();
             var run = flash = new Flash { Link = logicalLinkName, Session = flashSessionName };
-            run.Thread = new Thread(() =>
+            int written = 0;
+            void Run()
             {
                 foreach (var file in files)
                 {
-                    Thread.Sleep(50);
+                    Thread.Sleep(100);
                     if (run.Canceled)
                     {
                         result.RequestCanceled();
@@ -726,9 +727,26 @@ namespace torneTec.Stubs
                         new Param { ShortName = "Bytes", ShortNamePath = "Bytes", ParameterType = DataTypes.UINT32, Value = (uint)new FileInfo(file.Item3).Length },
                     };
                     result.NewResults(parameters.Length, parameters, ResponseStateFlag.eST_DONE, DateTime.Now, string.Empty);
+                    result.NewProgressState(++written * 100 / (files.Count + 1));
                 }
 
-                link.Answer(job.Comm, result, () => link.Respond(job.Comm, request));
+                var response = link.Respond(job.Comm, request);
+                result.NewResults(response.Item1.Length, response.Item1, response.Item2, DateTime.Now, response.Item3);
+                result.NewProgressState(100);
+                result.RequestFinished();
+            }
+
+            // As over COM, an exception of the extension's result sink only returns an error code to the device.
+            run.Thread = new Thread(() =>
+            {
+                try
+                {
+                    Run();
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("[DiagnosticsDevice] " + e);
+                }
             }) { IsBackground = true, Name = "Flash " + flashSessionName };
             run.Thread.Start();
         }

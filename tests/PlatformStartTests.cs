@@ -29,10 +29,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     {
         private static int count;
 
-        protected PlatformTest(bool withDatabase = true)
+        protected PlatformTest(bool withDatabase = true, params string[] moreFiles)
         {
             string database = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database");
-            Platform = Host.CreatePlatform<DiagPlatform2>("ECU_Diagnostics_" + ++count, withDatabase ? Directory.GetFiles(database, "*.odx") : new string[0]);
+            Platform = Host.CreatePlatform<DiagPlatform2>("ECU_Diagnostics_" + ++count, withDatabase ? Directory.GetFiles(database, "*.odx").Concat(moreFiles).ToArray() : new string[0]);
             Device = Host.DeviceOf(Platform);
             Automation = Platform;
             Messages = RecordingMessageHandlerWrapper.Recorded.Count;

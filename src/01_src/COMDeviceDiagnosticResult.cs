@@ -57,6 +57,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         public void RequestPDUChanged(string bstrPDU, System.DateTime daTime)
         {
         }
+
+        public void NewProgressState(int lProgress)
+        {
+            foreach (IResponseListener listener in responseListeners)
+            {
+                listener.NewProgressState(lProgress);
+            }
+        }
         #endregion
     }
 }

@@ -418,7 +418,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         {
           try
           {
-            IESAsyncExecuteAccessor execAccessor = DiagComsAccess.GetExecuteAccessor(LogicalLink.ShortName, ShortName);
+            IDSDiagnosticExecuteAccessor execAccessor = DiagComsAccess.GetExecuteAccessor(LogicalLink.ShortName, ShortName);
 
             execAccessor?.Cancel();
           }
