@@ -126,9 +126,9 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
 
         void GetFlashJobRefFromFlashSession(string logicalLinkName, string flashSessionName, ref string flashJobName);
 
-        void GetFlashDataForFlashSession(string logicalLinkName, string flashSessionName, out string[] blockNames, out string[] uniqueNames, out string[] longNames, out string[] displayNames, out string[] fileNames, out string[] paths, out int[] lateBound, int resetToDefaults);
+        void GetFlashDataForFlashSession(string logicalLinkName, string flashSessionName, out string[] blockNames, out string[] uniqueNames, out string[] longNames, out string[] displayNames, out string[] fileNames, out string[] dataNames, out int[] lateBound, int resetToDefaults);
 
-        void SerializeFlashDataForFlashSession(string logicalLinkName, string flashSessionName, int count, string[] blockNames, string[] fileNames);
+        void SerializeFlashDataForFlashSession(string logicalLinkName, string flashSessionName, int count, string[] dataNames, string[] fileNames);
 
         void HasFlashJobInludeStartCommunication(string logicalLinkName, string flashSessionName, out int includeStartCommunication, int resetToDefaults);
 

@@ -613,28 +613,30 @@ namespace torneTec.Stubs
         public void GetFlashJobRefFromFlashSession(string logicalLinkName, string flashSessionName, ref string flashJobName) =>
             flashJobName = Session(logicalLinkName, flashSessionName).Job;
 
-        public void GetFlashDataForFlashSession(string logicalLinkName, string flashSessionName, out string[] blockNames, out string[] uniqueNames, out string[] longNames, out string[] displayNames, out string[] fileNames, out string[] paths, out int[] lateBound, int resetToDefaults)
+        /// <summary>Gets the data blocks of a flash session; blocks that share their flash data (same data name) share its file.</summary>
+        public void GetFlashDataForFlashSession(string logicalLinkName, string flashSessionName, out string[] blockNames, out string[] uniqueNames, out string[] longNames, out string[] displayNames, out string[] fileNames, out string[] dataNames, out int[] lateBound, int resetToDefaults)
         {
             var blocks = Session(logicalLinkName, flashSessionName).Blocks;
             string key = logicalLinkName + "/" + flashSessionName + "/data/";
+            var data = blocks.Select(b => b.Item2 != null ? Odx.Name(b.Item2.Parent) : Odx.Name(b.Item1)).ToArray();
             if (resetToDefaults != 0)
             {
-                blocks.ForEach(b => Setting(key + Odx.Name(b.Item1), null));
+                data.ToList().ForEach(d => Setting(key + d, null));
             }
 
             blockNames = displayNames = blocks.Select(b => Odx.Name(b.Item1)).ToArray();
             uniqueNames = blocks.Select(b => flashSessionName + "." + Odx.Name(b.Item1)).ToArray();
             longNames = blocks.Select(b => Odx.Text(b.Item1, "LONG-NAME")).ToArray();
-            fileNames = blocks.Select(b => Setting(key + Odx.Name(b.Item1)) as string ?? b.Item2?.Value.Trim() ?? string.Empty).ToArray();
-            paths = fileNames.Select(Resolve).ToArray();
+            fileNames = blocks.Select((b, i) => Setting(key + data[i]) as string ?? b.Item2?.Value.Trim() ?? string.Empty).ToArray();
             lateBound = blocks.Select(b => (string)b.Item2?.Attribute("LATEBOUND-DATAFILE") == "true" ? 1 : 0).ToArray();
+            dataNames = data;
         }
 
-        public void SerializeFlashDataForFlashSession(string logicalLinkName, string flashSessionName, int count, string[] blockNames, string[] fileNames)
+        public void SerializeFlashDataForFlashSession(string logicalLinkName, string flashSessionName, int count, string[] dataNames, string[] fileNames)
         {
             for (int i = 0; i < count; i++)
             {
-                Setting(logicalLinkName + "/" + flashSessionName + "/data/" + blockNames[i], fileNames[i]);
+                Setting(logicalLinkName + "/" + flashSessionName + "/data/" + dataNames[i], fileNames[i]);
             }
         }
 

@@ -1,7 +1,23 @@
-// Stand-in for WPF's PresentationCore under Mono, which has none: the element base and brushes that the flash dialog
-// and its model touch. Nothing is rendered; an element keeps its visibility, a brush its colour.
+// Stand-in for WPF's PresentationCore under Mono, which has none: the element base, brushes and clipboard that the flash
+// dialog and its model touch. Nothing is rendered; an element keeps its visibility, a brush its colour.
 namespace System.Windows
 {
+    /// <summary>The system clipboard, through the one of Windows Forms (which Mono has).</summary>
+    public static class Clipboard
+    {
+        public static void SetText(string text)
+        {
+            if (text.Length == 0)
+            {
+                Forms.Clipboard.Clear();
+            }
+            else
+            {
+                Forms.Clipboard.SetText(text);
+            }
+        }
+    }
+
     /// <summary>An element; knows whether it is shown.</summary>
     public class UIElement : DependencyObject
     {
