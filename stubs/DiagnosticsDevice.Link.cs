@@ -201,6 +201,7 @@ namespace torneTec.Stubs
                     var dop = found[i].Parent.Parent;
                     var code = odx.Param(dop, dop, Odx.Text(found[i], "TROUBLE-CODE"));
                     code.ShortNamePath = code.ShortName + "[" + i + "]";
+                    code.BytePosition = data.Count;
                     response.Add(code);
                     response.Add(Param.Text(" Display trouble code", code.ShortNamePath + "/Display trouble code", Odx.Text(found[i], "DISPLAY-TROUBLE-CODE")));
                     data.AddRange(code.Bytes());
@@ -213,6 +214,7 @@ namespace torneTec.Stubs
                     {
                         var param = odx.Param(element, odx.Ref(element, "DOP-REF"), null);
                         param.ShortNamePath = Odx.Name(environment) + "/" + param.ShortName;
+                        param.BytePosition = data.Count;
                         response.Add(param);
                         data.AddRange(param.Bytes());
                     }
@@ -342,7 +344,9 @@ namespace torneTec.Stubs
         private string[] FunctionalClasses(string element) => Comm?.FunctClasses.Select(f => Odx.Text(f, element)).ToArray() ?? new string[0];
     }
 
-    /// <summary>The comparams of a link: executing it makes the given values active; it keeps the configured values.</summary>
+    /// <summary>
+    /// The comparams of a link: executing it makes the given values active (and tells the extension); it keeps the configured values.
+    /// </summary>
     internal sealed class ComparamSet : Item, IDSDiagnosticItemProtocolParameterSet
     {
         private readonly List<Param> comparams;
@@ -421,6 +425,7 @@ namespace torneTec.Stubs
 
             result.NewResults(request.Count, request.ToArray<IDSDiagnosticParameter>(), ResponseStateFlag.eST_DONE, DateTime.Now, string.Empty);
             result.RequestFinished();
+            Link.Device.Fire<IDiagExtensionEvents>(e => e.OnProtocolParameterSetExecuted(Link.ShortName));
         }
     }
 

@@ -24,10 +24,10 @@
 //   FLASH/ECU-MEM-CONNECTORS/ECU-MEM-CONNECTOR: SESSION-DESCS/SESSION-DESC (SESSION-SNREF, DIAG-COMM-SNREF, the flash
 //     job), ECU-MEM-REF, LAYER-REFS/LAYER-REF.
 // How the device reads it: a logical link has the type of the layer it refers to (base variant, else functional group,
-// else protocol); each ECU variant below that base variant is a child link; protocol and physical connection come from
-// the PROT-STACK its protocol names; a layer inherits DIAG-COMMS, DTCs, ENV-DATAs and comparam values from its parents
-// (the nearest wins); its comparams are those its layers refer to. DIAG-SERVICEs with SEMANTIC COMMUNICATION are control
-// primitives (the first one starts the communication), FAULTREAD ones read DTCs (with a request parameter of a DTC-DOP:
+// else protocol); each ECU variant below that base variant is a child link (an identified variant where it has an
+// ECU-VARIANT-PATTERN); protocol and physical connection come from the PROT-STACK its protocol names; a layer inherits
+// DIAG-COMMS, DTCs, ENV-DATAs and comparam values from its parents (the nearest wins); its comparams are those its layers
+// refer to. DIAG-SERVICEs with SEMANTIC COMMUNICATION are control primitives (the first one starts the communication), FAULTREAD ones read DTCs (with a request parameter of a DTC-DOP:
 // the environment data of that DTC), FAULTCLEAR ones clear all DTCs (with a DTC parameter: that one). Values are coded
 // big endian at their byte and bit position; the physical value is the coded one (COMPU-METHOD IDENTICAL).
 using System;
@@ -170,7 +170,8 @@ namespace torneTec.Stubs
                 links.Add(definition);
                 foreach (var variant in All("ECU-VARIANT").Where(v => baseVariant != null && Refs(v, "PARENT-REFS").Contains(baseVariant)))
                 {
-                    links.Add(new LinkDef(variant, variant, protocol, ECUDiagnosticsLogicalLinkType.Variant)
+                    var type = variant.Element("ECU-VARIANT-PATTERNS") != null ? ECUDiagnosticsLogicalLinkType.IDENTIFIEDVARIANT : ECUDiagnosticsLogicalLinkType.Variant;
+                    links.Add(new LinkDef(variant, variant, protocol, type)
                     {
                         Parent = definition.ShortName,
                         ProtocolType = definition.ProtocolType,

@@ -296,6 +296,7 @@ namespace torneTec.PlatformObjects
             StopOnlineCalibration();
             StopMeasurement();
             ConnectionState = ConnectionState.Disconnected;
+            PlugState = PlugState.Unplugged;
             Tell<IConnectionDeviceEvents>(e => e.OnPlatformDisconnected());
         }
 

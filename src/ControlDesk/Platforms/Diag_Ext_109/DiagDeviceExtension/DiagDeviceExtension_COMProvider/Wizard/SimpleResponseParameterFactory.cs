@@ -20,8 +20,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.ObjectCreation
             ECUDiagnosticsParameterType type = DiagDeviceExtension2Constants.GetParameterType(parameter.ParameterType);
             return new PmECUDiagnostics2ResponseParameter(parameter.ShortName, parameter.LongName, parameter.Description, parameter.ShortNamePath,
                 (parameter as IDSDiagnosticParameterExtended)?.Semantic ?? string.Empty, type, parameter.ParameterType, parameter.Unit, parameter.Value,
-                new PmECUDiagnostics2ParameterErrorInformation(string.Empty), GetValidity(parameter), CreateValueRestriction(parameter, type),
-                DisplayModeFlags.Decimal, string.Empty);
+                CreateErrorInformation(type), GetValidity(parameter), CreateValueRestriction(parameter, type), DisplayModeFlags.Decimal, ErrorText(type));
         }
 
         /// <summary>
@@ -62,7 +61,22 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.ObjectCreation
             return new PmECUDiagnostics2ServiceResponseParameter(shortName, parameter.LongName, parameter.Description, parameter.ShortNamePath,
                 extendedParameter?.Semantic ?? string.Empty, type, parameter.ParameterType, parameter.Unit, parameter.Value,
                 extendedParameter?.BitPosition ?? 0, extendedParameter?.BytePosition ?? 0, extendedParameter?.Length ?? 0, GetValidity(parameter),
-                new PmECUDiagnostics2ParameterErrorInformation(string.Empty), null, CreateValueRestriction(parameter, type), DisplayModeFlags.Decimal, string.Empty);
+                CreateErrorInformation(type), null, CreateValueRestriction(parameter, type), DisplayModeFlags.Decimal, ErrorText(type));
+        }
+
+        /// <summary>
+        /// Creates the error information of a device parameter: a parameter whose type is undefined has no valid value.
+        /// </summary>
+        private static PmECUDiagnostics2ParameterErrorInformation CreateErrorInformation(ECUDiagnosticsParameterType type)
+        {
+            return new PmECUDiagnostics2ParameterErrorInformation(ErrorText(type));
+        }
+
+        private static string ErrorText(ECUDiagnosticsParameterType type)
+        {
+            return type == ECUDiagnosticsParameterType.NotSet
+                ? DiagDeviceExtension2Resources.SimpleResponseParameterFactory_CreateErrorInformation_Parameter_type_is_undefined__Possible_reason_result_is_not_valid_
+                : string.Empty;
         }
 
         /// <summary>
