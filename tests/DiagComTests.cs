@@ -148,6 +148,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             Assert.Equal(new object[] { ECUDiagnosticsRequestStatus.Succeeded, "StartCommunication" }, new object[] { started.RequestState, started.ControlPrimitiveName });
             Assert.Equal(new[] { "Positive" }, Names<IPmECUDiagnostics2ControlPrimitiveResponse>(started.GetEnumerator(), r => r.ResponseType.ToString()));
             Assert.Equal(new[] { 0x5A, 0x80 }, plugged.Item(0).ResponsePDU);
+            Assert.Equal("StartCommunication", Platform.ActiveLogicalLinks.Item("LL_Body").StartComm.ShortName);
+            Assert.Null(Platform.ActiveLogicalLinks.Item("LL_Engine").StartComm);
         }
 
         [Fact]

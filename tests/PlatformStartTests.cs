@@ -30,8 +30,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         private static int count;
 
         protected PlatformTest(bool withDatabase = true)
-            : this(withDatabase ? Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database"), "*.odx") : new string[0])
         {
+            string database = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database");
+            Platform = Host.CreatePlatform<DiagPlatform2>("ECU_Diagnostics_" + ++count, withDatabase ? Directory.GetFiles(database, "*.odx") : new string[0]);
+            Device = Host.DeviceOf(Platform);
+            Automation = Platform;
+            Messages = RecordingMessageHandlerWrapper.Recorded.Count;
         }
 
         /// <summary>Creates the platform over a database of the given ODX files.</summary>
