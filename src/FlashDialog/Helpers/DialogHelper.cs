@@ -1,30 +1,67 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Helpers
 {
     /// <summary>
-    /// Enables and disables the owner window of a dialog that is shown modeless but shall act modal.
+    /// Enables and disables the owner window of the flash dialog while the dialog is modal.
     /// </summary>
-    internal static class DialogHelper
+    public static class DialogHelper
     {
         /// <summary>
-        /// Enables or disables mouse and keyboard input to a window.
+        /// Enables or disables the input to a window.
         /// </summary>
-        /// <param name="windowHandle">The handle of the window.</param>
-        /// <param name="enable">True to enable the window, false to disable it.</param>
-        /// <returns>True if the window was disabled before.</returns>
-        [DllImport("user32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool EnableWindow(IntPtr windowHandle, [MarshalAs(UnmanagedType.Bool)] bool enable);
+        /// <param name="hWnd">The window; nothing happens for <see cref="IntPtr.Zero"/>.</param>
+        /// <param name="enable">True to enable the window.</param>
+        public static void EnableWindow(IntPtr hWnd, bool enable)
+        {
+            if (hWnd == IntPtr.Zero)
+            {
+                return;
+            }
+
+            try
+            {
+                NativeEnableWindow(hWnd, enable);
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                // no user32 (Mono): the window is a Windows Forms control or nothing
+                var control = Control.FromHandle(hWnd);
+                if (control != null)
+                {
+                    control.Enabled = enable;
+                }
+            }
+        }
 
         /// <summary>
-        /// Gets whether a window takes mouse and keyboard input.
+        /// Tells whether a window takes input.
         /// </summary>
-        /// <param name="windowHandle">The handle of the window.</param>
+        /// <param name="hWnd">The window; <see cref="IntPtr.Zero"/> counts as enabled.</param>
         /// <returns>True if the window is enabled.</returns>
-        [DllImport("user32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool IsWindowEnabled(IntPtr windowHandle);
+        public static bool IsWindowEnabled(IntPtr hWnd)
+        {
+            if (hWnd == IntPtr.Zero)
+            {
+                return true;
+            }
+
+            try
+            {
+                return NativeIsWindowEnabled(hWnd);
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                return Control.FromHandle(hWnd)?.Enabled ?? true;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "EnableWindow")]
+        private static extern bool NativeEnableWindow(IntPtr hWnd, bool bEnable);
+
+        [DllImport("user32.dll", EntryPoint = "IsWindowEnabled")]
+        private static extern bool NativeIsWindowEnabled(IntPtr hWnd);
     }
 }

@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 {
     /// <summary>
-    /// Base of the view models of the flash dialog: tells the view about changed properties.
+    /// Base of the flash dialog's models: tells the view which property changed.
     /// </summary>
     public abstract class ViewModelBase : INotifyPropertyChanged
     {
@@ -13,12 +13,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Raises the <see cref="PropertyChanged"/> event.
+        /// Raises <see cref="PropertyChanged"/> for the given property.
         /// </summary>
         /// <param name="propertyName">The name of the changed property.</param>
         protected void OnPropertyChanged(string propertyName)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }

@@ -3,20 +3,24 @@ using System;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 {
     /// <summary>
-    /// A flash session of a logical link the flash dialog offers.
+    /// A flash session of the selected logical link, as the flash dialog offers it.
     /// </summary>
     public class FlashSession : IComparable<FlashSession>
     {
-        public string Description { get; set; }
-
-        public string DisplayName { get; set; }
-
-        public string LongName { get; set; }
-
+        /// <summary>Gets or sets the short name.</summary>
         public string ShortName { get; set; }
 
+        /// <summary>Gets or sets the long name.</summary>
+        public string LongName { get; set; }
+
+        /// <summary>Gets or sets the display name.</summary>
+        public string DisplayName { get; set; }
+
+        /// <summary>Gets or sets the description.</summary>
+        public string Description { get; set; }
+
         /// <summary>
-        /// Compares the flash sessions by their display names.
+        /// Compares to another flash session by display name.
         /// </summary>
         /// <param name="other">The other flash session.</param>
         /// <returns>See <see cref="string.Compare(string, string)"/>.</returns>
