@@ -38,6 +38,15 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             Messages = RecordingMessageHandlerWrapper.Recorded.Count;
         }
 
+        /// <summary>Creates the platform over a database of the given ODX files.</summary>
+        protected PlatformTest(string[] odxFiles)
+        {
+            Platform = Host.CreatePlatform<DiagPlatform2>("ECU_Diagnostics_" + ++count, odxFiles);
+            Device = Host.DeviceOf(Platform);
+            Automation = Platform;
+            Messages = RecordingMessageHandlerWrapper.Recorded.Count;
+        }
+
         protected DiagPlatform2 Platform { get; }
 
         protected DiagnosticsDevice Device { get; }
