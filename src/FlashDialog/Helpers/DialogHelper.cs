@@ -1,67 +1,88 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using System.Windows.Forms;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Helpers
 {
     /// <summary>
-    /// Enables and disables the owner window of the flash dialog while the dialog is modal.
+    /// Enables and disables the owner window of a dialog that is shown modeless but shall act modal.
+    /// Where the system has no user32 (Mono on Linux), the enabled state of the windows is kept here.
     /// </summary>
-    public static class DialogHelper
+    internal static class DialogHelper
     {
-        /// <summary>
-        /// Enables or disables the input to a window.
-        /// </summary>
-        /// <param name="hWnd">The window; nothing happens for <see cref="IntPtr.Zero"/>.</param>
-        /// <param name="enable">True to enable the window.</param>
-        public static void EnableWindow(IntPtr hWnd, bool enable)
-        {
-            if (hWnd == IntPtr.Zero)
-            {
-                return;
-            }
+        private static readonly HashSet<IntPtr> DisabledWindows = new HashSet<IntPtr>();
+        private static bool noUser32;
 
-            try
+        /// <summary>
+        /// Enables or disables mouse and keyboard input to a window.
+        /// </summary>
+        /// <param name="windowHandle">The handle of the window.</param>
+        /// <param name="enable">True to enable the window, false to disable it.</param>
+        /// <returns>True if the window was disabled before.</returns>
+        public static bool EnableWindow(IntPtr windowHandle, bool enable)
+        {
+            if (!noUser32)
             {
-                NativeEnableWindow(hWnd, enable);
-            }
-            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
-            {
-                // no user32 (Mono): the window is a Windows Forms control or nothing
-                var control = Control.FromHandle(hWnd);
-                if (control != null)
+                try
                 {
-                    control.Enabled = enable;
+                    return NativeMethods.EnableWindow(windowHandle, enable);
+                }
+                catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+                {
+                    noUser32 = true;
                 }
             }
+
+            lock (DisabledWindows)
+            {
+                bool wasDisabled = DisabledWindows.Contains(windowHandle);
+                if (enable)
+                {
+                    DisabledWindows.Remove(windowHandle);
+                }
+                else
+                {
+                    DisabledWindows.Add(windowHandle);
+                }
+
+                return wasDisabled;
+            }
         }
 
         /// <summary>
-        /// Tells whether a window takes input.
+        /// Gets whether a window takes mouse and keyboard input.
         /// </summary>
-        /// <param name="hWnd">The window; <see cref="IntPtr.Zero"/> counts as enabled.</param>
+        /// <param name="windowHandle">The handle of the window.</param>
         /// <returns>True if the window is enabled.</returns>
-        public static bool IsWindowEnabled(IntPtr hWnd)
+        public static bool IsWindowEnabled(IntPtr windowHandle)
         {
-            if (hWnd == IntPtr.Zero)
+            if (!noUser32)
             {
-                return true;
+                try
+                {
+                    return NativeMethods.IsWindowEnabled(windowHandle);
+                }
+                catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+                {
+                    noUser32 = true;
+                }
             }
 
-            try
+            lock (DisabledWindows)
             {
-                return NativeIsWindowEnabled(hWnd);
-            }
-            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
-            {
-                return Control.FromHandle(hWnd)?.Enabled ?? true;
+                return !DisabledWindows.Contains(windowHandle);
             }
         }
 
-        [DllImport("user32.dll", EntryPoint = "EnableWindow")]
-        private static extern bool NativeEnableWindow(IntPtr hWnd, bool bEnable);
+        private static class NativeMethods
+        {
+            [DllImport("user32.dll")]
+            [return: MarshalAs(UnmanagedType.Bool)]
+            public static extern bool EnableWindow(IntPtr windowHandle, [MarshalAs(UnmanagedType.Bool)] bool enable);
 
-        [DllImport("user32.dll", EntryPoint = "IsWindowEnabled")]
-        private static extern bool NativeIsWindowEnabled(IntPtr hWnd);
+            [DllImport("user32.dll")]
+            [return: MarshalAs(UnmanagedType.Bool)]
+            public static extern bool IsWindowEnabled(IntPtr windowHandle);
+        }
     }
 }
