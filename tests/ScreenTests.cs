@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,7 +8,10 @@ using torneTec.Common.MessageHandler;
 using torneTec.Common.Types.DataGridTreeView;
 using torneTec.Common.ECUDiagnostics.Base.UCDAccess;
 using torneTec.Common.Types.Wizard;
+using torneTec.Common.Wizard;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl;
+using torneTec.PlatformObjects.ECUDiagnostics2.Controls.LogicalLinksControl;
+using torneTec.PlatformObjects.ECUDiagnostics2.Controls.VariableDescriptionConfiguration;
 using torneTec.MessageHandlerWrapper;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformManagement.PlatformObjects;
@@ -22,6 +26,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     /// </summary>
     public abstract class ScreenTest : PlatformTest
     {
+        private readonly List<Timer> pending = new List<Timer>();
         private Exception failure;
 
         protected ScreenTest()
@@ -33,6 +38,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         protected void WhenShown<T>(Action<T> work, Func<T, bool> which = null) where T : Form
         {
             var timer = new Timer { Interval = 20 };
+            pending.Add(timer);
             timer.Tick += (s, e) =>
             {
                 var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
@@ -42,6 +48,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
                 }
 
                 timer.Dispose();
+                pending.Remove(timer);
                 try
                 {
                     work(form);
@@ -59,9 +66,11 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             timer.Start();
         }
 
-        /// <summary>Rethrows what failed while a modal form was worked.</summary>
+        /// <summary>Rethrows what failed while a modal form was worked; fails if a form to work was not shown.</summary>
         protected void Check()
         {
+            pending.ForEach(t => t.Dispose());
+            Assert.Empty(pending);
             if (failure != null)
             {
                 throw new Exception("Failed in a modal form", failure);
@@ -255,6 +264,98 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             {
                 settings.ODXTemplatePath = templates;
             }
+        }
+    }
+
+    /// <summary>The pages "vehicle" and "logical links" and the dialogs of the links.</summary>
+    public class SelectionPagesTests : ScreenTest
+    {
+        [Fact]
+        public void J08_TheVehiclePageSelectsTheChosenVehicle()
+        {
+            RunWizard((wizard, pages) =>
+            {
+                Click(wizard, "Next >");
+                var page = (IWizardInhibitNextPage)pages[1];
+                Assert.False(page.IsSwitchToNextPageAllowed);
+                Assert.False(All<Button>(wizard).Single(b => b.Text == "Next >").Enabled);
+                Row(All<DataGridView>(wizard).Single(), "Van").Selected = true;
+                RecordingMessageHandlerWrapper.Answer = DialogResultCode.Cancel;
+                Click(wizard, "Next >");
+                Assert.Null(Automation.VehicleSelection.SelectedVehicle);
+                RecordingMessageHandlerWrapper.Answer = DialogResultCode.OK;
+                Click(wizard, "Finish");
+            });
+
+            Assert.Equal("Van", Automation.VehicleSelection.SelectedVehicle.ShortName);
+        }
+
+        [Fact]
+        public void J09_TheLinksPageSelectsLinksAndSettlesTheirKLineConflict()
+        {
+            Automation.VehicleSelection.Vehicles.Item("Sedan").Select();
+            var links = Automation.LogicalLinkSelection.LogicalLinks;
+            RunWizard((wizard, pages) =>
+            {
+                Click(wizard, "Next >");
+                Click(wizard, "Next >");
+                var tree = All<DataGridTreeView>(wizard).Single();
+                Assert.Equal("KWP2000 on K-Line", Row(tree, "LL_Body").Cells[2].FormattedValue);
+                Assert.False(All<Button>(wizard).Single(b => b.Text == "Next >").Enabled);
+                Assert.False(((IWizardInhibitNextPage)pages[2]).IsSwitchToNextPageAllowed);
+                Assert.Contains(DiagDeviceExtension2Resources.EXCEPTION_ONE_LOGICAL_LINK_NEEDS_TO_BE_SELECTED, NewMessages().Last());
+                Row(tree, "LL_Body").Cells[1].Value = true;
+                Row(tree, "LL_Engine").Cells[1].Value = true;
+
+                WhenShown<InvalidPhysicalConnectionOptionDialog>(dialog => Click(dialog, DiagDeviceExtension2Resources.DIAGDIALOG_CANCEL_BUTTON));
+                Row(tree, "LL_Engine").Cells[2].Value = ECUDiagnosticsProtocol.KWP2000S;
+                Assert.Equal(ECUDiagnosticsProtocol.UDSonCAN, links.Item("LL_Engine").Protocol);
+                Assert.True(links.Item("LL_Body").IsSelected);
+
+                WhenShown<InvalidPhysicalConnectionOptionDialog>(dialog =>
+                {
+                    Row(All<DataGridView>(dialog).Single(), "LL_Body", 2).Cells[0].Value = false;
+                    Click(dialog, DiagDeviceExtension2Resources.DIAGDIALOG_OK_BUTTON);
+                });
+                Row(tree, "LL_Engine").Cells[2].Value = ECUDiagnosticsProtocol.KWP2000S;
+                Click(wizard, "Finish");
+            });
+
+            var engine = Automation.ActiveLogicalLinks.Item("LL_Engine");
+            Assert.Equal(new[] { "LL_Engine" }, Names<IPmECUDiagnostics2ActiveLogicalLink>(Automation.ActiveLogicalLinks.GetEnumerator(), l => l.ShortName));
+            Assert.Equal(ECUDiagnosticsProtocol.KWP2000S, engine.Protocol);
+            Assert.Equal(ECUDiagnosticsPhysicalConnection.K_Line, engine.PhysicalConnection);
+        }
+
+        [Fact]
+        public void J09_TheLinksPageIdentifiesTheVariantAndConfiguresTheVariableDescription()
+        {
+            SelectVehicle("Sedan", "LL_Engine");
+            bool dtcVariables = Automation.LogicalLinkSelection.VariableDescriptionConfiguration.GenerateDTCVariables;
+            RunWizard((wizard, pages) =>
+            {
+                Click(wizard, "Next >");
+                Click(wizard, "Next >");
+                var page = (LogicalLinkSelectionControl)pages[2];
+                var tree = All<DataGridTreeView>(wizard).Single();
+                WhenShown<VariantIdentificationDialog>(dialog =>
+                {
+                    Click(dialog, DiagDeviceExtension2Resources.VariantIdentificationDialog_VariantIdentificationDialog_Identify);
+                    Click(dialog, DiagDeviceExtension2Resources.VariantIdentificationDialog_VariantIdentificationDialog_Confirm);
+                });
+                Call(page, "OnCellContentClick", tree, new DataGridViewCellEventArgs(5, Row(tree, "LL_Engine").Index));
+
+                WhenShown<VariableDescriptionConfigurationControl>(dialog =>
+                {
+                    Field<CheckBox>(dialog, "GenerateDTCCheckbox").Checked = !dtcVariables;
+                    Click(dialog, DiagDeviceExtension2Resources.GUI_VARIABLE_DESCRIPTION_CONFIG_OK_BUTTON);
+                });
+                Click(page, DiagDeviceExtension2Resources.GUI_VARIABLE_DESCRIPTION_CONFIG_BUTTON);
+                Click(wizard, "Finish");
+            });
+
+            Assert.Equal(new[] { "Engine_B" }, Names<IPmECUDiagnostics2ActiveLogicalLink>(Automation.ActiveLogicalLinks.GetEnumerator(), l => l.ShortName));
+            Assert.Equal(!dtcVariables, Automation.LogicalLinkSelection.VariableDescriptionConfiguration.GenerateDTCVariables);
         }
     }
 }

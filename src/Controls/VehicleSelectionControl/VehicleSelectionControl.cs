@@ -21,6 +21,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.VehicleSelectionCont
         private readonly PmECUDiagnostics2VehicleSelection vehicleSelection;
         private readonly DataGridView vehiclesGridView;
         private readonly DiagnosticsWizardPagesHelper wizardPagesHelper;
+        private string chosenVehicle = string.Empty;
+        private bool shown;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="VehicleSelectionControl"/> class.
@@ -83,17 +85,18 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.VehicleSelectionCont
         public bool PaneConfigurationComplete => this.SelectedVehicleShortName.Length > 0;
 
         /// <summary>
-        /// Gets the short name of the vehicle chosen on the page, or an empty string (also while a row being added
-        /// is selected before it has its vehicle).
+        /// Gets the short name of the vehicle chosen on the page (when it was left, once it is no longer shown), or an
+        /// empty string (also while a row being added is selected before it has its vehicle).
         /// </summary>
-        public string SelectedVehicleShortName =>
-            this.vehiclesGridView.SelectedRows.Count > 0 ? this.vehiclesGridView.SelectedRows[0].Tag as string ?? string.Empty : string.Empty;
+        public string SelectedVehicleShortName => !this.shown ? this.chosenVehicle
+            : this.vehiclesGridView.SelectedRows.Count > 0 ? this.vehiclesGridView.SelectedRows[0].Tag as string ?? string.Empty : string.Empty;
 
         /// <summary>
         /// Lists the vehicles and chooses the selected one.
         /// </summary>
         public void PaneEntered()
         {
+            this.shown = true;
             this.wizardPagesHelper.ActiveWizardPageID = this.HelpID;
             this.vehiclesGridView.Rows.Clear();
             try
@@ -121,10 +124,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.VehicleSelectionCont
         }
 
         /// <summary>
-        /// Is called after the page was left.
+        /// Is called after the page was left; keeps the chosen vehicle (the grid need not keep its selection once it is not shown).
         /// </summary>
         public void PaneLeft()
         {
+            this.chosenVehicle = this.SelectedVehicleShortName;
+            this.shown = false;
             this.wizardPagesHelper.ActiveWizardPageID = 0;
         }
 
