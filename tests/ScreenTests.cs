@@ -358,4 +358,59 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             Assert.Equal(!dtcVariables, Automation.LogicalLinkSelection.VariableDescriptionConfiguration.GenerateDTCVariables);
         }
     }
+
+    /// <summary>The page of the active links' comparams and connection checks.</summary>
+    public class ComparamsPageTests : ScreenTest
+    {
+        [Fact]
+        public void J10_TheComparamsPageConfiguresComparamsAndConnectionChecks()
+        {
+            SelectVehicle("Sedan", "LL_Engine");
+            var engine = Automation.ActiveLogicalLinks.Item("LL_Engine");
+            RunWizard((wizard, pages) => WorkComparamsPage(wizard, pages, (page, grid, p2Max) =>
+            {
+                Field<CheckBox>(page, "checkboxUseConfiguredValues").Checked = true;
+                Edit(page, grid, p2Max, "abc");
+                Assert.Contains("Comparam Value Cannot Be Set", NewMessages().Last());
+                Edit(page, grid, p2Max, "60000");
+
+                var checks = Field<DataGridTreeView>(page, "ConnectionCheckTreeView");
+                var cyclic = Row(checks, DiagDeviceExtension2Resources.PROPERTY_ACTIVE_LOGICAL_LINK_CYCLIC_CONNECTION_STATE_CHECK_DISPLAY_NAME);
+                Call(page, "ConnectionCheckTreeViewOnCellContenClicked", checks, new DataGridViewCellEventArgs(1, cyclic.Index));
+                Click(wizard, "Finish");
+            }));
+
+            var configuration = engine.ComParamsConfiguration;
+            Assert.True(configuration.UseConfiguredValuesEnabled);
+            Assert.Equal(60000UL, configuration.ComParams.Item("CP_P2Max").ConfiguredValue);
+            Assert.False(engine.ConnectionCheckSettings.CyclicConnectionStateCheckEnabled);
+
+            RunWizard((wizard, pages) => WorkComparamsPage(wizard, pages, (page, grid, p2Max) =>
+            {
+                Field<Button>(page, "buttonResetAllValues").PerformClick();
+                Assert.Equal(50000UL, configuration.ComParams.Item("CP_P2Max").ConfiguredValue);
+                Click(wizard, "Cancel");
+            }));
+
+            Assert.Equal(60000UL, configuration.ComParams.Item("CP_P2Max").ConfiguredValue);
+        }
+
+        private static void WorkComparamsPage(WizardDialog wizard, object[] pages, Action<Control, DataGridView, int> work)
+        {
+            Click(wizard, "Next >");
+            Click(wizard, "Next >");
+            Click(wizard, "Next >");
+            var page = (Control)pages[3];
+            var grid = Field<DataGridView>(page, "comparamsGridView");
+            work(page, grid, Field<List<IComparam>>(page, "comparamsList").FindIndex(c => c.ShortName == "CP_P2Max"));
+        }
+
+        /// <summary>Edits the value of a comparam in its row as the grid does: a click on the value, the value typed, the edit ended.</summary>
+        private static void Edit(Control page, DataGridView grid, int row, string value)
+        {
+            Call(page, "OnComparamsGridViewCellClick", grid, new DataGridViewCellEventArgs(3, row));
+            Call(page, "comparamsGridView_CellValuePushed", grid, new DataGridViewCellValueEventArgs(3, row) { Value = value });
+            Call(page, "OnComparamsGridViewCellEndEdit", grid, new DataGridViewCellEventArgs(3, row));
+        }
+    }
 }
