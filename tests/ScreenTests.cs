@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +17,7 @@ using torneTec.MessageHandlerWrapper;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformManagement.PlatformObjects;
 using torneTec.Stubs;
+using torneTec.Visualization.PropertyGrid;
 using Xunit;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
@@ -411,6 +413,46 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             Call(page, "OnComparamsGridViewCellClick", grid, new DataGridViewCellEventArgs(3, row));
             Call(page, "comparamsGridView_CellValuePushed", grid, new DataGridViewCellValueEventArgs(3, row) { Value = value });
             Call(page, "OnComparamsGridViewCellEndEdit", grid, new DataGridViewCellEventArgs(3, row));
+        }
+    }
+
+    /// <summary>The settings page, shown in the wizard's property grid.</summary>
+    public class SettingsPageTests : ScreenTest
+    {
+        [Fact]
+        public void J11_TheSettingsPageKeepsItsValuesOnFinishAndRestoresThemOnCancel()
+        {
+            SelectVehicle("Sedan", "LL_Engine");
+            var settings = new CmnDSConfigurationAdapter();
+            settings.EnableStartUnplugged = 0;
+            try
+            {
+                foreach (string button in new[] { "Cancel", "Finish" })
+                {
+                    RunWizard((wizard, pages) =>
+                    {
+                        for (int i = 0; i < 4; i++)
+                        {
+                            Click(wizard, "Next >");
+                        }
+
+                        var page = All<System.Windows.Forms.PropertyGrid>(wizard).Single().SelectedObject;
+                        var properties = TypeDescriptor.GetProperties(page);
+                        properties["DiagComParameterLimitsCheck"].SetValue(page, false);
+                        properties["AutomaticReconnectBehavior"].SetValue(page, AutomaticReconnectBehavior.UserActivity);
+                        Assert.False(Automation.DiagnosticsSettings.DiagComParameterLimitsCheck);
+                        Assert.False(((IRestrictEnumeration)page).IsValidEnumValue("StartOnlineCalibrationBehavior", typeof(OnlineCalibrationBehavior), OnlineCalibrationBehavior.ApplyCalValuesFromRAMToMemory));
+                        Click(wizard, button);
+                    });
+
+                    Assert.Equal(button == "Finish", !Automation.DiagnosticsSettings.DiagComParameterLimitsCheck);
+                    Assert.Equal(button == "Finish" ? AutomaticReconnectBehavior.UserActivity : AutomaticReconnectBehavior.OnOpen, Automation.GeneralSettings.AutomaticReconnectBehavior);
+                }
+            }
+            finally
+            {
+                settings.EnableStartUnplugged = 1;
+            }
         }
     }
 }
