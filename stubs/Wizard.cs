@@ -124,8 +124,14 @@ namespace torneTec.Common.Types.Wizard
                 return DialogResult.Cancel;
             }
 
-            ShowPane(0);
             return ShowDialog();
+        }
+
+        /// <summary>Enters the first pane once the dialog and its controls exist.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            ShowPane(0);
         }
 
         private void ShowPane(int index)

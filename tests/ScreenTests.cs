@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Drawing.Design;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -12,6 +13,8 @@ using torneTec.Common.Types.Wizard;
 using torneTec.Common.Wizard;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.LogicalLinksControl;
+using torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage;
+using torneTec.PlatformObjects.ECUDiagnostics2.PropertyGrid;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.VariableDescriptionConfiguration;
 using torneTec.MessageHandlerWrapper;
 using torneTec.PlatformManagement.Automation;
@@ -453,6 +456,86 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             {
                 settings.EnableStartUnplugged = 1;
             }
+        }
+    }
+
+    /// <summary>The platform in the host's property grid, with the property grids of its parts and their editors.</summary>
+    public class PropertyGridTests : ScreenTest
+    {
+        [Fact]
+        public void J12_ThePropertyGridsAndTheirEditorsChangeThePlatform()
+        {
+            using (var form = new Form())
+            {
+                var grid = new System.Windows.Forms.PropertyGrid { Dock = DockStyle.Fill, SelectedObject = Platform };
+                form.Controls.Add(grid);
+                form.Show();
+                var root = grid.SelectedGridItem;
+                while (root.Parent != null)
+                {
+                    root = root.Parent;
+                }
+
+                Assert.Equal(
+                    new[] { "ActiveDiagnosticsDatabase4GUI", "DiagnosticsSettings", "GeneralSettings", "LogicalLinkSelection4GUI", "TypeInternal", "VehicleSelection4GUI" },
+                    Items(root).Select(i => i.PropertyDescriptor.Name).OrderBy(n => n));
+
+                var vehicle = Item(root, "VehicleSelection4GUI", "ShortName");
+                Assert.Equal(new[] { "Sedan", "Van" }, vehicle.PropertyDescriptor.Converter.GetStandardValues((ITypeDescriptorContext)vehicle).Cast<string>());
+                vehicle.PropertyDescriptor.SetValue(Platform.VehicleSelection4GUI, "Sedan");
+                Assert.Equal("Sedan", Automation.VehicleSelection.SelectedVehicle.ShortName);
+
+                WhenShown<WizardDialog>(wizard =>
+                {
+                    Row(All<DataGridTreeView>(wizard).Single(), "LL_Engine").Cells[1].Value = true;
+                    Click(wizard, "Finish");
+                });
+                Edit(Item(root, "LogicalLinkSelection4GUI", "LogicalLinks"));
+                Assert.Equal("LL_Engine", Item(root, "LogicalLinkSelection4GUI", "ActiveLogicalLinksList").Value.ToString());
+
+                WhenShown<WizardDialog>(wizard =>
+                {
+                    var page = All<ProtocolParametersControl>(wizard).Single();
+                    Field<CheckBox>(page, "checkboxUseConfiguredValues").Checked = true;
+                    Click(wizard, "Finish");
+                });
+                Edit(Item(root, "LogicalLinkSelection4GUI", "Comparams"));
+                Assert.True(Automation.ActiveLogicalLinks.Item("LL_Engine").ComParamsConfiguration.UseConfiguredValuesEnabled);
+
+                var link = (ActiveLogicalLinkPropertyGrid)((IPropertyGridBaseList)Item(root, "LogicalLinkSelection4GUI", "ActiveLogicalLinksList").Value).Item(0);
+                Assert.Equal(new object[] { "LL_Engine", ECUDiagnosticsProtocol.UDSonCAN }, new object[] { link.ShortName, link.Protocol });
+
+                var database = Item(root, "ActiveDiagnosticsDatabase4GUI", "Name4GUI");
+                database.PropertyDescriptor.SetValue(Platform.ActiveDiagnosticsDatabase4GUI, "GridName");
+                Item(root, "ActiveDiagnosticsDatabase4GUI", "UpdateFiles4GUI").PropertyDescriptor.SetValue(Platform.ActiveDiagnosticsDatabase4GUI, true);
+                Assert.Equal("GridName", Automation.ActiveDiagnosticsDatabase.Name);
+            }
+        }
+
+        /// <summary>Gets the properties shown below an item (within their categories).</summary>
+        private static GridItem[] Items(GridItem item) =>
+            item.GridItems.Cast<GridItem>().SelectMany(i => i.GridItemType == GridItemType.Category ? Items(i) : new[] { i }).ToArray();
+
+        /// <summary>Gets the grid item of a property below the platform, expanding the items on the way as the user does.</summary>
+        private static GridItem Item(GridItem root, params string[] path)
+        {
+            var item = root;
+            foreach (string name in path)
+            {
+                item.Expanded = true;
+                item = Items(item).First(i => i.PropertyDescriptor?.Name == name);
+            }
+
+            return item;
+        }
+
+        /// <summary>Opens the editor of a grid item as the grid's button does.</summary>
+        private void Edit(GridItem item)
+        {
+            var editor = (UITypeEditor)item.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+            Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle((ITypeDescriptorContext)item));
+            editor.EditValue((ITypeDescriptorContext)item, (IServiceProvider)item, item.Value);
+            Check();
         }
     }
 }
