@@ -18,7 +18,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     /// </summary>
     public class DiagComTests : PlatformTest
     {
-        private static readonly Lazy<string[]> Database = new Lazy<string[]>(() =>
+        internal static readonly Lazy<string[]> Database = new Lazy<string[]>(() =>
         {
             string target = Path.Combine(Host.ExperimentFolder, "DiagComTests", "Database");
             Directory.CreateDirectory(target);

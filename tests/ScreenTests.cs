@@ -12,6 +12,7 @@ using torneTec.Common.ECUDiagnostics.Base.UCDAccess;
 using torneTec.Common.Types.Wizard;
 using torneTec.Common.Wizard;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl;
+using torneTec.PlatformObjects.ECUDiagnostics2.Controls.FaultreadServiceConfigurationDialog;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.LogicalLinksControl;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage;
 using torneTec.PlatformObjects.ECUDiagnostics2.PropertyGrid;
@@ -35,6 +36,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         private Exception failure;
 
         protected ScreenTest()
+        {
+            RecordingMessageHandlerWrapper.Answer = DialogResultCode.OK;
+        }
+
+        protected ScreenTest(string[] odxFiles)
+            : base(odxFiles)
         {
             RecordingMessageHandlerWrapper.Answer = DialogResultCode.OK;
         }
@@ -536,6 +543,38 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle((ITypeDescriptorContext)item));
             editor.EditValue((ITypeDescriptorContext)item, (IServiceProvider)item, item.Value);
             Check();
+        }
+    }
+
+    /// <summary>The fault-read service configuration dialog of the device navigator, over a database with two clear-all services.</summary>
+    public class FaultreadServiceDialogTests : ScreenTest
+    {
+        public FaultreadServiceDialogTests()
+            : base(DiagComTests.Database.Value)
+        {
+            SelectVehicle("Sedan", "LL_Engine");
+        }
+
+        [Fact]
+        public void J29_TheDialogSelectsTheServicesOfTheReadService()
+        {
+            var clearAlls = Automation.ActiveLogicalLinks.Item("LL_Engine").FaultreadServiceConfiguration.FaultreadServices.Item("ReadDTCs").FaultclearAllServices;
+            foreach (string button in new[] { DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_OK, DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_CANCEL })
+            {
+                string selected = clearAlls.GetSelectedFaultclearAll().ShortName;
+                WhenShown<FaultreadServiceConfigurationDialog>(dialog =>
+                {
+                    var boxes = All<ComboBox>(dialog);
+                    Assert.Equal(new[] { "ReadDTCs", "ReadDTCSnapshot", selected }, boxes.Take(3).Select(b => b.Text));
+                    boxes[2].SelectedIndex = boxes[2].FindStringExact(button == DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_OK ? "ClearPowertrainDTCs" : "ClearAllDTCs");
+                    Click(dialog, DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_HELP);
+                    Click(dialog, button);
+                });
+                Platform.OnConfigureReadService("ReadDTCs", "LL_Engine");
+                Check();
+                Assert.Equal("ClearPowertrainDTCs", clearAlls.GetSelectedFaultclearAll().ShortName);
+                Assert.Equal("#11183", Host.Services.HelpTopics.Last());
+            }
         }
     }
 }

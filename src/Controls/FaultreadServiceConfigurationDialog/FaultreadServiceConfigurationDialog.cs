@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using torneTec.Visualization;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FaultreadServiceConfigurationDialog
 {
@@ -9,6 +10,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FaultreadServiceConf
     /// </summary>
     public class FaultreadServiceConfigurationDialog : Form
     {
+        private const int HelpId = 11183;
         private readonly ComboBox envreadComboBox = NewComboBox();
         private readonly ComboBox faultclearAllComboBox = NewComboBox();
         private readonly ComboBox faultclearSingleComboBox = NewComboBox();
@@ -70,6 +72,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FaultreadServiceConf
 
             this.readServiceComboBox.SelectedIndexChanged += (sender, e) => this.ShowServicesOf((PmECUDiagnostics2FaultreadService)this.readServiceComboBox.SelectedItem);
             this.readServiceComboBox.SelectedItem = shownService ?? (readServices.Count > 0 ? faultreadServiceConfiguration.GetSelectedFaultreadService() : null);
+        }
+
+        /// <summary>
+        /// Asks for the help topic of the dialog (the platform opens it through the device).
+        /// </summary>
+        protected override void OnHelpRequested(HelpEventArgs hevent)
+        {
+            base.OnHelpRequested(hevent as HelpIdEventArgs ?? new HelpIdEventArgs(HelpId, hevent.MousePos));
         }
 
         private static void AddRow(TableLayoutPanel layout, string label, Control control)
