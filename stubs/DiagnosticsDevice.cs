@@ -112,7 +112,8 @@ namespace torneTec.Stubs
             }
         }
 
-        public bool IsExecutionRunning => flash?.Thread.IsAlive == true;
+        /// <summary>Gets whether a flash session runs and has not yet reported its end.</summary>
+        public bool IsExecutionRunning => flash?.Thread.IsAlive == true && !flash.Ended;
 
         public IConnectionCheckData GlobalConnectionCheckData
         {
@@ -713,6 +714,7 @@ namespace torneTec.Stubs
                     Thread.Sleep(100);
                     if (run.Canceled)
                     {
+                        run.Ended = true;
                         result.RequestCanceled();
                         return;
                     }
@@ -720,6 +722,7 @@ namespace torneTec.Stubs
                     if (!File.Exists(file.Item3))
                     {
                         result.RequestFailed("The data file " + file.Item2 + " of data block " + file.Item1 + " does not exist.", unchecked((uint)Failed));
+                        run.Ended = true;
                         result.RequestFinished();
                         return;
                     }
@@ -736,6 +739,7 @@ namespace torneTec.Stubs
                 var response = link.Respond(job.Comm, request);
                 result.NewResults(response.Item1.Length, response.Item1, response.Item2, DateTime.Now, response.Item3);
                 result.NewProgressState(100);
+                run.Ended = true;
                 result.RequestFinished();
             }
 
@@ -1001,6 +1005,8 @@ namespace torneTec.Stubs
             public Thread Thread { get; set; }
 
             public bool Canceled { get; private set; }
+
+            public bool Ended { get; set; }
 
             public void Cancel() => Canceled = true;
         }
