@@ -1,25 +1,25 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
 using System.Drawing.Design;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using torneTec.Common.ECUDiagnostics.Base.UCDAccess;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.Types.DataGridTreeView;
-using torneTec.Common.ECUDiagnostics.Base.UCDAccess;
 using torneTec.Common.Types.Wizard;
 using torneTec.Common.Wizard;
+using torneTec.MessageHandlerWrapper;
+using torneTec.PlatformManagement.Automation;
+using torneTec.PlatformManagement.PlatformObjects;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.FaultreadServiceConfigurationDialog;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.LogicalLinksControl;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage;
-using torneTec.PlatformObjects.ECUDiagnostics2.PropertyGrid;
 using torneTec.PlatformObjects.ECUDiagnostics2.Controls.VariableDescriptionConfiguration;
-using torneTec.MessageHandlerWrapper;
-using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformManagement.PlatformObjects;
+using torneTec.PlatformObjects.ECUDiagnostics2.PropertyGrid;
 using torneTec.Stubs;
 using torneTec.Visualization.PropertyGrid;
 using Xunit;
@@ -129,7 +129,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         /// <summary>Copies example database files to a folder of their own, written anew: gives their paths.</summary>
         protected static string[] Copies(string folder, params string[] files)
         {
-            folder = Path.Combine(Path.GetTempPath(), "h11-" + folder);
+            folder = Path.Combine(Host.ExperimentFolder, "ScreenTests", folder);
             Directory.CreateDirectory(folder);
             return files.Select(f =>
             {
