@@ -178,6 +178,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             Automation.StartMeasurement();
             Assert.False(Platform.WizardPagesHelper.ShowWizard());
             Assert.Contains("Calibration Started", NewMessages().Last());
+            Assert.Null(Platform.ProvideWizardPages(WizardPurpose.UseCase, 0));
         }
 
         private void AssertConfiguration(string vehicle, params string[] links)
