@@ -421,9 +421,9 @@ namespace torneTec.Stubs
         public void SetTransformatorVersion(string databaseName, string transformatorVersion) => Get(databaseName).Transformator = transformatorVersion ?? string.Empty;
 
         /// <summary>
-        /// Gets the DoIP entities of the selected vehicle's DoIP links as "IP=..;LA=0x..;EID=..;GID=..;VIN=..": the address is
-        /// the option EthernetInterface=address of <paramref name="options"/>, else this machine's loopback; LA is the link's
-        /// CP_DoIPLogicalEcuAddress, EID, GID and VIN are those configured for the link.
+        /// Gets the DoIP entities of the selected vehicle's DoIP links as "Type=Entity;Ip=..;La=0x..;EntityId=..;GroupId=..;Vin=..":
+        /// the address is the option EthernetInterface=address of <paramref name="options"/>, else this machine's loopback; La is
+        /// the link's CP_DoIPLogicalEcuAddress, the ids (hex) and VIN are those configured for the link.
         /// </summary>
         public void GetAvailableEthernetInterfaces(string options, out int count, out string[] interfaces)
         {
@@ -434,7 +434,7 @@ namespace torneTec.Stubs
             {
                 var ethernet = db.Links.TryGetValue(d.ShortName, out LogicalLinkData data) ? data.EthernetInterface : null;
                 object address16 = Model.Comparams(d.Layer).FirstOrDefault(c => c.ShortName == "CP_DoIPLogicalEcuAddress")?.Value ?? 0;
-                return string.Format(CultureInfo.InvariantCulture, "IP={0};LA=0x{1:X4};EID={2:X12};GID={3:X12};VIN={4}",
+                return string.Format(CultureInfo.InvariantCulture, "Type=Entity;Ip={0};La=0x{1:X4};EntityId={2:X12};GroupId={3:X12};Vin={4}",
                     address, Convert.ToUInt16(address16, CultureInfo.InvariantCulture), ethernet?.Eid ?? 0, ethernet?.GroupId ?? 0, ethernet?.Vin);
             }).ToArray();
             count = interfaces.Length;

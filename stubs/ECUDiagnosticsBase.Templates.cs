@@ -321,7 +321,7 @@ namespace torneTec.Common.ECUDiagnostics.Base.OdxTemplates
             using (var reader = XmlReader.Create(file, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore }))
             {
                 XElement root = XDocument.Load(reader).Root;
-                template.OdxVersion = (string)root.Attribute("VERSION") ?? string.Empty;
+                template.OdxVersion = (string)root.Attribute("MODEL-VERSION") ?? string.Empty;
                 template.Version = root.Descendants("REVISION-LABEL").FirstOrDefault()?.Value.Trim() ?? string.Empty;
                 string description = root.Descendants("DESC").FirstOrDefault()?.Value ?? string.Empty;
                 template.Description = string.Join(" ", description.Split(new[] { ' ', '\r', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries));

@@ -759,7 +759,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             DeviceConfiguration.GetDBProjectFolder(out databasePath, databaseName);
             if (databasePath != null)
             {
-                if (System.IO.Directory.Exists(databasePath + "\\BIN_DB"))
+                if (System.IO.Directory.Exists(System.IO.Path.Combine(databasePath, "BIN_DB")))
                 {
                     return true;
                 }

@@ -603,7 +603,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
                 }
 
                 this._deviceAdapter.DeviceConfigurationAccess.GetDBProjectFolder(out string projectPath);
-                string templatePath = projectPath + "\\ODX_DB";
+                string templatePath = System.IO.Path.Combine(projectPath, "ODX_DB");
 
                 var helper = new OdxTemplatesHelper(this._deviceAdapter.MessagesHandlerWrapper);
                 helper.UpdateOdxTemplate(odxTemplate, templatePath);

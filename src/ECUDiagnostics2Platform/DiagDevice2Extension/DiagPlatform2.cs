@@ -1287,7 +1287,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                     deviceAdapter.MessagesHandlerWrapper.LogMessage(o);
                 }
             }
-            if (activeDatabaseIsBinary && transformatorVersion != transformatorOdxVersion && dbContainerPath != null && Directory.Exists(dbContainerPath + @"\BIN_DB"))
+            if (activeDatabaseIsBinary && transformatorVersion != transformatorOdxVersion && dbContainerPath != null && Directory.Exists(Path.Combine(dbContainerPath, "BIN_DB")))
             {
                 bool transformationSuccessful = false;
                 if (AutomationFlag.IsAutomated)

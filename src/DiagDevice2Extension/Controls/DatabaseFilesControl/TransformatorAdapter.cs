@@ -57,7 +57,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             {
                 try
                 {
-                    Directory.Delete(linkedDBFolder + "\\BIN_DB", true);
+                    Directory.Delete(Path.Combine(linkedDBFolder, "BIN_DB"), true);
                     return true;
                 }
                 catch (DirectoryNotFoundException)
@@ -104,8 +104,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
 
         public bool StartTransformator(string databasePath, OdxVersionType odxVersion)
         {
-            var binPath = databasePath + "\\BIN_DB";
-            var odxPath = databasePath + "\\ODX_DB";
+            var binPath = Path.Combine(databasePath, "BIN_DB");
+            var odxPath = Path.Combine(databasePath, "ODX_DB");
 
             string odxTransformatorPath = null;
             string odxTransformatorFile = null;
@@ -141,17 +141,15 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             }
 
             ICmnDSConfigurationAdapter cmnDSConfigurationAdapter = new CmnDSConfigurationAdapter();
-            string transformatorPath = cmnDSConfigurationAdapter.ExecutablePath + "\\";
-            string command = transformatorPath;
-            command += "Diagnostic202\\" + odxTransformatorPath + "\\" + odxTransformatorFile;
+            string transformatorPath = cmnDSConfigurationAdapter.ExecutablePath;
+            string command = Path.Combine(transformatorPath, "Diagnostic202", odxTransformatorPath, odxTransformatorFile);
 
             // add class path params
-            string classPath = transformatorPath;
-            classPath += "Diagnostic202\\" + odxTransformatorPath + "\\*";
+            string classPath = Path.Combine(transformatorPath, "Diagnostic202", odxTransformatorPath, "*");
 
             // get java version
             string version = cmnDSConfigurationAdapter.TransformatorJavaVersion64Bit;
-            string javaCommand = "Java\\" + version + "\\bin\\java.exe";
+            string javaCommand = Path.GetFullPath(Path.Combine("Java", version, "bin", "java.exe"));
 
             // empty the parameters
             var arguments = new List<string>();
@@ -191,8 +189,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             arguments.Add("-genVIS");
 
             // transformator is caused to create internal settings file on some machines -> set launch directory
-            string workingDirectory = transformatorPath;
-            workingDirectory += "Diagnostic202\\" + odxTransformatorPath + string.Empty;
+            string workingDirectory = Path.Combine(transformatorPath, "Diagnostic202", odxTransformatorPath);
 
             // execute transformator.
             this.process = new Process

@@ -145,7 +145,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Helpers
                                 foundODXVersion = true;
                                 continue;
                             default:
-                                var warning = new IDS_WRONG_ODX_VERSION_FOUND(odxVersion);
+                                var warning = new IDS_WRONG_ODX_VERSION_FOUND(modelVersionAttribute);
                                 deviceAdapter.MessagesHandlerWrapper.AddChildMessage(warning);
                                 odxNodeMissing = true;
                                 break;
