@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Runtime.InteropServices;
@@ -9,6 +10,7 @@ using torneTec.Common.ECUDiagnostics.Base.LogicalLinkConfiguration;
 using torneTec.Common.ECUDiagnostics.Base.OdxTemplates;
 using torneTec.Common.ECUDiagnostics.Base.UCDAccess;
 using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib;
+using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Enumerations;
 using torneTec.Common.MessageHandler;
 using torneTec.MessageHandlerWrapper;
 using torneTec.PlatformManagement.Automation;
@@ -141,21 +143,40 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         [Fact]
         public void MixedFileTypesAndOdxVersionsAreRefused()
         {
+            string files = Odx("Second");
             var database = NewDatabase("Second", null);
-            database.DatabaseFiles.Add(Path.Combine(Odx("Second"), "Layers.odx"));
-            Assert.Throws<ArgumentOutOfRangeException>(() => database.DatabaseFiles.Add(Write("Other.pdx", string.Empty)));
-            Assert.Throws<COMException>(() => database.OdxVersion = OdxVersionType.V201);
-
-            database.DatabaseFiles.Add(Write("Classic.odx", "<ODX MODEL-VERSION=\"2.0.1\"/>"));
+            database.DatabaseFiles.Add(Pdx("Mixed.pdx", Path.Combine(files, "Layers.odx"), Write("Classic.odx", "<ODX MODEL-VERSION=\"2.0.1\"/>")));
+            Assert.Throws<ArgumentOutOfRangeException>(() => database.DatabaseFiles.Add(Path.Combine(files, "Vehicles.odx")));
             Assert.Throws<COMException>(() => database.Update());
-            database.DatabaseFiles.Remove("Classic.odx");
+
+            database.DatabaseFiles.RemoveAll();
+            database.DatabaseFiles.Add(Path.Combine(files, "Layers.odx"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => database.DatabaseFiles.Add(Path.Combine(input, "Mixed.pdx")));
             database.DatabaseFiles.Add(Write("Future.odx", "<ODX MODEL-VERSION=\"3.0.0\"/>"));
             Assert.Throws<COMException>(() => database.Update());
 
             Assert.Empty(DeviceFiles("Second"));
-            Assert.Contains("Odx Version Could Not Change On Automatic Detection", Messages());
             Assert.Contains("Different Odx Version", Messages());
             Assert.Contains("Wrong Odx Version Found: 3.0.0", Messages());
+        }
+
+        [Fact]
+        public void TheOdxVersionIsSetOnlyWithoutAutomaticDetection()
+        {
+            var database = Automation.ActiveDiagnosticsDatabase;
+            Assert.Throws<COMException>(() => database.OdxVersion = OdxVersionType.V201);
+            database.AutomaticOdxVersionDetectionEnabled = false;
+            Assert.Throws<COMException>(() => database.OdxVersion = OdxVersionType.Undefined);
+            database.OdxVersion = OdxVersionType.V201;
+            database.Update();
+            Assert.Equal((OdxVersionType.V201, 0), DeviceVersion());
+
+            // detected again from the files: ODX 2.2.0, optimised
+            database.AutomaticOdxVersionDetectionEnabled = true;
+            database.Update();
+            Assert.Equal((OdxVersionType.V220, 1), DeviceVersion());
+            Assert.Contains("VIS.txt", Binary(database.Name));
+            Assert.Contains("Change Odx Version", Messages());
         }
 
         [Fact]
@@ -383,6 +404,19 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             return Path.Combine(input, name);
         }
 
+        private string Pdx(string name, params string[] files)
+        {
+            using (var archive = ZipFile.Open(Path.Combine(input, name), ZipArchiveMode.Create))
+            {
+                foreach (string file in files)
+                {
+                    archive.CreateEntryFromFile(file, Path.GetFileName(file));
+                }
+            }
+
+            return Path.Combine(input, name);
+        }
+
         /// <summary>Adds the database <paramref name="name"/>, activates it and adds the files of <paramref name="folder"/>.</summary>
         private IPmECUDiagnostics2Database NewDatabase(string name, string folder)
         {
@@ -417,6 +451,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         {
             string folder = Path.Combine(DeviceFolder(database), "BIN_DB");
             return Directory.Exists(folder) ? Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray() : new string[0];
+        }
+
+        private (OdxVersionType, int) DeviceVersion()
+        {
+            OdxVersion version = default;
+            Device.GetOdxVersion(null, ref version);
+            Device.GetOptimizeDatabase(null, out int optimized);
+            return (version, optimized);
         }
 
         private ILogicalLinkData DeviceLink(string name)

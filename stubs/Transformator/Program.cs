@@ -1,8 +1,10 @@
 // Stand-in for the ODX transformator as the host starts it (java -jar TrafoNNN.exe -name N -inPath P -outPath O [-genVIS]):
-// writes the binary database folder O/N from the ODX files in P, each in binary XML, and with -genVIS the vehicles in VIS.txt.
+// writes the binary database folder O/N from the ODX files in P (and those in its PDX archives), each in binary XML, and with
+// -genVIS the vehicles in VIS.txt.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
@@ -22,7 +24,28 @@ internal static class Program
         string output = Path.Combine(options["-outPath"], options["-name"]);
         try
         {
-            var files = Directory.GetFiles(options["-inPath"], "*.odx*").OrderBy(f => f, StringComparer.Ordinal).ToList();
+            var files = new SortedDictionary<string, XElement>(StringComparer.Ordinal);
+            foreach (string file in Directory.GetFiles(options["-inPath"]))
+            {
+                if (Path.GetExtension(file).Equals(".pdx", StringComparison.OrdinalIgnoreCase))
+                {
+                    using (var archive = ZipFile.OpenRead(file))
+                    {
+                        foreach (var entry in archive.Entries.Where(e => Odx(e.Name)))
+                        {
+                            using (var stream = entry.Open())
+                            {
+                                files[entry.Name] = XDocument.Load(stream).Root;
+                            }
+                        }
+                    }
+                }
+                else if (Odx(file))
+                {
+                    files[Path.GetFileName(file)] = XDocument.Load(file).Root;
+                }
+            }
+
             if (files.Count == 0)
             {
                 throw new InvalidDataException("There are no ODX files in " + options["-inPath"] + ".");
@@ -30,16 +53,16 @@ internal static class Program
 
             Directory.CreateDirectory(output);
             var vehicles = new List<string>();
-            foreach (string file in files)
+            foreach (var file in files)
             {
-                Console.WriteLine("Transforming " + Path.GetFileName(file));
-                var root = XDocument.Load(file).Root;
+                Console.WriteLine("Transforming " + file.Key);
+                var root = file.Value;
                 if ((string)root.Attribute("MODEL-VERSION") != version)
                 {
-                    throw new InvalidDataException(Path.GetFileName(file) + " is not of ODX version " + version + ".");
+                    throw new InvalidDataException(file.Key + " is not of ODX version " + version + ".");
                 }
 
-                using (var writer = XmlDictionaryWriter.CreateBinaryWriter(File.Create(Path.Combine(output, Path.GetFileName(file) + ".bin"))))
+                using (var writer = XmlDictionaryWriter.CreateBinaryWriter(File.Create(Path.Combine(output, file.Key + ".bin"))))
                 {
                     root.WriteTo(writer);
                 }
@@ -61,4 +84,6 @@ internal static class Program
             return 1;
         }
     }
+
+    private static bool Odx(string file) => Path.GetExtension(file).StartsWith(".odx", StringComparison.OrdinalIgnoreCase);
 }
