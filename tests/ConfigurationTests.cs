@@ -117,7 +117,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J15_TheActiveDatabaseIsBuiltFromItsFilesWithItsVehicles()
+        public void J15_TheActiveDatabaseIsBuiltFromItsFilesAndReloadsVehiclesAndLinks()
         {
             var database = NewDatabase("Second", Odx("Second"));
             Assert.Equal(OdxVersionType.Undefined, database.OdxVersion);
@@ -132,12 +132,19 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             Assert.Equal(files.Select(f => f + ".bin").Concat(new[] { "VIS.txt" }).OrderBy(n => n, StringComparer.Ordinal), Binary("Second"));
             Assert.Equal(new[] { "Sedan", "Van" }, File.ReadAllLines(Path.Combine(DeviceFolder("Second"), "BIN_DB", "VIS.txt")));
 
-            database.DatabaseFiles.Remove("Vehicles.odx");
+            // one file replaced, one removed: the vehicles are read again, the selected vehicle and links are kept
+            SelectVehicle("Sedan", "LL_Engine");
+            string vehicles = Path.Combine(input, "Second", "Vehicles.odx");
+            File.WriteAllText(vehicles, File.ReadAllText(vehicles).Replace(">Van<", ">Truck<"));
+            database.DatabaseFiles.Add(vehicles);
+            database.DatabaseFiles.Remove("Flash.odx");
             database.Update();
 
-            Assert.Equal(files.Take(4), DeviceFiles("Second"));
-            Assert.Empty(Vehicles());
-            Assert.DoesNotContain("Vehicles.odx.bin", Binary("Second"));
+            Assert.Equal(files.Where(f => f != "Flash.odx"), DeviceFiles("Second"));
+            Assert.Equal(new[] { "Sedan", "Truck" }, Vehicles());
+            Assert.Equal("Sedan", database.VehicleSelection.SelectedVehicle.ShortName);
+            Assert.Equal(new[] { "LL_Engine" }, Device.LogicalLinks.Select(l => l.ShortName));
+            Assert.DoesNotContain("Flash.odx.bin", Binary("Second"));
         }
 
         [Fact]
@@ -185,7 +192,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             var settings = new CmnDSConfigurationAdapter();
             string builtIn = settings.ODXTemplatePath, custom = settings.CustomODXTemplatePath;
             settings.ODXTemplatePath = Path.GetDirectoryName(Odx(Path.Combine("BuiltIn", "Full")));
-            settings.CustomODXTemplatePath = Path.GetDirectoryName(Odx(Path.Combine("Custom", "Classic"), "2.0.1"));
+            string template = Odx(Path.Combine("Custom", "Classic"), "2.0.1");
+            settings.CustomODXTemplatePath = Path.GetDirectoryName(template);
             try
             {
                 var database = Automation.ActiveDiagnosticsDatabase;
@@ -203,7 +211,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
                 Assert.Equal(("Classic", ECUDiagnosticsDatabaseTemplateTypes.Custom), (selected.Name, selected.Type));
                 Assert.True(classic.IsSelected);
                 Assert.Equal(OdxVersionType.V201, database.OdxVersion);
-                Assert.Equal(5, DeviceFiles(database.Name).Length);
+                Device.GetOdxDatabaseInfoForDatabaseName(Platform.Name, database.Name, out object files);
+                Assert.All((IEnumerable<IFileData>)files, f => Assert.StartsWith(template, f.Path));
                 var stored = new OdxTemplate();
                 Device.GetOdxTemplate(database.Name, stored);
                 Assert.Equal("Classic", stored.Name);
