@@ -126,9 +126,9 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
 
         void GetFlashJobRefFromFlashSession(string logicalLinkName, string flashSessionName, ref string flashJobName);
 
-        void GetFlashDataForFlashSession(string logicalLinkName, string flashSessionName, out string[] blockNames, out string[] uniqueNames, out string[] longNames, out string[] displayNames, out string[] fileNames, out string[] paths, out int[] lateBound, int resetToDefaults);
+        void GetFlashDataForFlashSession(string logicalLinkName, string flashSessionName, out string[] blockNames, out string[] uniqueNames, out string[] longNames, out string[] displayNames, out string[] fileNames, out string[] dataNames, out int[] lateBound, int resetToDefaults);
 
-        void SerializeFlashDataForFlashSession(string logicalLinkName, string flashSessionName, int count, string[] blockNames, string[] fileNames);
+        void SerializeFlashDataForFlashSession(string logicalLinkName, string flashSessionName, int count, string[] dataNames, string[] fileNames);
 
         void HasFlashJobInludeStartCommunication(string logicalLinkName, string flashSessionName, out int includeStartCommunication, int resetToDefaults);
 
@@ -377,6 +377,9 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
         void RequestFailed(string errorInfo, long errorCode);
 
         void RequestCanceled();
+
+        /// <summary>Reports the progress of a long execution (a flash session) in percent.</summary>
+        void NewProgressState(int progress);
     }
 
     /// <summary>Receives the request parameters after a parameter change (implemented by the extension).</summary>
@@ -387,14 +390,11 @@ namespace torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib
         void OnUpdateRequestParametersFailed();
     }
 
-    /// <summary>Controls a running asynchronous execution.</summary>
-    public interface IESAsyncExecuteAccessor
+    /// <summary>Controls a running execution.</summary>
+    public interface IDSDiagnosticExecuteAccessor
     {
         void Cancel();
     }
-
-    /// <summary>Controls a running execution.</summary>
-    public interface IDSDiagnosticExecuteAccessor : IESAsyncExecuteAccessor { }
 
     public interface IDSParameterizedServices : IEnumerable<IDSParameterizedService>
     {

@@ -29,10 +29,19 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     {
         private static int count;
 
-        protected PlatformTest(bool withDatabase = true)
+        protected PlatformTest(bool withDatabase = true, params string[] moreFiles)
         {
             string database = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database");
-            Platform = Host.CreatePlatform<DiagPlatform2>("ECU_Diagnostics_" + ++count, withDatabase ? Directory.GetFiles(database, "*.odx") : new string[0]);
+            Platform = Host.CreatePlatform<DiagPlatform2>("ECU_Diagnostics_" + ++count, withDatabase ? Directory.GetFiles(database, "*.odx").Concat(moreFiles).ToArray() : new string[0]);
+            Device = Host.DeviceOf(Platform);
+            Automation = Platform;
+            Messages = RecordingMessageHandlerWrapper.Recorded.Count;
+        }
+
+        /// <summary>Creates the platform over a database of the given ODX files.</summary>
+        protected PlatformTest(string[] odxFiles)
+        {
+            Platform = Host.CreatePlatform<DiagPlatform2>("ECU_Diagnostics_" + ++count, odxFiles);
             Device = Host.DeviceOf(Platform);
             Automation = Platform;
             Messages = RecordingMessageHandlerWrapper.Recorded.Count;

@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 {
     /// <summary>
-    /// A name of a flash job parameter (its name or its path) with display name and description.
+    /// The names of a flash job parameter (its name or its path).
     /// </summary>
     public class FlashSessionParameter : INotifyPropertyChanged
     {
@@ -16,39 +16,35 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>Gets or sets the description.</summary>
         public string Description
         {
             get { return this.description; }
-            set
-            {
-                this.description = value;
-                this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Description"));
-            }
+            set { this.description = value; this.OnPropertyChanged("Description"); }
         }
 
+        /// <summary>Gets or sets the display name.</summary>
         public string DisplayName
         {
             get { return this.displayName; }
-            set
-            {
-                this.displayName = value;
-                this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("DisplayName"));
-            }
+            set { this.displayName = value; this.OnPropertyChanged("DisplayName"); }
         }
 
+        /// <summary>Gets or sets the short name.</summary>
         public string ShortName
         {
             get { return this.shortName; }
-            set
-            {
-                this.shortName = value;
-                this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("ShortName"));
-            }
+            set { this.shortName = value; this.OnPropertyChanged("ShortName"); }
         }
 
         public override string ToString()
         {
             return this.DisplayName;
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }

@@ -5,11 +5,19 @@ using System.Windows.Media;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 {
     /// <summary>
-    /// Base of the items the flash dialog shows in a foreground color that tells whether they can be edited.
+    /// A row of the flash dialog whose text color shows whether it can be edited.
     /// </summary>
     public abstract class VisibleStyleModel : INotifyPropertyChanged
     {
         private Brush foregroundColor;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="VisibleStyleModel"/> class with its default colors.
+        /// </summary>
+        protected VisibleStyleModel()
+        {
+            this.SetColorDefault();
+        }
 
         /// <summary>
         /// Occurs when a property value changes.
@@ -17,20 +25,16 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Gets or sets the foreground color of the item.
+        /// Gets or sets the text color.
         /// </summary>
         public Brush ForegroundColor
         {
             get { return this.foregroundColor; }
-            set
-            {
-                this.foregroundColor = value;
-                this.NotifyPropertyChanged("ForegroundColor");
-            }
+            set { this.foregroundColor = value; this.NotifyPropertyChanged("ForegroundColor"); }
         }
 
         /// <summary>
-        /// Sets the foreground color of an editable item.
+        /// Sets the default colors; derived rows choose by their editable state.
         /// </summary>
         public virtual void SetColorDefault()
         {
@@ -38,7 +42,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         }
 
         /// <summary>
-        /// Raises the <see cref="PropertyChanged"/> event.
+        /// Raises <see cref="PropertyChanged"/> for the given property.
         /// </summary>
         /// <param name="propertyName">The name of the changed property.</param>
         protected void NotifyPropertyChanged(string propertyName)
@@ -47,13 +51,13 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
         }
 
         /// <summary>
-        /// Passes the change of a part of the item on as a change of the item.
+        /// Passes on a change of a contained object as a change of this row.
         /// </summary>
-        /// <param name="sender">The changed part.</param>
-        /// <param name="e">The event data.</param>
+        /// <param name="sender">The contained object.</param>
+        /// <param name="e">The changed property.</param>
         protected void NotifyPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            this.PropertyChanged?.Invoke(this, e);
+            this.NotifyPropertyChanged(e.PropertyName);
         }
     }
 }

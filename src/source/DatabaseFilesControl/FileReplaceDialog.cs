@@ -1,15 +1,37 @@
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
 {
   /// <summary>
-  /// Asks whether a file that the database already contains shall be replaced: for this file or for all following.
+  /// Asks whether a database file that exists already is replaced: yes, no, yes to all, no to all, or cancel.
   /// </summary>
   public class FileReplaceDialog : Form
   {
-    private readonly Label questionLabel;
+    private readonly Label questionLabel = new Label { Dock = DockStyle.Fill, Padding = new Padding(8) };
     private eFileReplaceDialogResult result = eFileReplaceDialogResult.eFileReplaceCancel;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="FileReplaceDialog"/> class.
+    /// </summary>
+    public FileReplaceDialog()
+    {
+      Text = DiagDeviceExtension2Resources.DIAGDIALOG_FILE_EXISTS;
+      FormBorderStyle = FormBorderStyle.FixedDialog;
+      MinimizeBox = false;
+      MaximizeBox = false;
+      ShowInTaskbar = false;
+      StartPosition = FormStartPosition.CenterParent;
+      ClientSize = new System.Drawing.Size(460, 120);
+      var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+      var cancelButton = AddButton(buttons, DiagDeviceExtension2Resources.DIAGDIALOG_CANCEL_BUTTON, eFileReplaceDialogResult.eFileReplaceCancel);
+      AddButton(buttons, DiagDeviceExtension2Resources.DIAGDIALOG_NOALL_BUTTON, eFileReplaceDialogResult.eFileReplaceNoAll);
+      AddButton(buttons, DiagDeviceExtension2Resources.DIAGDIALOG_YESALL_BUTTON, eFileReplaceDialogResult.eFileReplaceYesAll);
+      AddButton(buttons, DiagDeviceExtension2Resources.DIAGDIALOG_NO_BUTTON, eFileReplaceDialogResult.eFileReplaceNo);
+      AcceptButton = AddButton(buttons, DiagDeviceExtension2Resources.DIAGDIALOG_YES_BUTTON, eFileReplaceDialogResult.eFileReplaceYes);
+      CancelButton = cancelButton;
+      Controls.Add(questionLabel);
+      Controls.Add(buttons);
+    }
 
     /// <summary>
     /// The answers of the dialog.
@@ -20,34 +42,11 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
       eFileReplaceNo,
       eFileReplaceYesAll,
       eFileReplaceNoAll,
-      eFileReplaceCancel,
+      eFileReplaceCancel
     }
 
     /// <summary>
-    /// Initializes a new instance of the <see cref="FileReplaceDialog"/> class.
-    /// </summary>
-    public FileReplaceDialog()
-    {
-      Text = "Replace File";
-      FormBorderStyle = FormBorderStyle.FixedDialog;
-      StartPosition = FormStartPosition.CenterParent;
-      ShowInTaskbar = false;
-      MinimizeBox = false;
-      MaximizeBox = false;
-      ClientSize = new Size(440, 110);
-
-      questionLabel = new Label { Location = new Point(12, 12), Size = new Size(416, 50) };
-      Controls.Add(questionLabel);
-
-      AddButton("Yes", eFileReplaceDialogResult.eFileReplaceYes, 0);
-      AddButton("Yes to All", eFileReplaceDialogResult.eFileReplaceYesAll, 1);
-      AddButton("No", eFileReplaceDialogResult.eFileReplaceNo, 2);
-      AddButton("No to All", eFileReplaceDialogResult.eFileReplaceNoAll, 3);
-      CancelButton = AddButton("Cancel", eFileReplaceDialogResult.eFileReplaceCancel, 4);
-    }
-
-    /// <summary>
-    /// Gets the answer given in the dialog (cancel if it was closed without one).
+    /// Gets the answer of the last showing; cancel if the dialog was closed.
     /// </summary>
     /// <returns>The answer.</returns>
     public eFileReplaceDialogResult getResult()
@@ -58,22 +57,23 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
     /// <summary>
     /// Sets the name of the file the dialog asks about.
     /// </summary>
-    /// <param name="fileName">The name of the file.</param>
+    /// <param name="fileName">The file name.</param>
     public void setDialogText(string fileName)
     {
-      result = eFileReplaceDialogResult.eFileReplaceCancel;
-      questionLabel.Text = "The database already contains the file '" + fileName + "'. Replace it?";
+      questionLabel.Text = fileName + "\r\n\r\n" + DiagDeviceExtension2Resources.DIAGDIALOG_OVERWRITE_QUESTION;
     }
 
-    private Button AddButton(string text, eFileReplaceDialogResult buttonResult, int position)
+    protected override void OnShown(System.EventArgs e)
     {
-      var button = new Button { Text = text, Location = new Point(12 + position * 84, 72), Size = new Size(78, 26) };
-      button.Click += (sender, e) =>
-      {
-        result = buttonResult;
-        Close();
-      };
-      Controls.Add(button);
+      result = eFileReplaceDialogResult.eFileReplaceCancel;
+      base.OnShown(e);
+    }
+
+    private Button AddButton(FlowLayoutPanel buttons, string text, eFileReplaceDialogResult buttonResult)
+    {
+      var button = new Button { Text = text, DialogResult = DialogResult.OK, AutoSize = true };
+      button.Click += (sender, e) => result = buttonResult;
+      buttons.Controls.Add(button);
       return button;
     }
   }

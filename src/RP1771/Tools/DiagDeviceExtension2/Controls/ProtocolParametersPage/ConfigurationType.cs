@@ -1,19 +1,19 @@
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage;
 
 /// <summary>
-/// What the protocol parameters page configures, depending on where it is opened.
+/// Says for what the page of the active logical link settings is shown, and so which of its tabs and columns it offers.
 /// </summary>
 public enum ConfigurationType
 {
-    /// <summary>The comparams of the active logical links (comparams editor).</summary>
+    /// <summary>Only the comparams (property grid editor).</summary>
     Comparams,
 
-    /// <summary>The connection checks of the active logical links (connection check editor).</summary>
+    /// <summary>Only the connection checks (property grid editor).</summary>
     ConnectionCheck,
 
-    /// <summary>The comparams of a logical link to flash (without active values).</summary>
+    /// <summary>The comparams for flashing, without the active values.</summary>
     Flash,
 
-    /// <summary>Comparams and connection checks, as a page of the configuration wizard.</summary>
-    Wizard,
+    /// <summary>All tabs, as a page of the configuration wizard.</summary>
+    Wizard
 }

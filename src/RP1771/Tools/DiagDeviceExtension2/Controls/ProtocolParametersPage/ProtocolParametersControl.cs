@@ -368,7 +368,7 @@ public class ProtocolParametersControl : UserControl, IWizardPane, IWizardInhibi
     ///<inheritdoc />
     public void WizardFinished()
     {
-        foreach (var activeLogicalLink in logicalLinkSelection.ActiveLogicalLinks.Cast<PmECUDiagnostics2ActiveLogicalLink>())
+        foreach (PmECUDiagnostics2ActiveLogicalLink activeLogicalLink in logicalLinkSelection.ActiveLogicalLinks)
         {
             if (activeLogicalLink.ComparamsConfiguration != null)
             {
@@ -1188,7 +1188,7 @@ public class ProtocolParametersControl : UserControl, IWizardPane, IWizardInhibi
             var restrictions = parameter.ValueRestrictions as IPmECUDiagnostics2TexttableRestrictions;
             var longest = 0;
             var font = comparamsConfiguration.ComparamsHandling == ProtocolParameterSetHandling.UseConfiguredValues 
-                ? new Font(comparamsGridView.Font, FontStyle.Bold) : comboBox.Style.Font;
+                ? new Font(comparamsGridView.Font, FontStyle.Bold) : comboBox.Style.Font ?? Control.DefaultFont;
             
             foreach (string text in restrictions)
             {

@@ -3,18 +3,21 @@ using System;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 {
     /// <summary>
-    /// A logical link the flash dialog offers for flashing.
+    /// A logical link the flash dialog offers.
     /// </summary>
     public class LogicalLink : IComparable<LogicalLink>
     {
-        public string Description { get; set; }
-
-        public string DisplayName { get; set; }
-
+        /// <summary>Gets or sets the short name.</summary>
         public string ShortName { get; set; }
 
+        /// <summary>Gets or sets the display name.</summary>
+        public string DisplayName { get; set; }
+
+        /// <summary>Gets or sets the description.</summary>
+        public string Description { get; set; }
+
         /// <summary>
-        /// Compares the logical links by their display names.
+        /// Compares to another logical link by display name.
         /// </summary>
         /// <param name="other">The other logical link.</param>
         /// <returns>See <see cref="string.Compare(string, string)"/>.</returns>
