@@ -14,7 +14,6 @@ using torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.Enumerations;
 using torneTec.Common.MessageHandler;
 using torneTec.MessageHandlerWrapper;
 using torneTec.PlatformManagement.Automation;
-using torneTec.PlatformObjects.CAN;
 using torneTec.PlatformObjects.DoIP.Interfaces;
 using torneTec.PlatformObjects.KLine;
 using torneTec.Stubs;
@@ -351,7 +350,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         {
             SelectVehicle("Sedan", "LL_Engine", "LL_Body", "LL_Gateway");
             var links = Automation.LogicalLinkSelection.LogicalLinks;
-            var can = Assert.IsAssignableFrom<PmCANInterfaceSelection>(links.Item("LL_Engine").InterfaceSelection);
+            var can = Assert.IsAssignableFrom<IPmCANInterfaceSelection>(links.Item("LL_Engine").InterfaceSelection);
             var kline = Assert.IsAssignableFrom<IKLinePlatform>(links.Item("LL_Body").InterfaceSelection);
             var doip = Assert.IsAssignableFrom<IDoIpInterfaceInformations>(links.Item("LL_Gateway").InterfaceSelection);
 
