@@ -9,6 +9,8 @@ using STAWrapper = torneTec.Common.Automation.STAInvoker;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2
 {
+  using Common = torneTec.Common;
+
   [ComVisible(true)]
   [ClassInterface(ClassInterfaceType.None)]
   [ComDefaultInterface(typeof(IPmECUDiagnostics2ServiceResponse))]
@@ -42,7 +44,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ErrorInformation;
           }
@@ -61,7 +63,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.RequestPDU;
           }
@@ -80,7 +82,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.RequestParameters;
           }
@@ -99,7 +101,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponsePDU;
           }
@@ -118,7 +120,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponseParameters;
           }
@@ -137,7 +139,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponseTimeStamp;
           }
@@ -156,7 +158,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.ResponseType;
           }

@@ -11,6 +11,8 @@ using STAWrapper = torneTec.Common.Automation.STAInvoker;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2
 {
+  using Common = torneTec.Common;
+
   /// <summary>
   /// ECU Diagnostics 2.0 services belonging to logical link or functional class collection class
   /// </summary>
@@ -42,7 +44,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         }
         else
         {
-          using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+          using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
           {
             return this.Count;
           }
@@ -59,7 +61,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       }
       else
       {
-        using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+        using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
         {
           return this.Contains(Item);
         }
@@ -75,7 +77,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       }
       else
       {
-        using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+        using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
         {
           return this.GetEnumerator();
         }
@@ -91,7 +93,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       }
       else
       {
-        using (torneTec.Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
+        using (Common.Automation.AutomationFlag flag = new torneTec.Common.Automation.AutomationFlag(true))
         {
           return this.Item(Index);
         }

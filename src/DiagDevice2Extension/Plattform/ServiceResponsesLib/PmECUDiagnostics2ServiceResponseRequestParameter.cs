@@ -7,6 +7,8 @@ using System.Runtime.InteropServices;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2
 {
+  using Common = torneTec.Common;
+
   #region classes
 
   /// <summary>
@@ -26,7 +28,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
     #endregion private_field_members
 
-    private torneTec.Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
+    private Common.Automation.STAInvoker m_STAInvoker = new Common.Automation.STAInvoker();
 
     #region  constructors 
     /// <summary>
@@ -48,7 +50,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
     /// <param name="valueRestrictions">Value restrictions.</param>
     /// <param name="radix">Radix.</param>
     /// <param name="errorText">Error text.</param>
-    public PmECUDiagnostics2ServiceResponseRequestParameter(string shortName, string longName, string description, string path, string semantic, ECUDiagnosticsParameterType type, torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.DataTypes deviceInternalType, string unit, object value, int bitPosition, int bytePosition, int bitLength, ECUDiagnosticsValidityType validityType, torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses.AECUDiagnostics2Object valueRestrictions, torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.DisplayModeFlags radix, string errorText)
+    public PmECUDiagnostics2ServiceResponseRequestParameter(string shortName, string longName, string description, string path, string semantic, ECUDiagnosticsParameterType type, Common.InterfaceDefinitions.DiagnosticInterfacesLib.DataTypes deviceInternalType, string unit, object value, int bitPosition, int bytePosition, int bitLength, ECUDiagnosticsValidityType validityType, torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses.AECUDiagnostics2Object valueRestrictions, Common.InterfaceDefinitions.DiagnosticInterfacesLib.DisplayModeFlags radix, string errorText)
       : base(shortName, longName, description, path, semantic, type, deviceInternalType, unit, value, validityType, valueRestrictions, radix, errorText)
     {
       this.bitPosition = bitPosition;
@@ -83,10 +85,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitLength;
+          Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitLength;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.BitLength;
       }
     }
@@ -103,10 +105,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitPosition;
+          Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BitPosition;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.BitPosition;
       }
     }
@@ -123,10 +125,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BytePosition;
+          Common.Automation.STAInvoker.STACallWrapper<int> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).BytePosition;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.BytePosition;
       }
     }
@@ -143,10 +145,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Description;
+          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Description;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Description;
       }
     }
@@ -163,10 +165,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).LongName;
+          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).LongName;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.LongName;
       }
     }
@@ -183,10 +185,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Path;
+          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Path;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Path;
       }
     }
@@ -213,10 +215,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsRadixType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Radix;
+          Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsRadixType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Radix;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Radix;
       }
     }
@@ -233,10 +235,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Semantic;
+          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Semantic;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Semantic;
       }
     }
@@ -253,10 +255,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).ShortName;
+          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).ShortName;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.ShortName;
       }
     }
@@ -280,10 +282,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsParameterType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Type;
+          Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsParameterType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Type;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Type;
       }
     }
@@ -300,10 +302,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Unit;
+          Common.Automation.STAInvoker.STACallWrapper<string> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Unit;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Unit;
       }
     }
@@ -326,10 +328,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsValidityType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Validity;
+          Common.Automation.STAInvoker.STACallWrapper<ECUDiagnosticsValidityType> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Validity;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Validity;
       }
     }
@@ -353,10 +355,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
       {
         if( m_STAInvoker.InvokeRequired )
         {
-          torneTec.Common.Automation.STAInvoker.STACallWrapper<object> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Value;
+          Common.Automation.STAInvoker.STACallWrapper<object> getter = () => ( (IPmECUDiagnostics2ServiceResponseRequestParameter)this ).Value;
           return m_STAInvoker.Call( getter );
         }
-        using( new torneTec.Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
+        using( new Common.Automation.AutomationFlag( true ) )  //< prevent change events, all collection have their own ..
           return this.Value;
       }
     }

@@ -12,18 +12,21 @@ using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Interfaces;
 
+using ECUDiagnostics = torneTec.Common.ECUDiagnostics;
+using InterfaceDefinitions = torneTec.Common.InterfaceDefinitions;
+
 public class EthernetPlatform : InterfacePlatform, IDoIpInterfaceInformations
 {
-    private readonly Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo;
+    private readonly Func<InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo;
     private readonly IMessageHandlerWrapper messageHandler;
 
     public EthernetPlatform(
         IDeviceStateAccess deviceStateAccess,
         IDeviceConfigurationAccess deviceConfigurationAccess,
         IMessageHandlerWrapper messageHandler,
-        Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo,
+        Func<InterfaceDefinitions.DiagnosticInterfacesLib.IDoIpInterface> getConnectionInfo,
         LogicalLinkFlagTracker logicalLinkFlagTracker,
-        Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData,
+        Func<InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData,
         Action fireDirty)
             : base(deviceStateAccess, deviceConfigurationAccess, logicalLinkFlagTracker, getLogicalLinkData, fireDirty)
     {
@@ -88,10 +91,10 @@ public class EthernetPlatform : InterfacePlatform, IDoIpInterfaceInformations
 
     public IReadOnlyCollection<IDoIpInterfaceInfo> GetAvailableEthernetInterfaces()
     {
-        var validEntities = new HashSet<torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
-        var invalidEntities = new HashSet<torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
+        var validEntities = new HashSet<ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
+        var invalidEntities = new HashSet<ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo>();
         var doIpInfos = deviceConfigurationAccess.GetAvailableEthernetInterfaces()
-                                                 .Select(torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo.Parse)
+                                                 .Select(ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo.Parse)
                                                  .Where(x => x.IsEntityType)
                                                  .ToArray();
         foreach (var info in doIpInfos)
@@ -122,7 +125,7 @@ public class EthernetPlatform : InterfacePlatform, IDoIpInterfaceInformations
     }
 
     private IDS_FOUND_DUPLICATE_DOIP_ENTITIES
-        CreateDuplicatesMessage(torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo[] allEntities, HashSet<torneTec.Common.ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo> duplicateEntities)
+        CreateDuplicatesMessage(ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo[] allEntities, HashSet<ECUDiagnostics.Base.DoIP.DoIpInterfaceInfo> duplicateEntities)
     {
         var duplicateStringBuilder = new StringBuilder();
         foreach (var entity in allEntities)

@@ -5,16 +5,18 @@ using torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess.FlagTracker;
 
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Interfaces;
 
+using InterfaceDefinitions = torneTec.Common.InterfaceDefinitions;
+
 public abstract class InterfacePlatform : IInterfacePlatform
 {
     protected readonly IDeviceConfigurationAccess deviceConfigurationAccess;
     private readonly IDeviceStateAccess deviceStateAccess;
-    private readonly Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData;
+    private readonly Func<InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData;
     protected readonly LogicalLinkFlagTracker logicalLinkFlagTracker;
     private readonly Action fireDirty;
 
     public InterfacePlatform(IDeviceStateAccess deviceStateAccess, IDeviceConfigurationAccess deviceConfigurationAccess,
-                             LogicalLinkFlagTracker logicalLinkFlagTracker, Func<torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData,
+                             LogicalLinkFlagTracker logicalLinkFlagTracker, Func<InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData> getLogicalLinkData,
                              Action fireDirty)
     {
         this.deviceStateAccess = deviceStateAccess;
@@ -47,7 +49,7 @@ public abstract class InterfacePlatform : IInterfacePlatform
     /// </summary>
     public abstract bool IsPlatformConnectedToHardware { get; }
 
-    protected torneTec.Common.InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData LogicalLinkData => getLogicalLinkData();
+    protected InterfaceDefinitions.DiagnosticInterfacesLib.ILogicalLinkData LogicalLinkData => getLogicalLinkData();
 
     protected void FireDirty()
     {
