@@ -18,6 +18,10 @@ using torneTec.PlatformObjects.KLine;
 using torneTec.Stubs;
 using Xunit;
 
+// The tests run one after the other: Mono's loader crashes now and then when test classes load the same assembly
+// references for the first time on several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
 {
     /// <summary>
