@@ -13,6 +13,8 @@ using torneTec.PlatformObjects.ECUDiagnostics2.Messages;
 using ImageGraphics = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources;
 namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPage
 {
+    using Common = torneTec.Common;
+
     public class ConnectionCheckGridViewHelper
     {
         private const int DescriptionColumnIndex = 0;
@@ -306,7 +308,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     messagesHandlerWrapper.DisplayMessage(message2);
                 }
 
-                cell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
+                cell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
                 connectionCheckTreeView.InvalidateCell(cell);
             };
         }
@@ -351,7 +353,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     messagesHandlerWrapper.DisplayMessage(message2);
                 }
 
-                cell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
+                cell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
                 connectionCheckTreeView.InvalidateCell(cell);
             };
         }
@@ -403,15 +405,15 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     case ServiceConnectionCheckBehavior.SendPDUAcceptPositiveResponse:
                         requestPDUCell.ReadOnly = false;
 
-                        requestPDUCell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
+                        requestPDUCell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
                         break;
 
                     case ServiceConnectionCheckBehavior.SendPDUAcceptSpecifiedResponsePDU:
                         requestPDUCell.ReadOnly = false;
                         responsePDUCell.ReadOnly = false;
 
-                        requestPDUCell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
-                        responsePDUCell.Value = torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.ResponsePDU);
+                        requestPDUCell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.RequestPDU);
+                        responsePDUCell.Value = Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheckSettings.ResponsePDU);
                         break;
 
                     case ServiceConnectionCheckBehavior.SendProtocolSpecificTesterPresentService:
@@ -1017,7 +1019,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                 string.Empty);
             var requesPDUCell = this.connectionCheckTreeView[ValueColumnIndex, row];
             requesPDUCell.Value =
-                torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
+                Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
             this.connectionCheckTreeView[DescriptionColumnIndex, row].Tag =
                 ImageGraphics.PROPERTY_ACTIVE_LOGICAL_LINK_CONNECTION_CHECK_SERVICE_CONNECTION_CHECK_REQUEST_PDU_DESCRIPTION;
 
@@ -1030,7 +1032,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
             return () =>
             {
                 requesPDUCell.Value =
-                    torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
+                    Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.RequestPDU);
                 CreateActionForCommonResetActions(requesPDUCell)();
             };
         }
@@ -1081,7 +1083,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                 string.Empty);
             var responsePDUCell = this.connectionCheckTreeView[ValueColumnIndex, row];
             responsePDUCell.Value =
-                torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
+                Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
             this.connectionCheckTreeView[DescriptionColumnIndex, row].Tag =
                 ImageGraphics.PROPERTY_ACTIVE_LOGICAL_LINK_CONNECTION_CHECK_SERVICE_CONNECTION_CHECK_RESPONSE_PDU_DESCRIPTION;
 
@@ -1094,7 +1096,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
             return () =>
             {
                 responsePDUCell.Value =
-                    torneTec.Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
+                    Common.ECUDiagnostics.Base.ValuesFormater.FormatBytefieldAsString(connectionCheck.ResponsePDU);
                 CreateActionForCommonResetActions(responsePDUCell)();
             };
         }
@@ -1230,13 +1232,13 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
 
         private bool StartUnpluggedEnabled()
         {
-            var adapter = new torneTec.Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
+            var adapter = new Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
             return adapter.EnableStartUnplugged > 0;
         }
 
         private bool StartUnpluggedLogicalLinksEnabled()
         {
-            var adapter = new torneTec.Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
+            var adapter = new Common.ECUDiagnostics.Base.UCDAccess.CmnDSConfigurationAdapter();
             return (adapter.EnableStartUnpluggedForLogicalLinks > 0) && StartUnpluggedEnabled();
         }
 
