@@ -409,12 +409,18 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                     // of events till the operation is completed. At the end of this method
                     // an ListChanged event will be fired manually.
                     FireListChangedEvents = false;
-                    string[] files = Directory.GetFiles(directoryPath);
-                    foreach (string currentFile in files)
+                    try
                     {
-                        this.Add(currentFile);
+                        string[] files = Directory.GetFiles(directoryPath);
+                        foreach (string currentFile in files)
+                        {
+                            this.Add(currentFile);
+                        }
                     }
-                    FireListChangedEvents = true;
+                    finally
+                    {
+                        FireListChangedEvents = true;
+                    }
                     database.TransformationSuccessful = false;
                     FireListChangedEvent();
                 }
@@ -707,7 +713,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                     CheckDatabaseTypeAfterRemove();
 
                     fileToDelete.Valid = false;
-                    if (fileToDelete.Extension == ".odx" || fileToDelete.Extension == ".pdx")
+                    if (DiagDeviceExtension2Constants.IsOdxFile(fileToDelete.Name, fileToDelete.Extension) ||
+                        DiagDeviceExtension2Constants.IsPdxFile(fileToDelete.Name, fileToDelete.Extension))
                     {
                         database.TransformationSuccessful = false;
                     }
