@@ -37,7 +37,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.COMDeviceAccess
         //
         //   pvarParams:
         //     Parameter values.
-        void UpdateParameters([In] int lParamCount, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] string[] pbstrShortNames, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] string[] pbstrShortPaths, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] object[] pvarParams);
+        void UpdateParameters([In] int lParamCount, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] string[] pbstrShortNames, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] string[] pbstrShortPaths, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] object[] pvarParams);
 
         //
         // Summary:
