@@ -183,14 +183,31 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
                     int startIndex = line.LastIndexOf("s");
                     int endIndex = line.LastIndexOf("%");
                     int value = int.Parse(line.Substring(startIndex + 1, endIndex - (startIndex + 1)));
-                    progressBar.Value = value;
+                    Action setProgress = () => progressBar.Value = value;
+                    if (progressBar.InvokeRequired)
+                    {
+                        progressBar.Invoke(setProgress);
+                    }
+                    else
+                    {
+                        setProgress();
+                    }
+
                     return;
                 }
                 else
                 {
                     if (!line.StartsWith("All"))
                     {
-                        outPutTextBox.Text += line + "\n";
+                        Action appendLine = () => outPutTextBox.Text += line + "\n";
+                        if (outPutTextBox.InvokeRequired)
+                        {
+                            outPutTextBox.Invoke(appendLine);
+                        }
+                        else
+                        {
+                            appendLine();
+                        }
                     }
                 }
 
@@ -224,15 +241,26 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             }
             else
             {
-                if (closeDialogAfterSuccess)
+                Action action = () =>
                 {
-                    this.Close();
-                    return;
-                }
+                    if (closeDialogAfterSuccess)
+                    {
+                        this.Close();
+                        return;
+                    }
 
-                TimeSpan transformerTime = System.DateTime.Now - transformatorStartTime;
-                outPutTextBox.Text += torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.GUI_TRANSFORMATION_TIME + string.Format(@"{0:hh\:mm\:ss}", transformerTime) + "\n";
-                cancelButton.Text = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.I2S_DIALOG_CLOSE;
+                    TimeSpan transformerTime = System.DateTime.Now - transformatorStartTime;
+                    outPutTextBox.Text += torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.GUI_TRANSFORMATION_TIME + string.Format(@"{0:hh\:mm\:ss}", transformerTime) + "\n";
+                    cancelButton.Text = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.I2S_DIALOG_CLOSE;
+                };
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(action);
+                }
+                else
+                {
+                    action();
+                }
             }
         }
 
