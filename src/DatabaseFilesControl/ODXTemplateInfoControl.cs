@@ -81,6 +81,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
 
             string description = stringBuilder.ToString();
             Size textSize = TextRenderer.MeasureText(graphics, description, descriptionTextBox.Font, new Size(panel1.Size.Width, int.MaxValue), flags);
+            graphics.Dispose();
             descriptionTextBox.Text = description;
             descriptionTextBox.MinimumSize = panel1.Size;
             descriptionTextBox.Size = textSize;
@@ -96,6 +97,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             Graphics graphics = Graphics.FromHwnd(this.Handle);
             TextFormatFlags flags = TextFormatFlags.Left;
             Size textSize = TextRenderer.MeasureText(graphics, this.descriptionTextBox.Text, this.descriptionTextBox.Font, new Size(this.panel1.Size.Width, int.MaxValue), flags);
+            graphics.Dispose();
             this.descriptionTextBox.MinimumSize = this.panel1.Size;
             this.descriptionTextBox.Size = textSize;
         }
