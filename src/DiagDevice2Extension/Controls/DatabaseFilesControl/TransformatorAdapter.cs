@@ -245,6 +245,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
 
         public bool StartTransformatorWithoutEvenets(string databasePath, OdxVersionType odxVersion)
         {
+            this.transformatorExited = false;
+            this.transformationSuccessful = false;
             if (!this.StartTransformator(databasePath, odxVersion))
             {
                 return false;
