@@ -191,7 +191,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 			
 			this.CheckComparamsConfiguration(testerPresentHandlingVal, p2MaxVal, testerPresentTimeVal);
 
-			this.defaultProtocolParameterSet.ExecuteProtocolParameterSet();
+			if (this.defaultProtocolParameterSet != null)
+			{
+				this.defaultProtocolParameterSet.ExecuteProtocolParameterSet();
+			}
 		}
 
 		/// <inheritdoc/>
@@ -396,6 +399,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
 		private void ResetToDefaultAction()
 		{
+			if (this.defaultProtocolParameterSet == null)
+			{
+				return;
+			}
 			int count = this.defaultProtocolParameterSet.ProtocolParameters.Count;
 			object[] newValues = new object[count];
 			string[] requestParameterIds = new string[count];
