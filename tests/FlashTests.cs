@@ -156,6 +156,21 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
+        public void TheDialogTurnedToTheExecutedSessionShowsThatSessionsParameters()
+        {
+            var model = new Flash(Device).Model;
+            model.SelectedFlashSession = model.FlashSessions.Single(s => s.ShortName == "CalibrationUpdate");
+            model.FlashJobParameters.Single().DisplayValue = "0x7";
+            model.SelectedFlashSession = model.FlashSessions.Single(s => s.ShortName == "ApplicationUpdate");
+            Assert.Equal((byte)1, model.FlashJobParameters.Single().Value);
+
+            model.UpdateSelection("LL_Engine", "CalibrationUpdate", 0, null, null);
+
+            Assert.Equal(new[] { "CalibrationHigh", "CalibrationLow" }, model.FlashDataBlocks.Select(b => b.ShortName).OrderBy(n => n));
+            Assert.Equal((byte)7, model.FlashJobParameters.Single().Value);
+        }
+
+        [Fact]
         public void TheModelRefusesBadValuesDeclinedRunsAndSessionsItCannotFlash()
         {
             var flash = new Flash(Device);

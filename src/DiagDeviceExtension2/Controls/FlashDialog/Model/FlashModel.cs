@@ -213,7 +213,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
                             if (SelectedFlashSession == null || SelectedFlashSession.ShortName != session.ShortName)
                             {
                                 SelectedFlashSession = session;
-                                UpdateFlashDataBlocks(false);
+                                if (UpdateFlashDataBlocks(false))
+                                {
+                                    UpdateFlashJobParameters(false, false);
+                                    UpdateOptions(false);
+                                    lockForUpdate = true;
+                                }
                             }
                             
                             break;
@@ -629,10 +634,10 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.FlashDialog.Model
 
                         foreach (FlashDataBlockItem item in FlashDataBlocks)
                         {
-                            if (!flashDataBlock.IsNotLateBound)
+                            if (!item.IsNotLateBound)
                             {
-                                names.Add(flashDataBlock.DataShortName);
-                                fileNames.Add(flashDataBlock.FileName);
+                                names.Add(item.DataShortName);
+                                fileNames.Add(flashDataBlock.DataShortName == item.DataShortName ? flashDataBlock.FileName : item.FileName);
                             }
                             
                             if (ReferenceEquals(flashDataBlock, item))
