@@ -394,6 +394,12 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
                     // rollback
                     activeDatabase.Activate(name, firstLoad, true);
+                    if (AutomationFlag.IsAutomated)
+                    {
+                        throw;
+                    }
+
+                    return null;
                 }
 
                 // get information for the new database
