@@ -38,6 +38,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.AbstractBaseClasses
               string logicalLinkName, ANamedCollection requestParameters, int[] requestPDU)
           {
               base.ProvideRequestInformation(diagComName, executionTimeStamp, requestParameters);
+              this.logicalLinkName = logicalLinkName;
               this.requestPDU = requestPDU;
           }
 
