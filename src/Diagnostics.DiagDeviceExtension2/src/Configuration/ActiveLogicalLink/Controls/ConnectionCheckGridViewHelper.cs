@@ -456,7 +456,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     cell.Value = false;
                 }
 
-                CreateActionForCommonResetActions(cell);
+                CreateActionForCommonResetActions(cell)();
             };
         }
 
@@ -473,7 +473,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     cell.Value = false;
                 }
 
-                CreateActionForCommonResetActions(cell);
+                CreateActionForCommonResetActions(cell)();
             };
         }
 
