@@ -200,7 +200,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
                     this.PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
                 }
 
-                bool val = (bool)this.Value;
+                bool val = value is bool && (bool)value;
                 Rectangle cellRect = cellBounds;
                 Rectangle borders = this.BorderWidths(advancedBorderStyle);
                 cellRect.X += borders.X;
