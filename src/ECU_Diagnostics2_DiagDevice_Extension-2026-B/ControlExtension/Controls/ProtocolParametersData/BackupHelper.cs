@@ -63,6 +63,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
         /// <param name="logicalLinks">The logical links.</param>
         private void BackupComparamSettings(PmECUDiagnostics2ActiveLogicalLinks logicalLinks)
         {
+            this.comparamBackups.Clear();
+
             foreach (PmECUDiagnostics2ActiveLogicalLink logicalLink in logicalLinks)
             {
                 string logicalLinkShortName = logicalLink.ShortName;
