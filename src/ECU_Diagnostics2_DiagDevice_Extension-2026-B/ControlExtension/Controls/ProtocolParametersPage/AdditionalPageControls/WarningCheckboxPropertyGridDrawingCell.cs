@@ -19,6 +19,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
         private readonly Dictionary<Rectangle, string> customInformationRectangles;
         private readonly ToolTip tip;
         private Rectangle errorsRectangle;
+        private Image errorIcon;
         private IPropertyAdditionalInformationsProvider informationsProvider;
         private Rectangle infosRectangle;
         private bool mouseClicked;
@@ -119,7 +120,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
             {
                 Image errorImage = DiagDeviceExtension2Resources.Warning;
                 Image infoImage = DiagDeviceExtension2Resources.Information;
-                Image customImage = null;
+                Image customImage = this.errorIcon ?? (this.errorIcon = new Bitmap(SystemIcons.Error.ToBitmap(), errorImage.Size));
 
                 upperY = this.Cell.Bounds.Y + ((this.Cell.Bounds.Height - errorImage.Height) / 2);
 
