@@ -91,6 +91,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.ProtocolParametersPa
             currentX -= errorImage.Width + 4 + 10;
 
             e.Graphics.DrawImage(errorImage, currentX, upperY);
+            this.warningsRectangle = new Rectangle(currentX, upperY, errorImage.Width, errorImage.Height);
         }
 
         /// <summary>
