@@ -430,6 +430,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         public void SetValuesFromData(IConnectionCheckData connectionCheckData)
         {
             connectionCheckData.CopyTo(connectionCheckConfiguration);
+            SerializeValues();
             FireConfigurationChanged();
         }
 
