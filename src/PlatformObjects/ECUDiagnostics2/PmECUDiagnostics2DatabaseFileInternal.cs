@@ -212,7 +212,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
             private set
             {
-                if (dirty)
+                if (value)
                 {
                     comDeviceAdapter.DeviceConfigurationAccess.GeneralFlagTracker.SetDatabaseFilesChanged();
                 }
@@ -406,7 +406,6 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
             if (Directory.Exists(directoryPath))
             {
-                FireListChangedEvents = false;
                 string[] allfiles = Directory.GetFiles(directoryPath);
                 var dbType = databaseType;
                 var containsXml = containsXmlKonfiguration;
@@ -423,6 +422,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
                     containsXmlKonfiguration = containsXml;
                 }
 
+                FireListChangedEvents = false;
                 foreach (var file in allfiles)
                 {
                     Add(file);
