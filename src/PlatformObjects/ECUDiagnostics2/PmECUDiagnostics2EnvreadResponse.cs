@@ -144,7 +144,7 @@ public class PmECUDiagnostics2EnvreadResponse : AResponse, IPmECUDiagnostics2Env
 	/// <para>Extension Toolkit: The service response can also be changed by setting this property.</para></summary>
 	public int[] RequestPDU
 	{
-		get => serviceResponse.RequestPDU;
+		get => serviceResponse?.RequestPDU;
 		set => serviceResponse.RequestPDU = value;
 	}
 
@@ -153,16 +153,16 @@ public class PmECUDiagnostics2EnvreadResponse : AResponse, IPmECUDiagnostics2Env
 	/// <para>Extension Toolkit: The service response can also be changed by setting this property.</para></summary>
 	public PmECUDiagnostics2ServiceResponseRequestParameters RequestParameters
 	{
-		get => serviceResponse.RequestParameters;
+		get => serviceResponse?.RequestParameters;
 		set => serviceResponse.RequestParameters = value;
 	}
 
 	/// <summary>Returns the response PDU.</summary>
-	public int[] ResponsePDU => serviceResponse.ResponsePDU;
+	public int[] ResponsePDU => serviceResponse?.ResponsePDU;
 
 	/// <summary>Returns the response parameters.</summary>
-	public PmECUDiagnostics2ServiceResponseParameters ResponseParameters => serviceResponse.ResponseParameters;
+	public PmECUDiagnostics2ServiceResponseParameters ResponseParameters => serviceResponse?.ResponseParameters;
 
 	/// <summary>Returns a unique identifier.</summary>
-	public override string UniqueIdentifier => serviceResponse.UniqueIdentifier;
+	public override string UniqueIdentifier => serviceResponse?.UniqueIdentifier;
 }
