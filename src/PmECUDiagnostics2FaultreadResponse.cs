@@ -60,27 +60,27 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         /// <inheritdoc cref="IPmECUDiagnostics2FaultreadResponse.RequestPDU"/>
         public int[] RequestPDU
         {
-            get { return response.RequestPDU; }
+            get { return response?.RequestPDU; }
             set { response.RequestPDU = value; }
         }
 
         /// <inheritdoc cref="IPmECUDiagnostics2FaultreadResponse.RequestParameters"/>
         public PmECUDiagnostics2ServiceResponseRequestParameters RequestParameters
         {
-            get { return response.RequestParameters; }
+            get { return response?.RequestParameters; }
             set { response.RequestParameters = value; }
         }
 
         /// <inheritdoc cref="IPmECUDiagnostics2FaultreadResponse.ResponsePDU"/>
         public int[] ResponsePDU
         {
-            get { return response.ResponsePDU; }
+            get { return response?.ResponsePDU; }
         }
 
         /// <inheritdoc cref="IPmECUDiagnostics2FaultreadResponse.ResponseParameters"/>
         public PmECUDiagnostics2ServiceResponseParameters ResponseParameters
         {
-            get { return response.ResponseParameters; }
+            get { return response?.ResponseParameters; }
         }
 
         #endregion
@@ -92,7 +92,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
         {
             get
             {
-                return response.UniqueIdentifier;
+                return response?.UniqueIdentifier;
             }
         }
 
