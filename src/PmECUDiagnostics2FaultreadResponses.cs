@@ -132,6 +132,9 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
 				if (response != null)
 				{
+					uniqueExtendedParameterNamesCopy = new HashSet<string>(uniqueExtendedParameterNames);
+					parameters.Clear();
+
 					foreach (PmECUDiagnostics2DTC dtc in response.DTCs)
 					{
 						foreach (PmECUDiagnostics2ResponseParameter param in dtc.Parameters)
