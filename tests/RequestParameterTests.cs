@@ -50,6 +50,20 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
+        public void NumbersWithoutRestrictionsAreTakenAsTheyAre()
+        {
+            var signed = Parameter(ECUDiagnosticsParameterType.ECUDiagnosticsParameterTypeInteger, DataTypes.INT16, null);
+            var unsigned = Parameter(ECUDiagnosticsParameterType.ECUDiagnosticsParameterTypeInteger, DataTypes.UINT8, null);
+            var floatingPoint = Parameter(ECUDiagnosticsParameterType.ECUDiagnosticsParameterTypeFloat, DataTypes.DOUBLE, null);
+
+            signed.Value = -300;
+            unsigned.Value = 200;
+            floatingPoint.Value = 1e9;
+
+            Assert.Equal(new object[] { -300L, 200UL, 1e9 }, new[] { signed.Value, unsigned.Value, floatingPoint.Value });
+        }
+
+        [Fact]
         public void BytefieldLongerThanItsLengthLimitIsRefused()
         {
             var parameter = Parameter(ECUDiagnosticsParameterType.ECUDiagnosticsParameterTypeBytefield, DataTypes.TYPE_BYTEFIELD, new PmECUDiagnostics2LengthValueRestrictions(2, 1));

@@ -327,7 +327,7 @@ public abstract class ARequestParameter : AParameter, IParameterChanged
         if (diagnosticsSettings is { DiagComParameterLimitsCheck: true })
         {
             var restriction = valueRestrictions as PmECUDiagnostics2FloatingPointValueRestrictions;
-            if (newValue > restriction.UpperLimit || newValue < restriction.LowerLimit)
+            if (restriction != null && (newValue > restriction.UpperLimit || newValue < restriction.LowerLimit))
             {
                 throw new ArgumentOutOfRangeException(DiagDeviceExtension2Resources.EXCEPTION_VALUE_RANGES_VIOLATED);
             }
@@ -349,7 +349,7 @@ public abstract class ARequestParameter : AParameter, IParameterChanged
             var restriction = valueRestrictions as PmECUDiagnostics2IntegerValueRestrictions;
             if (diagnosticsSettings is { DiagComParameterLimitsCheck: true })
             {
-                if (newValue > restriction.UpperLimit || newValue < restriction.LowerLimit)
+                if (restriction != null && (newValue > restriction.UpperLimit || newValue < restriction.LowerLimit))
                 {
                     throw new ArgumentOutOfRangeException(DiagDeviceExtension2Resources.EXCEPTION_VALUE_RANGES_VIOLATED);
                 }
@@ -363,7 +363,7 @@ public abstract class ARequestParameter : AParameter, IParameterChanged
             var restriction = valueRestrictions as PmECUDiagnostics2UnsignedIntegerValueRestrictions;
             if (diagnosticsSettings is { DiagComParameterLimitsCheck: true })
             {
-                if (newValue > restriction.UpperLimit || newValue < restriction.LowerLimit)
+                if (restriction != null && (newValue > restriction.UpperLimit || newValue < restriction.LowerLimit))
                 {
                     throw new ArgumentOutOfRangeException(DiagDeviceExtension2Resources.EXCEPTION_VALUE_RANGES_VIOLATED);
                 }
