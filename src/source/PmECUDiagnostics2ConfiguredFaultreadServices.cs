@@ -52,7 +52,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 
         protected override void UpdateCollectionItem(PmECUDiagnostics2ConfiguredFaultreadService source, PmECUDiagnostics2ConfiguredFaultreadService target)
         {
-            target.UpdateValues(target.FaultreadServiceConfiguration);
+            target.UpdateValues(source.FaultreadServiceConfiguration);
         }
         #endregion
 
