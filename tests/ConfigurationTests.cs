@@ -40,7 +40,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J14_DatabaseConfigurationsAreListedAddedActivatedRenamedAndRemoved()
+        public void DatabaseConfigurationsAreListedAddedActivatedRenamedAndRemoved()
         {
             var databases = Automation.DiagnosticsDatabases;
             string example = Device.OdxDatabaseName;
@@ -116,7 +116,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J15_TheActiveDatabaseIsBuiltFromItsFilesAndReloadsVehiclesAndLinks()
+        public void TheActiveDatabaseIsBuiltFromItsFilesAndReloadsVehiclesAndLinks()
         {
             var database = NewDatabase("Second", Odx("Second"));
             Assert.Equal(OdxVersionType.Undefined, database.OdxVersion);
@@ -186,7 +186,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J16_ATemplateReplacesTheDatabaseFilesUntilItIsDeselected()
+        public void ATemplateReplacesTheDatabaseFilesUntilItIsDeselected()
         {
             var settings = new CmnDSConfigurationAdapter();
             string builtIn = settings.ODXTemplatePath, custom = settings.CustomODXTemplatePath;
@@ -228,7 +228,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J17_AnOdx201DatabaseIsOptimisedOnRequest()
+        public void AnOdx201DatabaseIsOptimisedOnRequest()
         {
             var database = NewDatabase("Classic", Odx("Classic", "2.0.1"));
             database.Update();
@@ -247,7 +247,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J17_ABinaryDatabaseOfAnOldTransformatorIsReloadedFromItsTemplateAndTransformedAgain()
+        public void ABinaryDatabaseOfAnOldTransformatorIsReloadedFromItsTemplateAndTransformedAgain()
         {
             var settings = new CmnDSConfigurationAdapter();
             string builtIn = settings.ODXTemplatePath;
@@ -284,7 +284,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J18_TheSelectedVehicleBringsItsLogicalLinks()
+        public void TheSelectedVehicleBringsItsLogicalLinks()
         {
             var vehicles = Automation.VehicleSelection;
             Assert.Equal(new[] { "Sedan", "Van" }, Vehicles());
@@ -302,7 +302,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J19_LogicalLinksAreSelectedAndConfiguredForTheDevice()
+        public void LogicalLinksAreSelectedAndConfiguredForTheDevice()
         {
             Automation.VehicleSelection.Vehicles.Item("Sedan").Select();
             var selection = Automation.LogicalLinkSelection;
@@ -346,7 +346,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J20_EachLinkHasItsHardwareInterfaceSelection()
+        public void EachLinkHasItsHardwareInterfaceSelection()
         {
             SelectVehicle("Sedan", "LL_Engine", "LL_Body", "LL_Gateway");
             var links = Automation.LogicalLinkSelection.LogicalLinks;
@@ -371,7 +371,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J05_TheVariableDescriptionIsConfiguredAndGenerated()
+        public void TheVariableDescriptionIsConfiguredAndGenerated()
         {
             SelectVehicle("Sedan", "LL_Engine");
             var selection = Automation.LogicalLinkSelection;

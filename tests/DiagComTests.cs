@@ -50,7 +50,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         private IPmECUDiagnostics2ConfiguredFaultreadService FaultMemory => Engine.ConfiguredFaultreadServices.Item("ReadDTCs");
 
         [Fact]
-        public void J22_AServiceIsSentWithItsRequestValuesAndItsResponseDecoded()
+        public void AServiceIsSentWithItsRequestValuesAndItsResponseDecoded()
         {
             var service = Engine.Services.Item("DiagnosticSessionControl");
             service.RequestParameters.Item("SessionType").Value = 3;
@@ -77,7 +77,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J22_RequestsAreCheckedByTheParametersTheLinkAndTheEcu()
+        public void RequestsAreCheckedByTheParametersTheLinkAndTheEcu()
         {
             var service = Engine.Services.Item("DiagnosticSessionControl");
             var sessionType = service.RequestParameters.Item("SessionType");
@@ -97,7 +97,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J23_AJobRunsWithItsInputParameters()
+        public void AJobRunsWithItsInputParameters()
         {
             var job = Engine.SingleECUJobs.Item("ReadIdentification");
             Assert.Throws<ArgumentOutOfRangeException>(() => job.InputParameters.Item("Repetitions").Value = 256);
@@ -113,7 +113,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J24_DiagComsAreGroupedByTheirFunctionalClasses()
+        public void DiagComsAreGroupedByTheirFunctionalClasses()
         {
             var classes = Engine.FunctionalClasses;
 
@@ -129,7 +129,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J25_StartCommunicationPlugsALinkThatStartsUnplugged()
+        public void StartCommunicationPlugsALinkThatStartsUnplugged()
         {
             var body = Automation.ActiveLogicalLinks.Item("LL_Body");
             var startComm = body.ControlPrimitives.Item("StartCommunication");
@@ -153,7 +153,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J26_TheFaultMemoryIsRead()
+        public void TheFaultMemoryIsRead()
         {
             Automation.Connect();
 
@@ -169,7 +169,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J27_EnvironmentDataIsReadForOneDtcAndForAll()
+        public void EnvironmentDataIsReadForOneDtcAndForAll()
         {
             Automation.Connect();
             var massAirFlow = FaultMemory.ReadDTCs().Item(0).DTCs.Item(0);
@@ -190,7 +190,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J28_OneDtcAndAllDtcsAreCleared()
+        public void OneDtcAndAllDtcsAreCleared()
         {
             var faultMemory = FaultMemory;
             Assert.Equal(DiagDeviceExtension2Resources.EXCEPTION_LOGICAL_LINK_NOT_ONLINE, Assert.Throws<COMException>(() => faultMemory.ClearAllDTCs()).Message);
@@ -211,7 +211,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J29_TheSelectedClearServiceIsTheOneSent()
+        public void TheSelectedClearServiceIsTheOneSent()
         {
             var configuration = Engine.FaultreadServiceConfiguration.FaultreadServices;
             var clearAlls = configuration.Item("ReadDTCs").FaultclearAllServices;
@@ -229,7 +229,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J31_TheProtocolParameterSetIsExecutedAndItsValuesBecomeActive()
+        public void TheProtocolParameterSetIsExecutedAndItsValuesBecomeActive()
         {
             var set = Engine.ProtocolParameterSet;
             set.ProtocolParameters.Item("CP_P2Max").Value = 60000;
@@ -245,7 +245,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J32_ConfiguredComparamsAreActivatedWhileDisconnected()
+        public void ConfiguredComparamsAreActivatedWhileDisconnected()
         {
             var configuration = Engine.ComParamsConfiguration;
             var p2Max = configuration.ComParams.Item("CP_P2Max");
@@ -269,7 +269,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J33_ConnectionChecksArePerLinkAndGlobal()
+        public void ConnectionChecksArePerLinkAndGlobal()
         {
             var check = Engine.ConnectionCheckSettings;
             var global = Automation.ActiveLogicalLinks.ConnectionCheckSettings;
@@ -295,7 +295,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J35_TheTesterPresentIsConfigured()
+        public void TheTesterPresentIsConfigured()
         {
             var testerPresent = Engine.ConnectionCheckSettings.TesterPresentConfiguration;
             Assert.Equal(new object[] { "TESTERPRESENT", new[] { 0x3E, 0 } }, new[] { testerPresent.Semantic, testerPresent.RequestPDU });
@@ -313,7 +313,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J36_SecurityAccessIsConfiguredWhileDisconnected()
+        public void SecurityAccessIsConfiguredWhileDisconnected()
         {
             var security = Engine.SecurityAccessSettings;
             Assert.Equal(SecurityAccess.NoExecution, Serialized("LL_Engine").SecurityAccessExecutionBehavior);
@@ -330,7 +330,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J21_TheEcuVariantIsIdentified()
+        public void TheEcuVariantIsIdentified()
         {
             var links = Automation.LogicalLinkSelection.LogicalLinks;
             var identification = links.Item("LL_Engine").VariantIdentification;

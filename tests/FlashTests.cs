@@ -19,7 +19,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class FlashTests : PlatformTest
     {
         [Fact]
-        public void J30_AFlashSessionRunsByAutomationToItsResponsesAndEvents()
+        public void AFlashSessionRunsByAutomationToItsResponsesAndEvents()
         {
             SelectVehicle("Sedan", "LL_Engine");
             var session = Automation.ActiveLogicalLinks.Item("LL_Engine").FlashSessions.Item("ApplicationUpdate");
@@ -48,7 +48,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J13_TheFlashDialogsModelFlashesFromItsCommands()
+        public void TheFlashDialogsModelFlashesFromItsCommands()
         {
             SelectVehicle("Sedan", "LL_Engine", "LL_Body");
             var flash = new Flash(Device);

@@ -102,7 +102,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class PlatformStartTests : PlatformTest
     {
         [Fact]
-        public void J01_TheObjectGraphMirrorsTheConfiguredDevice()
+        public void TheObjectGraphMirrorsTheConfiguredDevice()
         {
             Device.GetVehicleInformations(out _, out IVehicleInformationDatas vehicles);
             Device.SetSelectedVehicle(new SelectedVehicleData { Selected = true, SelectedVehicle = vehicles.Single(v => v.ShortName == "Sedan") });
@@ -129,7 +129,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J01_DisposeUnadvisesTheDeviceEvents()
+        public void DisposeUnadvisesTheDeviceEvents()
         {
             Assert.Equal(new[] { 1, 1 }, Sinks());
 
@@ -139,7 +139,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J02_ConnectionMeasurementAndCalibrationByAutomation()
+        public void ConnectionMeasurementAndCalibrationByAutomation()
         {
             SelectVehicle("Sedan", "LL_Engine");
             Assert.Equal(ConnectionState.Disconnected, Automation.ConnectionState);
@@ -171,7 +171,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J03_PlatformEventsAndTheLinksConnectionInfo()
+        public void PlatformEventsAndTheLinksConnectionInfo()
         {
             SelectVehicle("Sedan", "LL_Engine", "LL_Body");
             var events = new List<string>();
@@ -204,7 +204,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J04_SignalsReachTheDeviceAndTheHostGetsRasterProviders()
+        public void SignalsReachTheDeviceAndTheHostGetsRasterProviders()
         {
             Host.Services.AddSignal(new Signal(Platform, "100ms", "LL_Engine.ReadRpm.Rpm"), false);
 
@@ -216,7 +216,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J34_GeneralSettingsByAutomation()
+        public void GeneralSettingsByAutomation()
         {
             SelectVehicle("Sedan", "LL_Engine");
             var settings = Automation.GeneralSettings;
@@ -236,7 +236,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J37_NavigatorCallbacksWorkOnTheObjects()
+        public void NavigatorCallbacksWorkOnTheObjects()
         {
             SelectVehicle("Sedan", "LL_Engine");
 
@@ -266,7 +266,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J37_ConfigureDatabaseShowsTheWizardAndReconnects()
+        public void ConfigureDatabaseShowsTheWizardAndReconnects()
         {
             var shown = new List<string>();
             var timer = new Timer { Interval = 20 };
@@ -289,7 +289,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J38_DeviceEventsReachTheActiveLinks()
+        public void DeviceEventsReachTheActiveLinks()
         {
             SelectVehicle("Sedan", "LL_Engine");
             var engine = Platform.ActiveLogicalLinks.Item("LL_Engine");
@@ -307,7 +307,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J40_AccessIsCheckedForAutomationButNotForInnerCalls()
+        public void AccessIsCheckedForAutomationButNotForInnerCalls()
         {
             SelectVehicle("Sedan", "LL_Body");
             var body = Automation.ActiveLogicalLinks.Item("LL_Body");

@@ -145,7 +145,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class WizardTests : ScreenTest
     {
         [Fact]
-        public void J06_TheWizardCommitsOnFinishAndRollsBackOnCancel()
+        public void TheWizardCommitsOnFinishAndRollsBackOnCancel()
         {
             WhenShown<WizardDialog>(wizard =>
             {
@@ -192,7 +192,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class DatabaseFilesPageTests : ScreenTest
     {
         [Fact]
-        public void J07_TheFilesPageAndItsDialogsChangeTheDatabase()
+        public void TheFilesPageAndItsDialogsChangeTheDatabase()
         {
             string[] copies = Copies("files", "Vehicles.odx", "Layers.odx");
             Assert.Equal(DialogResult.OK, RunWizard((wizard, pages) =>
@@ -245,7 +245,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J07_TheTemplateDialogReplacesTheFilesByATemplate()
+        public void TheTemplateDialogReplacesTheFilesByATemplate()
         {
             var settings = new CmnDSConfigurationAdapter();
             string templates = settings.ODXTemplatePath;
@@ -284,7 +284,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class SelectionPagesTests : ScreenTest
     {
         [Fact]
-        public void J08_TheVehiclePageSelectsTheChosenVehicle()
+        public void TheVehiclePageSelectsTheChosenVehicle()
         {
             RunWizard((wizard, pages) =>
             {
@@ -304,7 +304,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J09_TheLinksPageSelectsLinksAndSettlesTheirKLineConflict()
+        public void TheLinksPageSelectsLinksAndSettlesTheirKLineConflict()
         {
             Automation.VehicleSelection.Vehicles.Item("Sedan").Select();
             var links = Automation.LogicalLinkSelection.LogicalLinks;
@@ -341,7 +341,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J09_TheLinksPageIdentifiesTheVariantAndConfiguresTheVariableDescription()
+        public void TheLinksPageIdentifiesTheVariantAndConfiguresTheVariableDescription()
         {
             SelectVehicle("Sedan", "LL_Engine");
             bool dtcVariables = Automation.LogicalLinkSelection.VariableDescriptionConfiguration.GenerateDTCVariables;
@@ -376,7 +376,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class ComparamsPageTests : ScreenTest
     {
         [Fact]
-        public void J10_TheComparamsPageConfiguresComparamsAndConnectionChecks()
+        public void TheComparamsPageConfiguresComparamsAndConnectionChecks()
         {
             SelectVehicle("Sedan", "LL_Engine");
             var engine = Automation.ActiveLogicalLinks.Item("LL_Engine");
@@ -431,7 +431,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class SettingsPageTests : ScreenTest
     {
         [Fact]
-        public void J11_TheSettingsPageKeepsItsValuesOnFinishAndRestoresThemOnCancel()
+        public void TheSettingsPageKeepsItsValuesOnFinishAndRestoresThemOnCancel()
         {
             SelectVehicle("Sedan", "LL_Engine");
             var settings = new CmnDSConfigurationAdapter();
@@ -471,7 +471,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
     public class PropertyGridTests : ScreenTest
     {
         [Fact]
-        public void J12_ThePropertyGridsAndTheirEditorsChangeThePlatform()
+        public void ThePropertyGridsAndTheirEditorsChangeThePlatform()
         {
             using (var form = new Form())
             {
@@ -557,7 +557,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
         }
 
         [Fact]
-        public void J29_TheDialogSelectsTheServicesOfTheReadService()
+        public void TheDialogSelectsTheServicesOfTheReadService()
         {
             var clearAlls = Automation.ActiveLogicalLinks.Item("LL_Engine").FaultreadServiceConfiguration.FaultreadServices.Item("ReadDTCs").FaultclearAllServices;
             foreach (string button in new[] { DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_OK, DiagDeviceExtension2Resources.FAULTREADSERVICECONFIGURATIONDIALOG_CANCEL })
