@@ -210,11 +210,11 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
               {
                   if (canInterfaceInformations.Automatic)
                   {
-                      propertyValue = (int)1;
+                      propertyValue = 1;
                   }
                   else
                   {
-                      propertyValue = (int)0;
+                      propertyValue = 0;
                   }
 
                   return true;
