@@ -117,23 +117,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
 				uniqueExtendedParameterNames.Add(item);
 			}
 
-			HashSet<string> uniqueExtendedParameterNamesCopy = new HashSet<string>();
-
-			foreach (var item in uniqueExtendedParameterNames)
-			{
-				uniqueExtendedParameterNamesCopy.Add(item);
-			}
-
-			List<PmECUDiagnostics2ServiceResponseParameter> parameters = new List<PmECUDiagnostics2ServiceResponseParameter>();
-
 			foreach (var item in this.uniqueIdentifiableObjects)
 			{
 				PmECUDiagnostics2FaultreadResponse response = item as PmECUDiagnostics2FaultreadResponse;
 
 				if (response != null)
 				{
-					uniqueExtendedParameterNamesCopy = new HashSet<string>(uniqueExtendedParameterNames);
-					parameters.Clear();
+					HashSet<string> uniqueExtendedParameterNamesCopy = new HashSet<string>(uniqueExtendedParameterNames);
+					List<PmECUDiagnostics2ServiceResponseParameter> parameters = new List<PmECUDiagnostics2ServiceResponseParameter>();
 
 					foreach (PmECUDiagnostics2DTC dtc in response.DTCs)
 					{
