@@ -183,31 +183,14 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
                     int startIndex = line.LastIndexOf("s");
                     int endIndex = line.LastIndexOf("%");
                     int value = int.Parse(line.Substring(startIndex + 1, endIndex - (startIndex + 1)));
-                    Action setProgress = () => progressBar.Value = value;
-                    if (progressBar.InvokeRequired)
-                    {
-                        progressBar.Invoke(setProgress);
-                    }
-                    else
-                    {
-                        setProgress();
-                    }
-
+                    InvokeIfRequired(progressBar, () => progressBar.Value = value);
                     return;
                 }
                 else
                 {
                     if (!line.StartsWith("All"))
                     {
-                        Action appendLine = () => outPutTextBox.Text += line + "\n";
-                        if (outPutTextBox.InvokeRequired)
-                        {
-                            outPutTextBox.Invoke(appendLine);
-                        }
-                        else
-                        {
-                            appendLine();
-                        }
+                        InvokeIfRequired(outPutTextBox, () => outPutTextBox.Text += line + "\n");
                     }
                 }
 
@@ -241,7 +224,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
             }
             else
             {
-                Action action = () =>
+                InvokeIfRequired(this, () =>
                 {
                     if (closeDialogAfterSuccess)
                     {
@@ -252,46 +235,32 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Controls.DatabaseFilesControl
                     TimeSpan transformerTime = System.DateTime.Now - transformatorStartTime;
                     outPutTextBox.Text += torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.GUI_TRANSFORMATION_TIME + string.Format(@"{0:hh\:mm\:ss}", transformerTime) + "\n";
                     cancelButton.Text = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.I2S_DIALOG_CLOSE;
-                };
-                if (this.InvokeRequired)
-                {
-                    this.Invoke(action);
-                }
-                else
-                {
-                    action();
-                }
+                });
             }
         }
 
         /// <summary>Write the message transformation was not successful.</summary>
         private void WriteNotSuccessfulAndExpandWindow()
         {
-            Action action = () =>
+            InvokeIfRequired(outPutTextBox, () =>
             {
                 outPutTextBox.Text += torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.I2S_TRANSFORMATOR_NOT_SUCCESSFUL + "\n";
                 ExpandWindow();
-            };
-            if (outPutTextBox.InvokeRequired)
-            {
-                outPutTextBox.Invoke(action);
-            }
-            else
-            {
-                action();
-            }
+            });
         }
 
         /// <summary>Set close to the cancel button.</summary>
         private void SetCloseToCancelButton()
         {
-            Action action = () =>
+            InvokeIfRequired(cancelButton, () => cancelButton.Text = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.I2S_DIALOG_CLOSE);
+        }
+
+        /// <summary>Runs the action on the thread of the control, at once where that is the current thread.</summary>
+        private static void InvokeIfRequired(Control control, Action action)
+        {
+            if (control.InvokeRequired)
             {
-                cancelButton.Text = torneTec.PlatformObjects.ECUDiagnostics2.DiagDeviceExtension2Resources.I2S_DIALOG_CLOSE;
-            };
-            if (cancelButton.InvokeRequired)
-            {
-                cancelButton.Invoke(action);
+                control.Invoke(action);
             }
             else
             {
