@@ -25,6 +25,8 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
 
             Assert.Equal(-10L, parameter.Value);
             Assert.Throws<ArgumentOutOfRangeException>(() => parameter.Value = 11);
+            ((ARequestParameter)parameter).ValueAsString = "-5";
+            Assert.Equal(-5L, parameter.Value);
         }
 
         [Fact]

@@ -237,8 +237,8 @@ public abstract class ARequestParameter : AParameter, IParameterChanged
                     }
                     else if (tempString.StartsWith("0x") == false)
                     {
-                        // no binary or hex string, check for numeric decimal string...
-                        for (var i = 0; i < tempString.Length; i++)
+                        // no binary or hex string, check for numeric decimal string (with a leading minus sign)...
+                        for (var i = tempString.StartsWith("-") ? 1 : 0; i < tempString.Length; i++)
                         {
                             var nextChar = tempString[i];
                             if (nextChar != '0' && nextChar != '1' && nextChar != '2' && nextChar != '3' && nextChar != '4' && nextChar != '5' && nextChar != '6' && nextChar != '7' && nextChar != '8' && nextChar != '9')
