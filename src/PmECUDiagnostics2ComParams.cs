@@ -206,6 +206,18 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             UpdateValues(rawComparams, true, null);
         }
 
+        /// <summary>
+        /// Takes the comparams of another configuration and updates from them.
+        /// </summary>
+        /// <param name="comparams">The comparams.</param>
+        public void UpdateComparams(IComparams comparams)
+        {
+            Comparams.ComparamsChangedEvent -= UpdateComparams;
+            Comparams = comparams;
+            Comparams.ComparamsChangedEvent += UpdateComparams;
+            UpdateComparams();
+        }
+
         protected override void ChangesBeforeUpdate(PmECUDiagnostics2ComParam uniqueObject)
         {
             uniqueObject.OnComparamsValueChanged -= parent.OnComParamValueChanged;

@@ -235,7 +235,7 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2
             }
             else
             {
-                comparams.UpdateComparams();
+                comparams.UpdateComparams(ComparamsConfigurationInternal.Comparams);
             }
         }
 

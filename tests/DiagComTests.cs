@@ -266,6 +266,9 @@ namespace torneTec.PlatformObjects.ECUDiagnostics2.Tests
             configuration.ComParams.Item("CP_TesterPresentTime").ConfiguredValue = 40000;
             configuration.Update();
             Assert.Contains("Warning Comparam Configuration P2max Tptime", NewMessages());
+            var body = (PmECUDiagnostics2ActiveLogicalLink)Automation.ActiveLogicalLinks.Item("LL_Body");
+            ((PmECUDiagnostics2ComParamsConfiguration)configuration).UpdateValues(body.ComparamsConfiguration);
+            Assert.Equal(10400UL, configuration.ComParams.Item("CP_Baudrate").ODXValue);
         }
 
         [Fact]
